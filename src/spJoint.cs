@@ -1,0 +1,28 @@
+/*
+ * Halves the distance of every SpringJoint2D on this object once at start, so connected bodies
+ * settle at half their set spacing.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+public class spJoint : MonoBehaviour {
+
+	public GameObject charSc;
+	// Use this for initialization
+	void Start () {
+
+			var localTickNumbers = GetComponents<SpringJoint2D>();
+			
+			foreach (var tickNumber in localTickNumbers)
+			{
+			tickNumber.distance = tickNumber.distance *0.5f;
+			}
+	}
+
+	// Update is called once per frame
+	void Update () {
+
+
+
+	}
+}
