@@ -1,0 +1,2 @@
+// Stand-in for the UnityEngine.EventSystems namespace: the scripts only name it in a `using` line.
+namespace UnityEngine.EventSystems { internal static class NamespaceMarker { } }
