@@ -22,6 +22,8 @@ public sealed class TestScene : IDisposable
         Application.persistentDataPath = Data;
         Application.productName = null;
         Application.dataPath = Root();
+        Lean.LeanTouch.OverGui = false;
+        AppodealAds.Unity.Api.Appodeal.calls.Clear();
     }
 
     // The project's root, which holds Resources/ (the tests may run from any build folder).

@@ -47,6 +47,7 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             SceneManagement.SceneManager.Reset();
+            Physics2D.queriesHitTriggers = true;
             Debug.logs.Clear();
         }
 
