@@ -350,7 +350,7 @@ public class GameUI : MonoBehaviour
 	/// sets the mode to BackPlayGame, sets PLAYER to 0 and loads the menu scene directly.
 	/// </summary>
 	public void Finish_level_start() {
-        SendMessage("MissionCompleteTime", 1);
+        SendMessage("MissionCompleteTime", 1f);
         ExitReset(false);
         GBgame.load_level = false;
         SendMessage("DeleteStatic");

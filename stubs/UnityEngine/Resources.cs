@@ -33,6 +33,9 @@ namespace UnityEngine
             bool wants(Type t) => type.IsAssignableFrom(t);
             string f;
             if (wants(typeof(GameObject)) && (f = file(new[] { ".prefab" })) != null) asset = LoadPrefab(f);
+            // An untyped load of a path that is both level data and picture gives the data (SelectMenu.SelStoryLevel).
+            else if (wants(typeof(TextAsset)) && (f = file(textExt)) != null)
+                asset = new TextAsset(File.ReadAllBytes(f)) { name = Path.GetFileName(path) };
             else if ((wants(typeof(Texture2D)) || type == typeof(Sprite)) && (f = file(imageExt)) != null)
             {
                 var tex = new Texture2D(2, 2);
@@ -45,8 +48,6 @@ namespace UnityEngine
                     asset.name = tex.name;
                 }
             }
-            else if (wants(typeof(TextAsset)) && (f = file(textExt)) != null)
-                asset = new TextAsset(File.ReadAllBytes(f)) { name = Path.GetFileName(path) };
             else if (wants(typeof(Material)) && (f = file(new[] { ".mat" })) != null)
                 asset = new Material(Shader.Find(File.ReadAllText(f).Trim())) { name = Path.GetFileName(path) };
             if (asset != null) cache[key] = asset;
