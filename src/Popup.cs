@@ -4,6 +4,9 @@
  * okay and no close it; yes closes it and carries out the question that was asked. nologin shows
  * the please-login message.
  */
+using System.Collections;
+using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -48,5 +51,38 @@ public class Popup : MonoBehaviour {
 
 	// each question asked with a yes button is carried out here, by its text
 	void yes () {
+		string levels = Application.persistentDataPath + "/levels/";
+		if (question == "Are you sure want to remove this level?") {
+			File.Delete(levels + GB.LevelName);
+			File.Delete(levels + GB.LevelName + ".jpg");
+			SendMessage("del_level");
+		}
+		// rename or duplicate onto a level that exists: the new name is still in the keyboard's field
+		if (question == "Are you sure want to overwrite level with the same name?") {
+			string name = Regex.Replace(GetComponent<Keyboard17>().active_field.text, " ", "_");
+			if (GB.keyboard_tip == "rename level") {
+				File.Move(levels + GB.LevelName, levels + name, true);
+				File.Move(levels + GB.LevelName + ".jpg", levels + name + ".jpg", true);
+			} else {
+				File.Copy(levels + GB.LevelName, levels + name, true);
+				File.Copy(levels + GB.LevelName + ".jpg", levels + name + ".jpg", true);
+			}
+			GB.LevelName = name;
+			SendMessage("Delete_blur");
+		}
+		// the author's own level in the game: remove it from the community, then back to the list as Exit does
+		if (question == "Are you sure want to remove level from community?") {
+			StartCoroutine(del_community("http://levels.example/api/del_lev.php?l=" + GB.LevelName + "&n=" + GB.Login));
+		}
+	}
+
+	IEnumerator del_community (string url) {
+		WWW www = new WWW(url);
+		yield return www;
+		if (www.error == null && www.text == "true") {
+			SendMessage("Exit");
+		} else {
+			show_popup(new object[] { "There was a problem communicating with servers. Try again later", string.Empty, "okay", string.Empty });
+		}
 	}
 }

@@ -56,7 +56,7 @@ public class RageSplineGo : MonoBehaviour
 			GB.Rage.SetOutControlPositionWorldSpace(i, marker.position);
 		}
 		GB.Rage.RefreshMesh();
-		GameObject point = GameObject.Find("Point " + i);
+		GameObject point = marker.name.StartsWith("Point") ? marker.gameObject : GameObject.Find("Point " + i);
 		if (point)
 		{
 			point.transform.position = GB.Rage.transform.TransformPoint(GB.Rage.spline.points[i].point);
@@ -114,8 +114,9 @@ public class RageSplineGo : MonoBehaviour
 			line.endColor = handleColor;
 			handle.GetComponent<RageSpline>().Visible = handles;
 			handle.GetComponent<PolygonCollider2D>().enabled = handles;
+			// the markers that are replaced may still be there this frame: no look-up by name
+			PlaceHandle(handle, name == "HandleIn " ? GB.Rage.GetInControlPositionWorldSpace(i) : GB.Rage.GetOutControlPositionWorldSpace(i), point);
 		}
-		ToPoint(GB.Rage, i);
 	}
 
 	// a round marker: four natural points on a circle of diameter 1, sized like the others by the camera

@@ -1,18 +1,11 @@
 using UnityEngine;
 
 /*
- * Joins the editor's select box to Draw_my: the box is a trigger with a kinematic body, so a shape that
- * enters it is selected and a shape that leaves it is let go.
+ * Joins the editor's select box to Draw_my: Draw_my.beganBoxSel makes the box a trigger with a kinematic
+ * body, so a shape that enters it is selected and a shape that leaves it is let go.
  */
 public class coliss_box : MonoBehaviour
 {
-
-	void Start()
-	{
-		GetComponent<Collider2D>().isTrigger = true;
-		Rigidbody2D body = gameObject.AddComponent<Rigidbody2D>();
-		body.isKinematic = true;
-	}
 
 	void OnTriggerEnter2D(Collider2D coll)
 	{
