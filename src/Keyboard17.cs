@@ -287,7 +287,7 @@ public class Keyboard17 : MonoBehaviour {
                 KeyboardGroup.SetActive(false);// и удаляем клавиатуру
             }
             bool test = GetLevels();
-            if (test == true){
+            if (test == true && nDisplay != GB.LevelName){
                 SendMessage("show_popup", new object[] { "Are you sure want to overwrite level with the same name?", "no",string.Empty,"yes" });
                 KeyboardGroup.SetActive(false);// и удаляем клавиатуру
             }

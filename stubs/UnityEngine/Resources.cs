@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Resources: loads from <Application.dataPath>/Resources. .bytes/.txt/.json give
 // a TextAsset, .png/.jpg a Texture2D (or Sprite), .prefab a GameObject built from the stand-in's own
-// plain JSON format, .mat a Material (the file holds its shader's name). Assets are loaded once.
+// plain JSON format, .mat a Material (the file holds its shader's name, then maybe its main texture's
+// resource path on a second line). Assets are loaded once.
 //
 // Prefab format: { "name", "tag", "layer", "active", "rect" (RectTransform), "position", "euler", "scale"
 // ({"x":..}), "components": [ { "type": "<class name>", "fields": { "<field or property>": value } } ],
@@ -49,7 +50,12 @@ namespace UnityEngine
                 }
             }
             else if (wants(typeof(Material)) && (f = file(new[] { ".mat" })) != null)
-                asset = new Material(Shader.Find(File.ReadAllText(f).Trim())) { name = Path.GetFileName(path) };
+            {
+                string[] lines = File.ReadAllLines(f);
+                var mat = new Material(Shader.Find(lines[0].Trim())) { name = Path.GetFileName(path) };
+                if (lines.Length > 1) mat.mainTexture = Load<Texture2D>(lines[1].Trim());
+                asset = mat;
+            }
             if (asset != null) cache[key] = asset;
             return asset;
         }
