@@ -298,7 +298,7 @@ public class GameTests
     public void J18_FinishShowsTheMenuOfTheModeAndStoresTheTime(string mode, string menu, bool stored)
     {
         using var scene = new TestScene();
-        Application.productName = "Draw Rider 2";
+        Application.productName = TestScene.ProductName();
         AppodealAds.Unity.Api.Appodeal.calls.Clear();
         SelectLevel.LevelName = new List<string> { GameScene.Name, "Next" };
         GameObject cam = GameScene.Play(GameScene.Level(), mode);
@@ -442,7 +442,7 @@ public class GameTests
     public void J20_ExitsSaveTheZoomShowTheAdAndLeaveByTheirMode(string mode, string button, string back, string to)
     {
         using var scene = new TestScene();
-        Application.productName = "Draw Rider 2";
+        Application.productName = TestScene.ProductName();
         AppodealAds.Unity.Api.Appodeal.calls.Clear();
         GBgame.ads_timer = 1;
         GameObject cam = GameScene.Play(GameScene.Level(), mode);

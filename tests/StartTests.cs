@@ -35,6 +35,18 @@ public class StartTests
         Assert.Equal(Resources.Load<TextAsset>("track17").text, json);
         byte[] picture = File.ReadAllBytes(scene.Data + "/levels/track17.jpg");
         Assert.Equal(new byte[] { 0xFF, 0xD8 }, picture[..2]);
+        Assert.Empty(AppodealAds.Unity.Api.Appodeal.calls);
+    }
+
+    [Fact]
+    public void AdsAreSetUpOnceForTheProduct()
+    {
+        using var scene = new TestScene();
+        Application.productName = TestScene.ProductName();
+        new GameObject("UI").AddComponent<StartGame>();
+        new GameObject("UI2").AddComponent<StartGame>();
+        PlayerLoop.Frame();
+        Assert.Equal(new[] { "initialize:135" }, AppodealAds.Unity.Api.Appodeal.calls);
     }
 
     [Fact]

@@ -70,6 +70,23 @@ public sealed class TestScene : IDisposable
         return type.IsValueType || type.GetConstructor(Type.EmptyTypes) == null ? value : Activator.CreateInstance(type);
     }
 
+    /// <summary>The product name the game's ads are set up for: the string StartGame.Start compares
+    /// Application.productName with, read from the game's own code.</summary>
+    public static string ProductName()
+    {
+        MethodInfo start = typeof(StartGame).GetMethod("Start", BindingFlags.Instance | BindingFlags.NonPublic);
+        byte[] il = start.GetMethodBody().GetILAsByteArray();
+        for (int i = 0; i + 10 <= il.Length; i++)
+            if (il[i] == 0x28 && il[i + 5] == 0x72 && Resolves(start.Module, BitConverter.ToInt32(il, i + 1), "get_productName"))
+                return start.Module.ResolveString(BitConverter.ToInt32(il, i + 6));
+        throw new InvalidOperationException("no product name in StartGame.Start");
+    }
+
+    static bool Resolves(Module module, int token, string name)
+    {
+        try { return module.ResolveMethod(token).Name == name; } catch (ArgumentException) { return false; }
+    }
+
     /// <summary>A GameObject with the given components, added in order.</summary>
     public static GameObject Make(string name, params Type[] components)
     {
