@@ -48,6 +48,7 @@ namespace UnityEngine
             Input.Reset();
             SceneManagement.SceneManager.Reset();
             Physics2D.queriesHitTriggers = true;
+            Resources.cache.Clear();
             Debug.logs.Clear();
         }
 

@@ -18,7 +18,7 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+        internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         static readonly string[] textExt = { ".bytes", ".txt", ".json" }, imageExt = { ".png", ".jpg" };
 
         static string Folder { get { return Path.Combine(Application.dataPath, "Resources"); } }
