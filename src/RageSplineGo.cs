@@ -119,7 +119,7 @@ public class RageSplineGo : MonoBehaviour
 		}
 	}
 
-	// a round marker: four natural points on a circle of diameter 1, sized like the others by the camera
+	// a marker: four natural points on a circle of diameter 1 (a diamond at VertexDensity 1), sized like the others by the camera
 	GameObject Marker(string name, Vector3 position, Color color, int density)
 	{
 		GameObject marker = new GameObject(name);

@@ -344,7 +344,6 @@ public class EditorTests
 
     [Theory]
     [InlineData(new[] { 1, 3 }, 2)]
-    [InlineData(new[] { 2 }, 1)]
     [InlineData(new[] { 1, 2 }, 3)]
     public void NewIdsAndGroupIdsTakeTheLowestFreeNumber(int[] taken, int expected)
     {

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         public bool isTrigger { get; set; }
         public PhysicsMaterial2D sharedMaterial { get; set; }
-        public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
 
         // The shape's outlines in world space (x, y), one array per closed path.
         internal virtual List<Vector2[]> WorldPaths() { return new List<Vector2[]>(); }
@@ -67,7 +66,6 @@ namespace UnityEngine
             get { return paths.Length == 0 ? new Vector2[0] : (Vector2[])paths[0].Clone(); }
             set { paths = new[] { (Vector2[])value.Clone() }; }
         }
-        public Vector2[] GetPath(int index) { return (Vector2[])paths[index].Clone(); }
         public void SetPath(int index, Vector2[] points)
         {
             if (index >= paths.Length) pathCount = index + 1;

@@ -25,7 +25,6 @@ namespace UnityEngine
         public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
         public void SendMessage(string methodName) { owner.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
 
         internal override void DestroyNow()
         {
@@ -67,40 +66,27 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) { PlayerLoop.AddInvoke(this, methodName, time); }
         public void CancelInvoke() { PlayerLoop.CancelInvokes(this, null); }
         public void CancelInvoke(string methodName) { PlayerLoop.CancelInvokes(this, methodName); }
-        public bool IsInvoking(string methodName) { return PlayerLoop.IsInvoking(this, methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartCoroutine(this, routine); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
-            var routine = PlayerLoop.Call(this, methodName, value) as IEnumerator;
+            var routine = PlayerLoop.Call(this, methodName, null) as IEnumerator;
             return routine == null ? null : StartCoroutine(routine);
         }
-        public void StopCoroutine(string methodName) { PlayerLoop.StopCoroutines(this, methodName); }
-        public void StopCoroutine(Coroutine routine) { PlayerLoop.StopCoroutine(routine); }
-        public void StopAllCoroutines() { PlayerLoop.StopCoroutines(this, null); }
     }
 
     public sealed class Coroutine : YieldInstruction
     {
         internal IEnumerator routine;
         internal MonoBehaviour owner;
-        internal string methodName;
         internal bool done;
         internal object waitingFor;
-        internal float waitUntil;
         internal bool endOfFrame;
         internal int stepFrame;
     }
 
     public class YieldInstruction { }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
         readonly float until;
@@ -114,10 +100,5 @@ namespace UnityEngine
         public bool MoveNext() { return keepWaiting; }
         public virtual void Reset() { }
     }
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; } = true;
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
-    }
+    public class AsyncOperation : YieldInstruction { }
 }

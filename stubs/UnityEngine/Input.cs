@@ -51,14 +51,12 @@ namespace UnityEngine
         public static bool GetKey(string name) { return held.Contains(name); }
         public static bool GetKey(KeyCode key) { return GetKey(KeyName(key)); }
         public static bool GetKeyDown(KeyCode key) { string n = KeyName(key); return held.Contains(n) && !before.Contains(n); }
-        public static bool GetKeyUp(KeyCode key) { string n = KeyName(key); return !held.Contains(n) && before.Contains(n); }
         public static bool anyKey { get { return held.Count > 0 || buttons.Count > 0; } }
         public static bool GetMouseButton(int button) { return buttons.Contains(button); }
         public static bool GetMouseButtonDown(int button) { return buttons.Contains(button) && !buttonsBefore.Contains(button); }
         public static bool GetMouseButtonUp(int button) { return !buttons.Contains(button) && buttonsBefore.Contains(button); }
         public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0f; }
 
-        internal static void BeginFrame() { }
         internal static void EndFrame()
         {
             before.Clear(); before.UnionWith(held);

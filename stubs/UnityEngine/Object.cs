@@ -57,11 +57,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (T t in FindObjectsOfType<T>()) return t;
-            return null;
-        }
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             var list = new List<T>();
@@ -79,7 +74,6 @@ namespace UnityEngine
     {
         [NonSerialized] byte[] data;
         public TextAsset(byte[] bytes) { data = bytes; }
-        public TextAsset(string text) { data = System.Text.Encoding.UTF8.GetBytes(text); }
         public byte[] bytes { get { return data; } }
         public string text { get { return System.Text.Encoding.UTF8.GetString(data); } }
     }

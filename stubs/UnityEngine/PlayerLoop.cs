@@ -60,7 +60,6 @@ namespace UnityEngine
         {
             Roots();
             Time.BeginFrame(frameTime);
-            Input.BeginFrame();
             RunStarts();
             fixedAccumulator += Time.deltaTime;
             while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f)
@@ -190,10 +189,6 @@ namespace UnityEngine
         {
             invokes.RemoveAll(i => i.target == (object)mb && (method == null || i.method == method));
         }
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            return invokes.Any(i => i.target == (object)mb && i.method == method);
-        }
         static void RunInvokes()
         {
             foreach (Invocation i in invokes.Where(i => i.time <= Time.time).OrderBy(i => i.time).ToList())
@@ -210,12 +205,6 @@ namespace UnityEngine
             Step(co);
             return co;
         }
-        internal static void StopCoroutine(Coroutine co) { if (co != null) { co.done = true; coroutines.Remove(co); } }
-        internal static void StopCoroutines(MonoBehaviour mb, string method)
-        {
-            foreach (Coroutine co in coroutines.Where(c => c.owner == (object)mb && (method == null || c.routine.GetType().Name.Contains("<" + method + ">"))).ToList())
-                StopCoroutine(co);
-        }
         static void Step(Coroutine co)
         {
             bool more;
@@ -226,19 +215,10 @@ namespace UnityEngine
             co.stepFrame = Time.frameCount;
             co.waitingFor = y;
             co.endOfFrame = y is WaitForEndOfFrame;
-            if (y is WaitForSeconds w) co.waitUntil = Time.time + w.seconds;
         }
         static bool Ready(Coroutine co)
         {
-            object y = co.waitingFor;
-            switch (y)
-            {
-                case WaitForSeconds _: return Time.time >= co.waitUntil;
-                case CustomYieldInstruction c: return !c.keepWaiting;
-                case Coroutine inner: return inner.done;
-                case AsyncOperation op: return op.isDone;
-                default: return true;
-            }
+            return !(co.waitingFor is CustomYieldInstruction c) || !c.keepWaiting;
         }
         static void RunCoroutines(bool endOfFrame)
         {

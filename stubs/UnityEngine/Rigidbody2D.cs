@@ -41,8 +41,8 @@ namespace UnityEngine
         public RigidbodySleepMode2D sleepMode { get; set; } = RigidbodySleepMode2D.StartAwake;
         public bool useFullKinematicContacts { get; set; }
 
-        /// <summary>What AddForceAtPosition was given: the sum of the forces, the last force and its point.</summary>
-        public Vector2 addedForce, lastForce, lastForcePosition;
+        /// <summary>The sum of the forces given to AddForceAtPosition.</summary>
+        public Vector2 addedForce;
         /// <summary>The sum of the torques given to AddTorque.</summary>
         public float addedTorque;
 
@@ -61,8 +61,6 @@ namespace UnityEngine
         public void AddForceAtPosition(Vector2 force, Vector2 position)
         {
             addedForce += force;
-            lastForce = force;
-            lastForcePosition = position;
         }
         public void AddTorque(float torque) { addedTorque += torque; }
     }
