@@ -63,19 +63,20 @@ public class GameTests
     static Rigidbody2D Body(string name) { return Part(name).GetComponent<Rigidbody2D>(); }
 
     [Theory]
-    [InlineData(0, -250)]
-    [InlineData(-400, -600)]
-    [InlineData(-700, -850)]
-    [InlineData(-1300, -1400)]
-    [InlineData(-1700, -1700)]
-    public void J15_UpKeyStartsTimeAndSpinsTheRearWheelByItsSpeedTier(float spin, float expected)
+    [InlineData(0, -250, false)]
+    [InlineData(-400, -600, true)]
+    [InlineData(-700, -850, false)]
+    [InlineData(-1300, -1400, false)]
+    [InlineData(-1700, -1700, false)]
+    public void J15_UpKeyOrButtonStartsTimeAndSpinsTheRearWheelByItsSpeedTier(float spin, float expected, bool onScreen)
     {
         using var scene = new TestScene();
         GameScene.Play(GameScene.Level());
         Assert.Equal(0, Time.timeScale);
         Time.fixedDeltaTime = PlayerLoop.frameTime;
         Body("coleso_zad").angularVelocity = spin;
-        Input.SetKey("up", true);
+        if (onScreen) UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.SetButtonDown("up");
+        else Input.SetKey("up", true);
         PlayerLoop.Frame();
         Assert.Equal((1f, true), (Time.timeScale, GB.pause_start));
         PlayerLoop.Frame();
