@@ -118,6 +118,7 @@ public class EditorTests
         RageSpline l = Shape("l");
         Assert.Equal(RageSpline.Physics.Line, l.physics);
         Assert.Equal(new[] { new Vector2(0, 0), new Vector2(3, 0) }, WorldPoints(l));
+        Assert.Equal(l.OutlineWidth, l.GetComponent<PolygonCollider2D>().bounds.size.y, 4);
     }
 
     [Theory]
@@ -128,12 +129,12 @@ public class EditorTests
     [InlineData("Button_switch_mission", "w")]
     [InlineData("Button_switch_checkpoint", "w")]
     [InlineData("Button_switch_weather", "w")]
-    public void ToolPlacesItsObjectAtTheTap(string tool, string name)
+    public void ToolPlacesItsObjectWhereThePressEnds(string tool, string name)
     {
         using var scene = new TestScene();
         GameObject cam = Editor();
         Click(cam, tool);
-        EditorScene.Tap(2, 1, 10);
+        EditorScene.DragTo(0, 0, 2, 1, 10);
         RageSpline placed = Shape(name);
         Assert.Equal(new Vector2(2, 1), (Vector2)placed.transform.position);
         Assert.Contains(placed, Draw_my.all_object.Values);

@@ -53,7 +53,8 @@ public class FilesTests
         RageSpline[] shapes = objects.GetComponentsInChildren<RageSpline>(true);
         cam.GetComponent<Draw_my>().PlayerObj.transform.position = new Vector3(4, 5, 0);
         EditorScene.Choose(cam, "Button_play");
-        Assert.Equal(("game", "GameEditor", true), (SceneManager.GetActiveScene().name, GB.Perehod, GBgame.load_level));
+        Assert.Equal(("game", "GameEditor"), (SceneManager.GetActiveScene().name, GB.Perehod));
+        Assert.All(shapes, s => Assert.Contains(s, Draw_my.all_object.Values));
         Assert.Equal(new Vector2(4, 5), GameScene.Unpack<SaveClass>(EditorScene.Levels + "test").player);
         Assert.NotNull(Camera.main.GetComponent<Game_start>());
         Assert.Same(objects, GameObject.Find("Objects"));

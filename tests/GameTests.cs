@@ -108,6 +108,9 @@ public class GameTests
         frame.freezeRotation = true;
         GameScene.Player.SendMessage("Jumpsbr");
         Assert.False(frame.freezeRotation);
+        Input.SetKey("left", true);
+        PlayerLoop.Frames(2);
+        Assert.Equal(new Vector2(-20, 1000), frame.addedForce);
     }
 
     [Theory]
@@ -136,6 +139,7 @@ public class GameTests
     [InlineData("CancelConnect paused", false)]
     [InlineData("arm joints lost", true)]
     [InlineData("one arm joint lost", false)]
+    [InlineData("leg joints lost", true)]
     public void J16_FallBreaksTheRiderApartOnce(string cause, bool falls)
     {
         using var scene = new TestScene();
@@ -157,8 +161,8 @@ public class GameTests
             Part("head").SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = GameObject.Find("Objects"),
                 relativeVelocity = new Vector2(cause == "hard hit" ? 20 : 5, 0), contacts = new ContactPoint2D[1] });
         if (cause.StartsWith("CancelConnect")) Camera.main.SendMessage("CancelConnect");
-        if (cause.Contains("lost")) Object.Destroy(j.fj[0]);
-        if (cause == "arm joints lost") Object.Destroy(j.fj[1]);
+        if (cause.Contains("lost")) Object.Destroy(j.fj[cause.StartsWith("leg") ? 2 : 0]);
+        if (cause.Contains("joints lost")) Object.Destroy(j.fj[cause.StartsWith("leg") ? 3 : 1]);
         PlayerLoop.Frames(3);
         Assert.Equal(falls, join.upal);
         Assert.Equal(falls, j.centr.transform.parent == j.tors_a.transform);
@@ -223,6 +227,7 @@ public class GameTests
     [InlineData("mass")]
     [InlineData("move")]
     [InlineData("spin")]
+    [InlineData("stop")]
     public void J17_PlayerEnteringASwitchActsOnItsTarget(string action)
     {
         using var scene = new TestScene();
@@ -230,12 +235,14 @@ public class GameTests
             m = action == "mass" ? 5 : 0, x = action == "move" ? 3 : 0, r = action == "spin" ? 2 : 0 } } });
         RageSpline target = Draw_my.all_object[2];
         Assert.Equal(action != "show", target.Visible);
+        if (action == "stop") { var moved = target.gameObject.AddComponent<Rigidbody2D>(); moved.velocity = new Vector2(3, 0); moved.angularDrag = 0.06f; }
         GameScene.Touch(Of<TriggerAct>(3), "OnTriggerEnter2D");
         var body = target.GetComponent<Rigidbody2D>();
         if (action == "hide" || action == "show")
             Assert.Equal((action == "show", action == "show"), (target.Visible, target.GetComponent<PolygonCollider2D>().enabled));
         if (action == "mass") Assert.Equal((5f, "dynamic"), (body.mass, target.tag));
         if (action == "move") Assert.Equal((new Vector2(3, 0), true), (body.velocity, body.isKinematic));
+        if (action == "stop") Assert.Equal((Vector2.zero, 0.05f), (body.velocity, body.angularDrag));
         if (action == "spin")
         {
             HingeJoint2D hinge = target.GetComponent<HingeJoint2D>();
@@ -339,7 +346,7 @@ public class GameTests
     public void J18_NextIsHiddenOnTheLastLevelElseItLoadsTheNextOne(bool last)
     {
         using var scene = new TestScene();
-        SelectLevel.LevelName = last ? new List<string> { "First", GameScene.Name } : new List<string> { GameScene.Name, "Second" };
+        SelectLevel.LevelName = last ? new List<string> { "First", GameScene.Name } : new List<string> { GameScene.Name, "Loraga" };
         GameObject cam = GameScene.Play(GameScene.Level(), "PlayGame");
         Button next = cam.GetComponent<GameUI>().FinishButtonsPlayGame[1], exit = cam.GetComponent<GameUI>().FinishButtonsPlayGame[2];
         next.transform.position = new Vector3(0, 50, 0);
@@ -348,7 +355,9 @@ public class GameTests
         if (last) return;
         next.onClick.Invoke();
         PlayerLoop.Frames(2);
-        Assert.Equal(("Second", "Second"), (GB.LevelName, Camera.main.GetComponent<Game_start>().LevelNameText.text));
+        Assert.Equal(("Loraga", "Loraga"), (GB.LevelName, Camera.main.GetComponent<Game_start>().LevelNameText.text));
+        AudioSource music = GameObject.Find("GameMusic").GetComponents<AudioSource>()[1];
+        Assert.Equal(("MusicLevel", true), (music.clip?.name, music.isPlaying));
         Assert.Equal("", Errors());
     }
 
@@ -473,9 +482,10 @@ public class GameTests
         player.position = new Vector3(4, 0, 0);
         PlayerLoop.Frame();
         Assert.Equal(invert, rig.position.x > follow.FollowCam.position.x);
-        player.position = new Vector3(30, 0, 0);
+        player.position = new Vector3(30, -10, 0);
         PlayerLoop.Frame();
         Assert.Equal(25, rig.position.x, 3);
+        Assert.Equal(-7, rig.position.y, 3);
         PlayerLoop.Frames(600);
         Assert.Equal(30, rig.position.x, 1);
         GB.CameraFollowOff = true;

@@ -63,10 +63,12 @@ public class MenuTests
     [InlineData("BackPlayGame", "playgame", "playgame", 2)]
     [InlineData("BackPlayChallenge", "challenge", "challenge", 6)]
     [InlineData("BackGameEditor", "editor", "leveleditor", 1)]
+    [InlineData("Backcommunity", "community", "community", 0)]
     public void ReturningFromALevelReopensItsListSilently(string perehod, string shown, string levelMenu, int levels)
     {
         using var scene = new TestScene();
         GB.Perehod = perehod;
+        GB.Login = "me";
         var m = Started();
         PlayerLoop.Frames(10);
         Assert.Equal((shown, levelMenu, false), (SelectMenu.showMenu, GB.LevelMenu, m.Parts["MainScene"].activeSelf));
@@ -202,6 +204,7 @@ public class MenuTests
         File.WriteAllText(Path.Combine(scene.Data, "settings"), "{\"login\": \"bob\", \"password\": \"secret1\", \"r\": 2}");
         var m = MenuScene.Build();
         Assert.True(TestScene.RunUntil(() => m.Parts["Welcome"].activeSelf, 30));
+        Assert.Equal((-20f, 100), (GB.CameraZoom, GB.res));
         Assert.Equal(("bob", -140f), (m.Parts["Welcome"].GetComponent<Text>().text, m.Parts["Logout"].transform.localPosition.x));
         m.Click("Logout");
         Assert.Equal(("", "", ""), (GB.Login, Settings(scene).login, m.Fields[0].text));
