@@ -68,9 +68,8 @@ namespace UnityEngine
                 {
                     if (f.IsNotSerialized || f.IsInitOnly) continue;
                     if (!stub && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                    object v = f.GetValue(from);
                     if (!stub && !Serializable(f.FieldType)) continue;
-                    f.SetValue(to, Copy(v, f.FieldType, map));
+                    f.SetValue(to, Copy(f.GetValue(from), map));
                 }
             }
         }
@@ -83,7 +82,7 @@ namespace UnityEngine
             return t.IsSerializable || typeof(UnityEventBase).IsAssignableFrom(t);
         }
 
-        static object Copy(object v, Type type, Dictionary<object, object> map)
+        static object Copy(object v, Dictionary<object, object> map)
         {
             if (v == null) return null;
             if (v is Object o) return map.TryGetValue(o, out object mapped) ? mapped : o;
@@ -93,13 +92,13 @@ namespace UnityEngine
             if (v is Array a)
             {
                 var na = Array.CreateInstance(vt.GetElementType(), a.Length);
-                for (int i = 0; i < a.Length; i++) na.SetValue(Copy(a.GetValue(i), vt.GetElementType(), map), i);
+                for (int i = 0; i < a.Length; i++) na.SetValue(Copy(a.GetValue(i), map), i);
                 return na;
             }
             if (v is IList list && vt.IsGenericType)
             {
                 var nl = (IList)Activator.CreateInstance(vt);
-                foreach (object item in list) nl.Add(Copy(item, vt.GetGenericArguments()[0], map));
+                foreach (object item in list) nl.Add(Copy(item, map));
                 return nl;
             }
             if (vt.IsSerializable && vt.GetConstructor(Type.EmptyTypes) != null && !(v is Delegate))
