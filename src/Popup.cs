@@ -1,8 +1,9 @@
 /*
  * The popup window: on the menu's UI object, the editor camera and the game camera. show_popup gets
  * {text, left, middle, right}; the window shows the text and each button whose label is not empty.
- * okay and no close it; yes closes it and carries out the question that was asked. nologin shows
- * the please-login message.
+ * okay and no close it and take the scene's blur off, unless the on-screen keyboard is still open
+ * behind it; yes closes it and carries out the question that was asked. nologin shows the please-login
+ * message.
  */
 using System.Collections;
 using System.IO;
@@ -41,11 +42,12 @@ public class Popup : MonoBehaviour {
 		show_popup(new object[] { "You will not be able to use the online features, please login", string.Empty, "okay", string.Empty });
 	}
 
-	// okay and no only close the window
 	void press (int i) {
 		PopupWindow.SetActive(false);
 		if (PopupButtons[i].GetComponentInChildren<Text>(true).text == "yes") {
 			yes();
+		} else if (!GetComponent<Keyboard17>() || !GetComponent<Keyboard17>().KeyboardGroup.activeSelf) {
+			SendMessage("Delete_blur", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -61,8 +63,10 @@ public class Popup : MonoBehaviour {
 		if (question == "Are you sure want to overwrite level with the same name?") {
 			string name = Regex.Replace(GetComponent<Keyboard17>().active_field.text, " ", "_");
 			if (GB.keyboard_tip == "rename level") {
-				File.Move(levels + GB.LevelName, levels + name, true);
-				File.Move(levels + GB.LevelName + ".jpg", levels + name + ".jpg", true);
+				File.Delete(levels + name);
+				File.Delete(levels + name + ".jpg");
+				File.Move(levels + GB.LevelName, levels + name);
+				File.Move(levels + GB.LevelName + ".jpg", levels + name + ".jpg");
 			} else {
 				File.Copy(levels + GB.LevelName, levels + name, true);
 				File.Copy(levels + GB.LevelName + ".jpg", levels + name + ".jpg", true);

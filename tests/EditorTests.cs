@@ -23,10 +23,12 @@ public class EditorTests
         cam.SendMessage("OkText");
         Assert.Null(GB.LevelName);
         Assert.Equal("The level name must contain more than two characters", EditorScene.Popup(cam));
+        EditorScene.Answer(cam, "okay");
+        Assert.True(draw.KeyboardGroup.activeSelf && cam.GetComponent<RapidBlurEffect>().enabled);
         keyboard.field[0].text = "my level";
         cam.SendMessage("OkText");
         Assert.Equal("my_level", GB.LevelName);
-        Assert.False(draw.KeyboardGroup.activeSelf);
+        Assert.False(draw.KeyboardGroup.activeSelf || cam.GetComponent<RapidBlurEffect>().enabled);
     }
 
     [Fact]

@@ -124,6 +124,8 @@ public class FilesTests
         GameObject cam = EditorScene.Open(Level());
         Retype(cam, button, "test");
         Assert.Equal("You have not changed the name of the level", EditorScene.Popup(cam));
+        EditorScene.Answer(cam, "okay");
+        Assert.False(cam.GetComponent<RapidBlurEffect>().enabled);
         Assert.Equal(new[] { "test", "test.jpg" }, Directory.GetFiles(EditorScene.Levels).Select(Path.GetFileName).OrderBy(f => f));
     }
 
@@ -143,6 +145,7 @@ public class FilesTests
         PlayerLoop.Frame();
         Assert.Equal(yes ? "BackGameEditor" : null, GB.Perehod);
         Assert.Equal(yes, GameObject.Find("Objects") == null);
+        if (!yes) Assert.False(cam.GetComponent<RapidBlurEffect>().enabled);
     }
 
     [Theory]

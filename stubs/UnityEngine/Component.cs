@@ -5,6 +5,8 @@ using System.Collections;
 
 namespace UnityEngine
 {
+    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+
     public class Component : Object
     {
         [NonSerialized] GameObject owner;
@@ -25,6 +27,7 @@ namespace UnityEngine
         public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
         public void SendMessage(string methodName) { owner.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
+        public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, null, options); }
 
         internal override void DestroyNow()
         {

@@ -122,14 +122,14 @@ namespace UnityEngine
         }
 
         public void SendMessage(string methodName) { SendMessage(methodName, null); }
-        public void SendMessage(string methodName, object value)
+        public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool received = false;
             if (activeInHierarchy)
                 foreach (Component c in components.ToList())
                     if (c is MonoBehaviour mb && !c.destroyed && PlayerLoop.CallMessage(mb, methodName, value, true))
                         received = true;
-            if (!received)
+            if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
