@@ -84,6 +84,21 @@ public class GameTests
     }
 
     [Fact]
+    public void J15_BrakeStopsBothWheelsAndHoldsEachAtItsOwnAngle()
+    {
+        using var scene = new TestScene();
+        GameScene.Play(GameScene.Level());
+        Time.fixedDeltaTime = PlayerLoop.frameTime;
+        Part("coleso_per").transform.eulerAngles = new Vector3(0, 0, 12);
+        Part("coleso_zad").transform.eulerAngles = new Vector3(0, 0, 37);
+        Body("coleso_per").angularVelocity = Body("coleso_zad").angularVelocity = -500;
+        Input.SetKey("down", true);
+        PlayerLoop.Frames(3);
+        Assert.Equal((0f, 0f), (Body("coleso_per").angularVelocity, Body("coleso_zad").angularVelocity));
+        Assert.Equal((12f, 37f), (Mathf.Round(Part("coleso_per").transform.eulerAngles.z), Mathf.Round(Part("coleso_zad").transform.eulerAngles.z)));
+    }
+
+    [Fact]
     public void J15_JumpPushesOnlyWhileAWheelIsGrounded_FromJumpFOrATap()
     {
         using var scene = new TestScene();

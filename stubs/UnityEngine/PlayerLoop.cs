@@ -1,5 +1,5 @@
 // The player loop that plays the host's part (the one API here that is not Unity's): the host or a test
-// calls Frame() to run Start, FixedUpdate, Update, invokes, coroutines, LateUpdate, end-of-frame destroys
+// calls Frame() to run Start, FixedUpdate with the physics step's body moves, Update, invokes, coroutines, LateUpdate, end-of-frame destroys
 // and a pending scene change. Reset() empties the world between runs.
 using System;
 using System.Collections;
@@ -20,6 +20,7 @@ namespace UnityEngine
         static readonly List<(Object obj, float time)> destroyQueue = new List<(Object, float)>();
         static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
         static float fixedAccumulator;
+        internal static readonly HashSet<Rigidbody2D> moved = new HashSet<Rigidbody2D>();
 
         /// <summary>Unscaled seconds one Frame() lasts.</summary>
         public static float frameTime = 1f / 60f;
@@ -42,7 +43,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject g in objects.ToList()) if (g.transform.parent == null) g.DestroyNow();
-            objects.Clear(); roots.Clear(); invokes.Clear(); coroutines.Clear(); destroyQueue.Clear();
+            objects.Clear(); roots.Clear(); invokes.Clear(); coroutines.Clear(); destroyQueue.Clear(); moved.Clear();
             fixedAccumulator = 0f;
             Time.Reset();
             Input.Reset();
@@ -66,6 +67,8 @@ namespace UnityEngine
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 ForEachBehaviour("FixedUpdate");
+                foreach (Rigidbody2D body in moved.ToList()) body.ApplyMoves();
+                moved.Clear();
             }
             ForEachBehaviour("Update");
             RunInvokes();

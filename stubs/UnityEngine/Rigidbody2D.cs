@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Rigidbody2D and ConstantForce2D: no simulation; the body keeps the state it is
-// given, records the forces and torques applied to it, and MovePosition/MoveRotation move its transform.
+// given, records the forces and torques applied to it, and MovePosition/MoveRotation move its transform at
+// the next physics step, the last call winning.
 using System;
 
 namespace UnityEngine
@@ -52,11 +53,19 @@ namespace UnityEngine
             set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
         }
 
-        public void MovePosition(Vector2 position) { this.position = position; }
-        public void MoveRotation(float angle)
+        Vector2? movePosition;
+        float? moveRotation;
+
+        public void MovePosition(Vector2 position) { movePosition = position; PlayerLoop.moved.Add(this); }
+        public void MoveRotation(float angle) { moveRotation = angle; PlayerLoop.moved.Add(this); }
+        // the physics step: the moves asked for since the last one
+        internal void ApplyMoves()
         {
+            if (destroyed) return;
+            if (movePosition.HasValue) position = movePosition.Value;
             Vector3 e = transform.eulerAngles;
-            transform.eulerAngles = new Vector3(e.x, e.y, angle);
+            if (moveRotation.HasValue) transform.eulerAngles = new Vector3(e.x, e.y, moveRotation.Value);
+            movePosition = null; moveRotation = null;
         }
         public void AddForceAtPosition(Vector2 force, Vector2 position)
         {
