@@ -1,4 +1,4 @@
-// Scene helper for the level editor ("editor"): the editor camera with its scripts and the objects,
+// Scene helper for the level editor ("editor"): the editor camera (orthographic) with its scripts and the objects,
 // menus, buttons, sliders and texts they index; and the mouse, played at world points on the camera.
 using System;
 using System.Collections.Generic;
@@ -59,6 +59,7 @@ public static partial class EditorScene
         shared["Players"] = new[] { (GameObject)shared["PlayerObj"] };
 
         Camera camera = cam.AddComponent<Camera>();
+        camera.orthographic = true;
         shared["MainCamera"] = camera;
         shared["inputCamera"] = camera;
         foreach (Type t in new[] { typeof(AudioSource), typeof(RapidBlurEffect), typeof(SelectPlayer), typeof(Draw_my), typeof(Drag),
@@ -101,7 +102,8 @@ public static partial class EditorScene
 
     public static void MoveTo(float x, float y)
     {
-        Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, y, GB.Depth / 2f));
+        Vector3 p = Camera.main.WorldToScreenPoint(new Vector3(x, y, GB.Depth / 2f));
+        Input.mousePosition = new Vector3(p.x, p.y, 0);
         PlayerLoop.Frame();
     }
 

@@ -307,12 +307,21 @@ public class EditorTests
     {
         using var scene = new TestScene();
         GameObject cam = Editor();
-        EditorScene.MoveTo(2, 0);
+        Camera view = cam.GetComponent<Camera>();
+        EditorScene.MoveTo(2, 1);
+        Vector3 mouse = Input.mousePosition;
+        float width = view.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x - view.ScreenToWorldPoint(Vector3.zero).x;
         Input.SetAxis("Mouse ScrollWheel", 0.1f);
         PlayerLoop.Frame();
+        Assert.Equal(4.5f, view.orthographicSize);
+        Assert.True(cam.transform.position.x > 0 && cam.transform.position.y > 0);
+        Vector3 under = view.ScreenToWorldPoint(mouse);
+        Assert.Equal((2f, 1f), (Mathf.Round(under.x * 1000) / 1000, Mathf.Round(under.y * 1000) / 1000));
+        Assert.Equal(width * 0.9f, view.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x - view.ScreenToWorldPoint(Vector3.zero).x, 3);
+        Input.SetAxis("Mouse ScrollWheel", -0.1f);
+        PlayerLoop.Frames(40);
         Input.SetAxis("Mouse ScrollWheel", 0);
-        Assert.Equal(4.5f, cam.GetComponent<Camera>().orthographicSize);
-        Assert.True(cam.transform.position.x > 0);
+        Assert.Equal(20f, view.orthographicSize);
         cam.GetComponent<Draw_my>().DEPTH.value = 1;
         Assert.Equal(1, GB.Depth);
         Assert.Equal(1, cam.transform.localPosition.z);
