@@ -104,7 +104,8 @@ public class SmallPartsTests
         Assert.Equal((3, 4, 0.5f, 2, 1), (copy.width, copy.height, copy.intensity, copy.tip, copy.locked));
     }
 
-    // Markers ob0..ob2; each one's line runs from itself to the one before, ob0's closes to the last.
+    // Markers ob0..ob2, each with a collider; each one's line runs from itself to the one before, ob0's
+    // closes to the last. The mouse presses on a marker, moves and releases.
     [Theory]
     [InlineData(1, 2)]
     [InlineData(2, 0)]
@@ -117,8 +118,9 @@ public class SmallPartsTests
         Vector3[] at = { new Vector3(0, 0, 0), new Vector3(1, 0, 0), new Vector3(2, 0, 0) };
         for (int i = 0; i < 3; i++)
         {
-            var m = TestScene.Make("ob" + i, typeof(LineRenderer), typeof(Mov_crest));
+            var m = TestScene.Make("ob" + i, typeof(LineRenderer), typeof(Mov_crest), typeof(PolygonCollider2D));
             m.transform.position = at[i];
+            m.GetComponent<PolygonCollider2D>().points = new[] { new Vector2(-0.4f, -0.4f), new Vector2(0.4f, -0.4f), new Vector2(0.4f, 0.4f), new Vector2(-0.4f, 0.4f) };
             var line = m.GetComponent<LineRenderer>();
             line.positionCount = 2;
             line.SetPosition(0, at[i]); line.SetPosition(1, at[(i + 2) % 3]);
@@ -126,13 +128,22 @@ public class SmallPartsTests
         }
         var marker = GB.pointMarker[dragged].GetComponent<Mov_crest>();
         Camera c = cam.GetComponent<Camera>();
-        Input.mousePosition = c.WorldToScreenPoint(at[dragged] + new Vector3(0.5f, 0.5f, 0));
-        PlayerLoop.Frame();
-        Call(marker, "OnMouseDown");
-        Input.mousePosition = c.WorldToScreenPoint(new Vector3(3, 4, 0));
-        PlayerLoop.Frame();
-        Call(marker, "OnMouseDrag");
-        var to = new Vector3(2.5f, 3.5f, 0);
+        void Mouse(Vector3 world, bool down)
+        {
+            Vector3 p = c.WorldToScreenPoint(world);
+            Input.mousePosition = new Vector3(p.x, p.y, 0);
+            Input.SetMouseButton(0, down);
+            PlayerLoop.Frame();
+        }
+        Mouse(new Vector3(3, -3, 0), true);
+        Mouse(new Vector3(2, 3, 0), true);
+        Mouse(new Vector3(2, 3, 0), false);
+        Assert.Equal(at, GB.pointMarker.Select(m => m.transform.position));
+        Mouse(at[dragged] + new Vector3(0.3f, 0.3f, 0), true);
+        Mouse(new Vector3(3, 4, 0), true);
+        Mouse(new Vector3(3, 4, 0), true);
+        Mouse(new Vector3(3, 4, 0), false);
+        var to = new Vector3(2.7f, 3.7f, 0);
         Near(to, marker.transform.position);
         Bounds own = GB.pointMarker[dragged].GetComponent<LineRenderer>().bounds, next = GB.pointMarker[follower].GetComponent<LineRenderer>().bounds;
         Near(Vector3.Min(to, at[dragged - 1]), own.min); Near(Vector3.Max(to, at[dragged - 1]), own.max);

@@ -1,5 +1,6 @@
 // The player loop that plays the host's part (the one API here that is not Unity's): the host or a test
-// calls Frame() to run Start, FixedUpdate with the physics step's body moves, Update, invokes, coroutines, LateUpdate, end-of-frame destroys
+// calls Frame() to run Start, FixedUpdate with the physics step's body moves, the mouse events on colliders,
+// Update, invokes, coroutines, LateUpdate, end-of-frame destroys
 // and a pending scene change. Reset() empties the world between runs.
 using System;
 using System.Collections;
@@ -21,6 +22,8 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> methodCache = new Dictionary<(Type, string), MethodInfo>();
         static float fixedAccumulator;
         internal static readonly HashSet<Rigidbody2D> moved = new HashSet<Rigidbody2D>();
+        // the object whose collider the left button went down on, until it comes up
+        static GameObject mouseTarget;
 
         /// <summary>Unscaled seconds one Frame() lasts.</summary>
         public static float frameTime = 1f / 60f;
@@ -45,6 +48,7 @@ namespace UnityEngine
             foreach (GameObject g in objects.ToList()) if (g.transform.parent == null) g.DestroyNow();
             objects.Clear(); roots.Clear(); invokes.Clear(); coroutines.Clear(); destroyQueue.Clear(); moved.Clear();
             fixedAccumulator = 0f;
+            mouseTarget = null;
             Time.Reset();
             Input.Reset();
             SceneManagement.SceneManager.Reset();
@@ -70,6 +74,7 @@ namespace UnityEngine
                 foreach (Rigidbody2D body in moved.ToList()) body.ApplyMoves();
                 moved.Clear();
             }
+            SendMouseEvents();
             ForEachBehaviour("Update");
             RunInvokes();
             RunCoroutines(false);
@@ -78,6 +83,21 @@ namespace UnityEngine
             RunDestroys();
             Input.EndFrame();
             SceneManagement.SceneManager.EndOfFrame();
+        }
+
+        // OnMouseDown to the nearest collider under the mouse (a ray from the main camera), then OnMouseDrag
+        // each frame the button stays down and OnMouseUp on its release, to that same object.
+        static void SendMouseEvents()
+        {
+            if (Input.GetMouseButtonDown(0))
+            {
+                Camera cam = Camera.main;
+                Collider2D hit = cam ? Physics2D.GetRayIntersection(cam.ScreenPointToRay(Input.mousePosition)).collider : null;
+                mouseTarget = hit ? hit.gameObject : null;
+                if (mouseTarget) mouseTarget.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
+            }
+            else if (Input.GetMouseButton(0) && mouseTarget) mouseTarget.SendMessage("OnMouseDrag", null, SendMessageOptions.DontRequireReceiver);
+            if (Input.GetMouseButtonUp(0) && mouseTarget) mouseTarget.SendMessage("OnMouseUp", null, SendMessageOptions.DontRequireReceiver);
         }
 
         static IEnumerable<MonoBehaviour> LiveBehaviours()
