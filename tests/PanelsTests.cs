@@ -279,25 +279,27 @@ public class PanelsTests
         using var scene = new TestScene();
         SaveClass level = GameScene.Level();
         level.m.Add(new mission { v = 75.25f, t = "fast" });
+        level.m.Add(new mission { m = 1, n = 4, t = "coins" });
         GameObject cam = Editor(level);
         var draw = cam.GetComponent<Draw_my>();
-        SS row = draw.parMission.GetComponentInChildren<SS>();
-        Assert.Equal(new[] { "1", "15", "250", "fast" }, new[] { row.text_obj_mm, row.text_obj_ss, row.text_obj_ms, row.text_mission }.Select(f => f.text));
-        cam.SendMessage("AddMission");
-        cam.SendMessage("AddMission");
-        PlayerLoop.Frame();
         SS[] rows = draw.parMission.GetComponentsInChildren<SS>();
-        Type(rows[1].text_obj_mm, "01"); Type(rows[1].text_obj_ss, "30"); Type(rows[1].text_obj_ms, "500");
-        Type(rows[1].text_mission, "go");
-        rows[1].SelectTipMission(1);
-        Type(rows[1].text_missionN, "3");
-        Assert.Equal((90.5f, "go", 1, 3), (draw.SaveJSON.m[1].v, draw.SaveJSON.m[1].t, draw.SaveJSON.m[1].m, draw.SaveJSON.m[1].n));
-        Assert.Equal((true, false), (rows[1].NMission.activeSelf, rows[1].TimeMission.activeSelf));
-        rows[0].DeleteMission();
+        Assert.Equal(new[] { "1", "15", "250", "fast" }, new[] { rows[0].text_obj_mm, rows[0].text_obj_ss, rows[0].text_obj_ms, rows[0].text_mission }.Select(f => f.text));
+        Assert.Equal((true, false, "4"), (rows[1].NMission.activeSelf, rows[1].TimeMission.activeSelf, rows[1].text_missionN.text));
+        cam.SendMessage("AddMission");
         PlayerLoop.Frame();
-        Assert.Equal(new[] { "go", "" }, draw.SaveJSON.m.Select(m => m.t));
+        rows = draw.parMission.GetComponentsInChildren<SS>();
+        Type(rows[2].text_obj_mm, "01"); Type(rows[2].text_obj_ss, "30"); Type(rows[2].text_obj_ms, "500");
+        Type(rows[2].text_mission, "go");
+        rows[2].text_missionTip.value = 1;
+        Type(rows[2].text_missionN, "3");
+        Assert.Equal((90.5f, "go", 1, 3), (draw.SaveJSON.m[2].v, draw.SaveJSON.m[2].t, draw.SaveJSON.m[2].m, draw.SaveJSON.m[2].n));
+        Assert.Equal((true, false), (rows[2].NMission.activeSelf, rows[2].TimeMission.activeSelf));
+        rows[1].GetComponentInChildren<Button>().onClick.Invoke();
+        PlayerLoop.Frame();
+        Assert.Equal(new[] { "fast", "go" }, draw.SaveJSON.m.Select(m => m.t));
+        Assert.Equal(2, draw.parMission.childCount);
         Type(rows[2].text_mission, "last");
-        Assert.Equal(new[] { "go", "last" }, draw.SaveJSON.m.Select(m => m.t));
+        Assert.Equal(new[] { "fast", "last" }, draw.SaveJSON.m.Select(m => m.t));
     }
 
     [Theory]

@@ -1,6 +1,7 @@
 // Part of the engine stand-in: Instantiate's copy of a hierarchy. Components get their serialized fields
 // (game scripts: public and [SerializeField]; engine stand-ins: all but [NonSerialized]), lists, arrays
 // and [Serializable] classes copied deep, and references into the copied hierarchy re-pointed to the copy.
+// A UnityEvent keeps its persistent calls, not its runtime listeners.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -88,7 +89,12 @@ namespace UnityEngine
             if (v is Object o) return map.TryGetValue(o, out object mapped) ? mapped : o;
             Type vt = v.GetType();
             if (vt.IsPrimitive || vt.IsEnum || v is string || vt.IsValueType) return v;
-            if (v is UnityEventBase) return Activator.CreateInstance(vt);
+            if (v is UnityEventBase e)
+            {
+                var copy = (UnityEventBase)Activator.CreateInstance(vt);
+                foreach (var (target, method) in e.persistentCalls) copy.persistentCalls.Add(((MonoBehaviour)Copy(target, map), method));
+                return copy;
+            }
             if (v is Array a)
             {
                 var na = Array.CreateInstance(vt.GetElementType(), a.Length);

@@ -7,12 +7,15 @@
 // ({"x":..}), "components": [ { "type": "<class name>", "fields": { "<field or property>": value } } ],
 // "children": [ ... ] }. A value {"ref": "<child path>"} points at an object of the prefab ("" is the root;
 // a Component-typed member gets that object's component); {"asset": "<resource path>"} loads a resource.
+// A UnityEvent member's value {"calls": [ {"ref": "<child path>", "type": "<class>", "method": "<name>"} ]}
+// gives it persistent calls to that component's method.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json.Linq;
+using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -117,6 +120,13 @@ namespace UnityEngine
             }
             if (f == null && p == null) throw new InvalidOperationException("Prefab member not found: " + target.GetType().Name + "." + member);
             Type type = f != null ? f.FieldType : p.PropertyType;
+            if (typeof(UnityEventBase).IsAssignableFrom(type))
+            {
+                var evt = (UnityEventBase)(f != null ? f.GetValue(target) : p.GetValue(target));
+                foreach (JObject call in value["calls"])
+                    refs.Add(root => evt.persistentCalls.Add(((MonoBehaviour)Resolve(root, call, FindType((string)call["type"])), (string)call["method"])));
+                return;
+            }
             Action<object> set = v => { if (f != null) f.SetValue(target, v); else p.SetValue(target, v); };
             if (IsReference(value) || (value is JArray arr && arr.Any(IsReference)))
                 refs.Add(root => set(Resolve(root, value, type)));
