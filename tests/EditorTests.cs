@@ -310,14 +310,15 @@ public class EditorTests
         Camera view = cam.GetComponent<Camera>();
         EditorScene.MoveTo(2, 1);
         Vector3 mouse = Input.mousePosition;
-        float width = view.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x - view.ScreenToWorldPoint(Vector3.zero).x;
+        float Width() => view.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x - view.ScreenToWorldPoint(Vector3.zero).x;
+        float width = Width();
         Input.SetAxis("Mouse ScrollWheel", 0.1f);
         PlayerLoop.Frame();
         Assert.Equal(4.5f, view.orthographicSize);
         Assert.True(cam.transform.position.x > 0 && cam.transform.position.y > 0);
         Vector3 under = view.ScreenToWorldPoint(mouse);
         Assert.Equal((2f, 1f), (Mathf.Round(under.x * 1000) / 1000, Mathf.Round(under.y * 1000) / 1000));
-        Assert.Equal(width * 0.9f, view.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x - view.ScreenToWorldPoint(Vector3.zero).x, 3);
+        Assert.Equal(width * 0.9f, Width(), 3);
         Input.SetAxis("Mouse ScrollWheel", -0.1f);
         PlayerLoop.Frames(40);
         Input.SetAxis("Mouse ScrollWheel", 0);

@@ -63,8 +63,11 @@ namespace UnityEngine
         {
             if (destroyed) return;
             if (movePosition.HasValue) position = movePosition.Value;
-            Vector3 e = transform.eulerAngles;
-            if (moveRotation.HasValue) transform.eulerAngles = new Vector3(e.x, e.y, moveRotation.Value);
+            if (moveRotation.HasValue)
+            {
+                Vector3 e = transform.eulerAngles;
+                transform.eulerAngles = new Vector3(e.x, e.y, moveRotation.Value);
+            }
             movePosition = null; moveRotation = null;
         }
         public void AddForceAtPosition(Vector2 force, Vector2 position)
