@@ -118,7 +118,7 @@ public class Drag : MonoBehaviour
 
 			if(collider.bounds.min.x<x1)
 			{x1=collider.bounds.min.x;}
-			if(collider.bounds.max.y<y1)
+			if(collider.bounds.max.y>y1)
 			{y1=collider.bounds.max.y;}
 
 		}

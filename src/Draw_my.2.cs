@@ -241,6 +241,8 @@ public partial class Draw_my : MonoBehaviour {//attached to the camera
 		SendMessage("show_popup", new object[] { "Error upload, level "+level_name+" already exists", string.Empty, "okay", string.Empty });
 	}
 
+	bool upload_fail;
+
 	void level_ok_upload(){
 		LevelUpload.SetActive(false);
 		string level_name = Regex.Replace(GB.LevelName,"_", " ");
@@ -261,11 +263,13 @@ public partial class Draw_my : MonoBehaviour {//attached to the camera
 				string level_name = Regex.Replace(GB.LevelName," ", "_");
 
 
-				StartCoroutine(UploadFile("http://levels.example/api/upload_lev.php", level_name));
-				StartCoroutine(UploadFile("http://levels.example/api/upload_img.php", level_name+".jpg"));
+				upload_fail = false;
+				yield return StartCoroutine(UploadFile("http://levels.example/api/upload_lev.php", level_name));
+				yield return StartCoroutine(UploadFile("http://levels.example/api/upload_img.php", level_name+".jpg"));
 
-				//nivell upload
-				Invoke("level_ok_upload", 0.1f);
+				//nivell upload: uploaded only when both files went up
+				if (upload_fail) SendMessage("show_popup", new object[] { "There was a problem communicating with servers. Try again later", string.Empty, "okay", string.Empty });
+				else Invoke("level_ok_upload", 0.1f);
 
 			}
 
@@ -300,6 +304,7 @@ public partial class Draw_my : MonoBehaviour {//attached to the camera
 				Debug.Log("Loaded file successfully");
 			}else{
 				Debug.Log("Open file error: "+localFile.error);
+				upload_fail = true;
 				yield break;
 			}
 
@@ -312,6 +317,7 @@ public partial class Draw_my : MonoBehaviour {//attached to the camera
 				Debug.Log("upload done :" + upload.text);
 			}else{
 				Debug.Log("Error during upload: " + upload.error);
+				upload_fail = true;
 			}
 
 		}

@@ -130,7 +130,7 @@ public partial class Draw_my : MonoBehaviour
         Centr.transform.parent = Camera.main.transform;
         Centr.transform.parent = null;
         List<int> number = new List<int>();
-        for (int i = 0; i < all_rs.Length - 1; i++)
+        for (int i = 0; i < all_rs.Length; i++)
         {
             if (all_rs[i].tg != 0)
             {
@@ -336,7 +336,7 @@ public partial class Draw_my : MonoBehaviour
         SaveJSON.player = new Vector2(PlayerObj.transform.position.x, PlayerObj.transform.position.y);
         SaveJSON.fin = new Vector2(Finish.transform.position.x, Finish.transform.position.y);
         SaveJSON.grid = GB.Grid;
-        SaveJSON.light = GB.Light.ToString();
+        SaveJSON.light = GB.Light.ToString(System.Globalization.CultureInfo.InvariantCulture);
         SaveJSON.col = ColorButton.color;        
         SaveJSON.b_col =new Vector3 (Camera.main.backgroundColor.r, Camera.main.backgroundColor.g, Camera.main.backgroundColor.b);
         SaveJSON.b_col_on = GB.b_col_on;
@@ -344,7 +344,7 @@ public partial class Draw_my : MonoBehaviour
         SaveJSON.cam_scal = (float)Math.Round(inputCamera.transform.localScale.x,3);
         string path = Application.persistentDataPath + "/levels/"+GB.LevelName;
         string json = JsonUtility.ToJson(SaveJSON);
-        string yy = Regex.Replace(json, @"[+-]?\d[\d\.]*", m => { return Math.Round(double.Parse(m.Groups[0].Value), 3).ToString(); });
+        string yy = Regex.Replace(json, @"[+-]?\d[\d\.]*", m => { return double.TryParse(m.Groups[0].Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double v) ? Math.Round(v, 3).ToString(System.Globalization.CultureInfo.InvariantCulture) : m.Groups[0].Value; });
 
         var data = System.Text.Encoding.UTF8.GetBytes(json);
          var aaa = LZMAtools.CompressByteArrayToLZMAByteArray(data);
@@ -423,7 +423,7 @@ public partial class Draw_my : MonoBehaviour
                 {                   
                 }
                 else {
-                    GB.Light = float.Parse(SaveJSON.light);
+                    GB.Light = float.Parse(SaveJSON.light, System.Globalization.CultureInfo.InvariantCulture);
                 }
                 
                 SendMessage("SetLight", GB.Light);

@@ -659,7 +659,7 @@ public class GameUI : MonoBehaviour
                 float milliseconds = timer * 1000;
                 milliseconds %= 1000;
 
-                Times.text = string.Format("{0:00}:{1:00}:{2:000}", minutes, seconds, milliseconds);
+                Times.text = string.Format("{0:00}:{1:00}:{2:000}", minutes, seconds, Mathf.FloorToInt(milliseconds));
             }
         }
 	}

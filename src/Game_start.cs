@@ -293,7 +293,7 @@ public class Game_start : MonoBehaviour
             }
             else
             {
-                GB.Light = float.Parse(SaveJSON.light);
+                GB.Light = float.Parse(SaveJSON.light, System.Globalization.CultureInfo.InvariantCulture);
             }
 
             Camera.main.SendMessage("SetLight", GB.Light);
@@ -347,7 +347,7 @@ public class Game_start : MonoBehaviour
                 GB.best_time = timbest;
                 float ms = sb.b * 1000;
                 ms %= 1000;
-                BestText.text = string.Format("{0:00}:{1:00}:{2:000}", minutes, seconds, ms);
+                BestText.text = string.Format("{0:00}:{1:00}:{2:000}", minutes, seconds, Mathf.FloorToInt(ms));
                 if (BestEnd) { BestEnd.text = BestText.text; }
             }
             else { BestText.text = "00:00.000"; }
@@ -478,6 +478,9 @@ public class Game_start : MonoBehaviour
         if (timeL < timbest | timbest == 0)
         {
             SaveBestClass sav = new SaveBestClass();
+            // the missions done in earlier runs stay in the best file beside the new time
+            if (File.Exists(Application.persistentDataPath + "/best/" + GB.LevelName))
+                JsonUtility.FromJsonOverwrite(Encoding.UTF8.GetString(LZMAtools.DecompressLZMAByteArrayToByteArray(File.ReadAllBytes(Application.persistentDataPath + "/best/" + GB.LevelName))), sav);
             sav.b = timeL;
 
             sav.l = 0;

@@ -91,14 +91,15 @@ public class SS : MonoBehaviour
     {
         if (tim > 0)
         {
-            // Example: 75.25 seconds gives 1 minute, 15 seconds and 250 in the thousandths field.
+            // Example: 75.25 seconds gives 1 minute, 15 seconds and 250 in the thousandths field, and
+            // 75.05 gives 050, three digits, as Send_time reads them.
             var minutes = Mathf.FloorToInt(tim / 60.0f);
             var seconds = Mathf.FloorToInt(tim % 60.0f);
             var milliseconds = tim * 1000.0f;
             milliseconds = milliseconds % 1000;
             text_obj_mm.text = minutes.ToString();
             text_obj_ss.text = seconds.ToString();
-            text_obj_ms.text = milliseconds.ToString();
+            text_obj_ms.text = Mathf.FloorToInt(milliseconds).ToString("000");
         }
 		
        

@@ -77,12 +77,14 @@ public class SelectLevel : MonoBehaviour
 
     /// <summary>
     /// Downloads the community level bytes, stores them in GB.LoadLevel and only then instantiates
-    /// the loading canvas, so the bytes are in place before it appears.
+    /// the loading canvas, so the bytes are in place before it appears. A failed download does
+    /// neither.
     /// </summary>
     IEnumerator loadLevelURL(string url)
     {
         WWW www = new WWW(url);
         yield return www;
+        if (www.error != null) yield break;
         GB.LoadLevel = www.bytes;
         GB.Perehod = "community";
         d_levels.lev.Clear();
@@ -316,10 +318,10 @@ public class SelectLevel : MonoBehaviour
         d_levels.lev[i_lev].n.Add(count);
         count++;
         // With NumberRow 3 the x values run x0+W, x0+2W, x0+3W; after the third cell, x0+2W minus
-        // 2W brings x back to x0, and y drops by one height.
+        // (NumberRow - 1) widths brings x back to x0, and y drops by one height.
         if (count_r == NumberRow)
         {
-            Pos.x = Pos.x - (WeightHeight.x * 2);
+            Pos.x = Pos.x - (WeightHeight.x * (NumberRow - 1));
             Pos.y = Pos.y - WeightHeight.y;
             i_lev++;
             d_levels.lev.Add(new lev_prop());

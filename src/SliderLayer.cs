@@ -106,12 +106,12 @@ public class SliderLayer : MonoBehaviour {
 		ORDER.onValueChanged.AddListener( delegate { ValueChangeORDER(); } );
 		
 		text_ORDER = ORDER.transform.GetComponentsInChildren<Text>(true);
-		text_ORDER[0].text = ( ORDER.value * 255).ToString("#0");
+		text_ORDER[0].text = ORDER.value.ToString("#0");
 		
 		DEPTH.onValueChanged.AddListener( delegate { ValueChangeDEPTH(); } );
 		
 		text_DEPTH = DEPTH.transform.GetComponentsInChildren<Text>(true);
-		text_DEPTH[0].text = ( DEPTH.value * 255).ToString("#0");
+		text_DEPTH[0].text = DEPTH.value.ToString("#0");
 	}
 	
 	
@@ -216,7 +216,8 @@ public class SliderLayer : MonoBehaviour {
 			
 			Draw_my.object_sel = Draw_my.object_sel.OrderBy(x => x.GetComponent<Renderer>().sortingOrder).ToList();	
 
-			foreach (RageSpline edytowany in Draw_my.object_sel)
+			// the highest first, so each one put at the same index goes below the one before it and their order stays
+			foreach (RageSpline edytowany in Enumerable.Reverse(Draw_my.object_sel))
 			{
 				
 				var line_rend = edytowany.GetComponent<MeshRenderer>();

@@ -28,17 +28,17 @@ public class SliderLight : MonoBehaviour {
 		WIDTH.onValueChanged.AddListener( delegate { ValueChangeCheck(); } );
 		
 		text_WIDTH = WIDTH.transform.GetComponentsInChildren<Text>(true);
-		text_WIDTH[0].text = ( WIDTH.value * 255).ToString("#0");
+		text_WIDTH[0].text = WIDTH.value.ToString("#0");
 		
 		HEIGHT.onValueChanged.AddListener( delegate { ValueChangeCheck(); } );
 		
 		text_HEIGHT = HEIGHT.transform.GetComponentsInChildren<Text>(true);
-		text_HEIGHT[0].text = ( HEIGHT.value * 255).ToString("#0");
+		text_HEIGHT[0].text = HEIGHT.value.ToString("#0");
 		
 		INTENSITY.onValueChanged.AddListener( delegate { ValueChangeCheck(); } );
 		
 		text_INTENSITY = INTENSITY.transform.GetComponentsInChildren<Text>(true);
-		text_INTENSITY[0].text = ( INTENSITY.value * 255).ToString("#0");
+		text_INTENSITY[0].text = INTENSITY.value.ToString("#0");
 		
 		POINTLIGHT.onValueChanged.AddListener( delegate { ValueChangeCheckPoint(); } );
 		

@@ -31,17 +31,17 @@ public class SliderPhysic : MonoBehaviour {
 		MASS.onValueChanged.AddListener( delegate { ValueChangeCheck(); } );
 		
 		text_r = MASS.transform.GetComponentsInChildren<Text>(true);
-		text_r[0].text = ( MASS.value * 255).ToString("#0");
+		text_r[0].text = MASS.value.ToString("#0");
 		
 		FRICTION.onValueChanged.AddListener( delegate { ValueChangeCheck(); } );
 		
 		text_g = FRICTION.transform.GetComponentsInChildren<Text>(true);
-		text_g[0].text =  ( FRICTION.value * 255).ToString("#0");
+		text_g[0].text =  FRICTION.value.ToString("#0");
 		
 		BOUNCE.onValueChanged.AddListener( delegate { ValueChangeCheck(); } );
 		
 		text_b = BOUNCE.transform.GetComponentsInChildren<Text>(true);
-		text_b[0].text = ( BOUNCE.value * 255).ToString("#0");
+		text_b[0].text = BOUNCE.value.ToString("#0");
 		
 		
 		
@@ -151,6 +151,7 @@ public class SliderPhysic : MonoBehaviour {
 					
 				}
 				
+				Destroy(edytowany.GetComponent<Renderer>().material);
 				if (LIGHT.isOn) {
 					edytowany.light = 0;
 					

@@ -22,12 +22,12 @@ public class SliderText : MonoBehaviour {
 		ALIGNMENT.onValueChanged.AddListener( delegate { ValueChangeCheck(); } );
 		
 		text_ALIGNMENT = ALIGNMENT.transform.GetComponentsInChildren<Text>(true);
-		text_ALIGNMENT[0].text = ( ALIGNMENT.value * 255).ToString("#0");
+		text_ALIGNMENT[0].text = ALIGNMENT.value.ToString("#0");
 		
 		SIZE.onValueChanged.AddListener( delegate { ValueChangeCheck(); } );
 		
 		text_SIZE = SIZE.transform.GetComponentsInChildren<Text>(true);
-		text_SIZE[0].text = ( SIZE.value * 255).ToString("#0");
+		text_SIZE[0].text = SIZE.value.ToString("#0");
 		
 	}
 	

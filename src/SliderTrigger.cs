@@ -105,7 +105,7 @@ public class SliderTrigger : MonoBehaviour {
         SPEED_TIME.onValueChanged.AddListener (delegate {ValueChangeCheckWeather (); });
 
         text_r = MASS.transform.GetComponentsInChildren<Text> (true);
-        text_r[0].text = (MASS.value * 255).ToString ("#0");
+        text_r[0].text = MASS.value.ToString ("#0");
 
         text_ACTIVATE = ACTIVATE.transform.GetComponentsInChildren<Text> (true);
         text_ACTIVATE[0].text = ACTIVATE.value.ToString ("#0");
@@ -114,7 +114,7 @@ public class SliderTrigger : MonoBehaviour {
         text_OBJECT[0].text = OBJECT.value.ToString ("#0");
 
         text_b = BOUNCE.transform.GetComponentsInChildren<Text> (true);
-        text_b[0].text = (BOUNCE.value * 255).ToString ("#0");
+        text_b[0].text = BOUNCE.value.ToString ("#0");
 
         text_SMOOTH = SMOOTH.transform.GetComponentsInChildren<Text> (true);
         text_SMOOTH[0].text = SMOOTH.value.ToString ("#0");
@@ -493,7 +493,7 @@ public class SliderTrigger : MonoBehaviour {
             }
         }
 
-        if (ob1 != -1 & ob2 == -1) {
+        if (ob1 != -1) {
             if (switchObj.o1 == ob1) {
                 switchObj.o1 = 0;
                 LineRenderer[] lineRenderers = switchObj.GetComponentsInChildren<LineRenderer> ();
@@ -524,7 +524,8 @@ public class SliderTrigger : MonoBehaviour {
             }
         }
         if ((ob2 != -1) && (switchObj.o2 == ob2 | switchObj.o1 == ob2)) {
-            switchObj.o2 = 0;
+            if (switchObj.o1 == ob2) { switchObj.o1 = 0; } else { switchObj.o2 = 0; }
+            Draw_my.all_object[ob2].SwSpine.Remove (switchObj);
             LineRenderer[] lineRenderers = switchObj.GetComponentsInChildren<LineRenderer> ();
             lineRenderers[1].SetPosition (0, switchObj.transform.position);
             lineRenderers[1].SetPosition (1, switchObj.transform.position);
@@ -614,7 +615,7 @@ public class SliderTrigger : MonoBehaviour {
     {
         if (Draw_my.object_sel.Count > 0 && !load) {
             foreach (RageSpline obj in Draw_my.object_sel) {
-                obj.tr_activate = (int) ACTIVATE.value;
+                obj.tr_activate = (int) (SelectTriggerMission.activeSelf ? ACTIVATE_mission : ACTIVATE).value;
 
                 obj.tr_mass = (int) MASS.value;
                 obj.tr_rot = (int) ROTATE.value;
@@ -641,7 +642,7 @@ public class SliderTrigger : MonoBehaviour {
             text_ACTIVATE[0].text = "Always";
         }
         text_ACTIVATE_mission = ACTIVATE_mission.transform.GetComponentsInChildren<Text> (true);
-        text_ACTIVATE_mission[0].text = ACTIVATE.value.ToString ("#0");
+        text_ACTIVATE_mission[0].text = ACTIVATE_mission.value.ToString ("#0");
         if ((int) ACTIVATE_mission.value == 0) {
             text_ACTIVATE_mission[0].text = "Player";
         } else if ((int) ACTIVATE_mission.value == 1) {

@@ -351,17 +351,15 @@ public class TriggerAct : MonoBehaviour
                         src.gameObject.SetActive(false);
                 }                
                 // Show, the inverse of the hide in ActivateStart: objects named t are reactivated,
-                // and others get their visibility and collider back.
+                // and every target gets its visibility, its collider and a moving body back.
                 if (tr_del[nn] == 1 & use_obj == 1)
                 {
                     src.reload = true;
                     if (src.gameObject.name == "t")
                         src.gameObject.SetActive(true);
-                    else
-                    {
-                        src.gameObject.GetComponent<PolygonCollider2D>().enabled = true;
-                        src.Visible = true;
-                    }
+                    src.gameObject.GetComponent<PolygonCollider2D>().enabled = true;
+                    src.Visible = true;
+                    if (src.GetComponent<Rigidbody2D>()) src.GetComponent<Rigidbody2D>().isKinematic = false;
                 }
                 // Gives the target a Rigidbody2D whose mass is the entry, and tags it dynamic so
                 // that triggers with tr_act 1 or 2 react to it. A body created here also sets the
@@ -507,14 +505,15 @@ public class TriggerAct : MonoBehaviour
                 }
 
                   // Stop: an all-zero move entry halts a body that a move branch marked with
-                  // angular drag 0.06. It then lowers the drag to 0.05, so the same body is not
-                  // stopped twice.
+                  // angular drag 0.06, and clears a constant force that pushes it. It then lowers the
+                  // drag to 0.05, so the same body is not stopped twice.
                   if (tr_movx[nn] == 0 & tr_movy[nn] == 0 & use_obj == 1 && src.gameObject.GetComponent<Rigidbody2D>()!=null)
                 {
                     Rigidbody2D body = src.gameObject.GetComponent<Rigidbody2D>();
                     if (body.angularDrag == 0.06f)
                     {
                         body.velocity = new Vector2(tr_movx[nn], tr_movy[nn]);
+                        if (src.GetComponent<ConstantForce2D>()) src.GetComponent<ConstantForce2D>().force = src.GetComponent<ConstantForce2D>().relativeForce = Vector2.zero;
                         body.angularDrag = 0.05f;
                         // use is always true, so this tests useFullKinematicContacts, which the
                         // move branch sets on bodies it creates. With a mass entry, such a body

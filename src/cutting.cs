@@ -494,65 +494,65 @@ public class cutting : MonoBehaviour {
 	{
 		// голова
 			
-		if ((j ["p_Head"].reactionForce.x > ForceHead) && j ["p_Head"].enabled) {
+		if ((j ["p_Head"].reactionForce.magnitude > ForceHead) && j ["p_Head"].enabled) {
 					Cutter ("hel_a","hel_b","p_Head");
 			}
 		// торс
-		if ((j ["p_Tors_b"].reactionForce.x > ForceTors) && j ["p_Tors_b"].enabled) {
+		if ((j ["p_Tors_b"].reactionForce.magnitude > ForceTors) && j ["p_Tors_b"].enabled) {
 			Cutter ("hel_c","hel_b","p_Tors_b");
 		}
 		// руки
 		//правая
 
-		if ((j ["p_r_arm_a"].reactionForce.x > ForceRArmA) && j ["p_r_arm_a"].enabled) {
+		if ((j ["p_r_arm_a"].reactionForce.magnitude > ForceRArmA) && j ["p_r_arm_a"].enabled) {
 			Cutter ("r_arm_b","r_arm_a","p_r_arm_a");
 		}
 //левая
-		if ((j ["p_l_arm_a"].reactionForce.x > ForceLArmA) && j["p_l_arm_a"].enabled) {
+		if ((j ["p_l_arm_a"].reactionForce.magnitude > ForceLArmA) && j["p_l_arm_a"].enabled) {
 			Cutter ("l_arm_b","l_arm_a","p_l_arm_a");
 		}
 		//правая	
-		if ((j ["p_r_arm_b"].reactionForce.x > ForceRArmB) && j ["p_r_arm_b"].enabled) {
+		if ((j ["p_r_arm_b"].reactionForce.magnitude > ForceRArmB) && j ["p_r_arm_b"].enabled) {
 			Cutter ("r_arm_b","r_arm_a","p_r_arm_b");
 		}
 //левая
-		if ((j ["p_l_arm_b"].reactionForce.x > ForceLArmB) && j["p_l_arm_b"].enabled) {
+		if ((j ["p_l_arm_b"].reactionForce.magnitude > ForceLArmB) && j["p_l_arm_b"].enabled) {
 			Cutter ("l_arm_b","l_arm_a","p_l_arm_b");
 		}
 		//правая	+
-			if ((j ["p_r_arm_c"].reactionForce.x > ForceRArmC) && j ["p_r_arm_c"].enabled) {
+			if ((j ["p_r_arm_c"].reactionForce.magnitude > ForceRArmC) && j ["p_r_arm_c"].enabled) {
 			Cutter ("r_arm_c","r_arm_b","p_r_arm_c");
 			}
 //левая
-			if ((j ["p_l_arm_c"].reactionForce.x > ForceLArmC) && j ["p_l_arm_c"].enabled) {
+			if ((j ["p_l_arm_c"].reactionForce.magnitude > ForceLArmC) && j ["p_l_arm_c"].enabled) {
 			Cutter ("l_arm_c","l_arm_b","p_l_arm_c");
 			}
 
 		//ноги
 		//правая
-			if ((j ["p_r_leg_a"].reactionForce.x > ForceRLegA) && j ["p_r_leg_a"].enabled) {
+			if ((j ["p_r_leg_a"].reactionForce.magnitude > ForceRLegA) && j ["p_r_leg_a"].enabled) {
 				
 			Cutter ("r_leg_a","hel_c","p_r_leg_a");
 			}
 		//левая
-			if ((j ["p_l_leg_a"].reactionForce.x > ForceLLegA) && j ["p_l_leg_a"].enabled) {
+			if ((j ["p_l_leg_a"].reactionForce.magnitude > ForceLLegA) && j ["p_l_leg_a"].enabled) {
 				
 			Cutter ("l_leg_a","l_leg_t","p_l_leg_a");
 			}
 		//правая
-			if ((j ["p_r_leg_b"].reactionForce.x > ForceRLegB) && j ["p_r_leg_b"].enabled) {
+			if ((j ["p_r_leg_b"].reactionForce.magnitude > ForceRLegB) && j ["p_r_leg_b"].enabled) {
 			Cutter ("r_leg_b","r_leg_a","p_r_leg_b");
 			}
 		//левая
-			if ((j ["p_l_leg_b"].reactionForce.x > ForceLLegB) && j ["p_l_leg_b"].enabled) {
+			if ((j ["p_l_leg_b"].reactionForce.magnitude > ForceLLegB) && j ["p_l_leg_b"].enabled) {
 			Cutter ("l_leg_b","l_leg_a","p_l_leg_b");
 			}
 			//правая +
-			if ((j ["p_r_leg_c"].reactionForce.x > ForceRLegC) && j ["p_r_leg_c"].enabled) {
+			if ((j ["p_r_leg_c"].reactionForce.magnitude > ForceRLegC) && j ["p_r_leg_c"].enabled) {
 			Cutter ("r_leg_c","r_leg_b","p_r_leg_c");
 			}
 			//левая
-			if ((j ["p_l_leg_c"].reactionForce.x > ForceLLegC) && j ["p_l_leg_c"].enabled) {
+			if ((j ["p_l_leg_c"].reactionForce.magnitude > ForceLLegC) && j ["p_l_leg_c"].enabled) {
 			Cutter ("l_leg_c","l_leg_b","p_l_leg_c");
 			}
 	}

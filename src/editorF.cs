@@ -386,10 +386,10 @@ public class editorF
 			float percentage = 1.0f / (duration / elapsedTime);
 
 			if (startAlpha > endAlpha) {
-				canvas.alpha = startAlpha - percentage;
+				canvas.alpha = startAlpha - percentage * (startAlpha - endAlpha);
 			}
 			else {
-				canvas.alpha = startAlpha + percentage;
+				canvas.alpha = startAlpha + percentage * (endAlpha - startAlpha);
 			}
 
 

@@ -496,7 +496,7 @@ public class hel_contr : MonoBehaviour
 					torm_raz_per = true;
 				}
 
-				coleso_zad.GetComponent<Rigidbody2D>().MoveRotation(torm_rot_per);
+				coleso_per.GetComponent<Rigidbody2D>().MoveRotation(torm_rot_per);
 			}
 
 			coleso_zad.GetComponent<Rigidbody2D>().angularVelocity = 0;

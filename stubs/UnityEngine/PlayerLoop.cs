@@ -241,6 +241,7 @@ namespace UnityEngine
         }
         static bool Ready(Coroutine co)
         {
+            if (co.waitingFor is Coroutine inner) return inner.done;
             return !(co.waitingFor is CustomYieldInstruction c) || !c.keepWaiting;
         }
         static void RunCoroutines(bool endOfFrame)
