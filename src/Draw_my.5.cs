@@ -579,7 +579,7 @@ public partial class Draw_my : MonoBehaviour {
                 if (rs.group > 0)
                 {
                     all_group.Remove(rs.group);
-                    foreach (RageSpline member in all_object.Values) if (member.group == rs.group && member != rs) member.group = 0;
+
                     rs.group = 0;
                     print("Clear Groop " + rs.group);
                 }

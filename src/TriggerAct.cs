@@ -351,15 +351,18 @@ public class TriggerAct : MonoBehaviour
                         src.gameObject.SetActive(false);
                 }                
                 // Show, the inverse of the hide in ActivateStart: objects named t are reactivated,
-                // and every target gets its visibility, its collider and a moving body back.
+                // and others get their visibility, their collider and a moving body back.
                 if (tr_del[nn] == 1 & use_obj == 1)
                 {
                     src.reload = true;
                     if (src.gameObject.name == "t")
                         src.gameObject.SetActive(true);
-                    src.gameObject.GetComponent<PolygonCollider2D>().enabled = true;
-                    src.Visible = true;
-                    if (src.GetComponent<Rigidbody2D>()) src.GetComponent<Rigidbody2D>().isKinematic = false;
+                    else
+                    {
+                        src.gameObject.GetComponent<PolygonCollider2D>().enabled = true;
+                        src.Visible = true;
+                        if (src.GetComponent<Rigidbody2D>()) src.GetComponent<Rigidbody2D>().isKinematic = false;
+                    }
                 }
                 // Gives the target a Rigidbody2D whose mass is the entry, and tags it dynamic so
                 // that triggers with tr_act 1 or 2 react to it. A body created here also sets the

@@ -22,7 +22,7 @@ public class FilesTests
             level.obj.Add(o);
         }
         level.lig.Add(new lights_prop { p = new Vector3(5, 6, 0), c = new Vector4(1, 1, 0, 1), w = 8, h = 9, t = 1, i = 0.5f, n = 5 });
-        level.tex.Add(new text_prop { p = new Vector3(-3, 4, 0), c = new Vector4(1, 0, 0, 1), t = "hi", l = 4, n = 6, s = 40, a = 1 });
+        level.tex.Add(new text_prop { p = new Vector3(-3, 4, 0), c = new Vector4(1, 0, 0, 1), t = "hi 1.2.3", l = 4, n = 6, s = 40, a = 1 });
         var sw = new switch_prop { p = new Vector3(7, 1, 0), c = new Vector4(0, 1, 0, 1), o1 = 2, o2 = 3, n = 8, a = 1 };
         sw.o.Add(new objects_trigger { m = 1, r = 90, x = 3, h = 1 });
         sw.m.Add(new camera_trigger { v = new Vector3(1, 2, -30), f = 1, h = 1 });
@@ -152,22 +152,23 @@ public class FilesTests
     [InlineData(null, "You will not be able to use the online features, please login")]
     [InlineData("me", "Level test uploaded successfully")]
     [InlineData("bob", "Error upload, level test already exists")]
-    public void UploadNeedsALoginAndAFreeName(string login, string popup)
+    [InlineData("me", "There was a problem communicating with servers. Try again later", false)]
+    public void UploadNeedsALoginAndAFreeName(string login, string popup, bool photo = true)
     {
         using var scene = new TestScene();
         using var server = new TestServer();
         if (login == "bob") new WWW("http://levels.example/api/new_lev.php?&l=test&n=bob&v=0&s=0");
         GB.Login = login;
-        GameObject cam = EditorScene.Open(Level());
+        GameObject cam = EditorScene.Open(Level(), picture: photo);
         EditorScene.Choose(cam, "Button_upload");
         if (login != null) EditorScene.Choose(cam, "OkayUpload");
         Assert.True(TestScene.RunUntil(() => EditorScene.Popup(cam) != null, 60));
         Assert.Equal(popup, EditorScene.Popup(cam));
-        Assert.False(cam.GetComponent<Draw_my>().LevelUpload.activeSelf);
+        Assert.Equal(!photo, cam.GetComponent<Draw_my>().LevelUpload.activeSelf);
         string list = new WWW("http://levels.example/dr2/get_lev_data_mob.php?t=levels&c=date&n=DESC&s=0").text;
         Assert.Equal(login == "me", list.Contains("\"user\":\"me\""));
         Assert.Equal(login == "me" ? File.ReadAllBytes(EditorScene.Levels + "test") : new byte[0], new WWW("http://levels.example/dr2/lev/test").bytes);
-        Assert.Equal(login == "me", new WWW("http://levels.example/dr2/lev_im/test.jpg").error == null);
+        Assert.Equal(login == "me" && photo, new WWW("http://levels.example/dr2/lev_im/test.jpg").error == null);
     }
 
     [Fact]

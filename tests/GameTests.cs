@@ -33,7 +33,10 @@ public class GameTests
         level.m.Add(new mission { m = 1, n = 3, t = "Coins" });
         Directory.CreateDirectory(Path.GetDirectoryName(GameScene.Best));
         File.WriteAllBytes(GameScene.Best, GameScene.Pack(new SaveBestClass { b = 75.4321f, lev_progress = { new lev_p { m = 1, n = 2 } } }));
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE"); // a device with a decimal comma
         GameObject cam = GameScene.Play(level);
+        System.Globalization.CultureInfo.CurrentCulture = culture;
 
         RageSpline ground = Draw_my.all_object[1];
         Assert.Equal(new Vector3(50, 2, 0), ground.spline.points[2].point);
@@ -195,6 +198,7 @@ public class GameTests
 
     [Theory]
     [InlineData(2000, true)]
+    [InlineData(-2000, true)]
     [InlineData(500, false)]
     public void J16_CuttingCutsALimbWhoseJointForcePassesItsLimit(float force, bool cut)
     {
@@ -267,6 +271,20 @@ public class GameTests
         Assert.Equal("", Errors());
     }
 
+    [Fact]
+    public void J17_ShowLetsATargetHiddenWithItsBodyFallAgain()
+    {
+        using var scene = new TestScene();
+        SaveClass level = GameScene.Level();
+        level.obj.Add(GameScene.Shape("b", 6, 14, 0, 2, 2));
+        level.obj[^1].m = 5;
+        PlaySwitch(new switch_prop { o2 = 6, o = { new objects_trigger { d = 1 } } }, level);
+        RageSpline box = Draw_my.all_object[6];
+        Assert.Equal((false, true), (box.Visible, box.GetComponent<Rigidbody2D>().isKinematic));
+        GameScene.Touch(Of<TriggerAct>(3), "OnTriggerEnter2D");
+        Assert.Equal((true, false), (box.Visible, box.GetComponent<Rigidbody2D>().isKinematic));
+    }
+
     [Theory]
     [InlineData(0, "player", 8, true)]
     [InlineData(0, "vehicle", 9, true)]
@@ -311,7 +329,7 @@ public class GameTests
         Assert.Equal((new Vector3(5, 2, -10), "1 / 3"), (cam.transform.position, count.text));
     }
 
-    static string Clock(float t) { return string.Format("{0:00}:{1:00}:{2:000}", Mathf.FloorToInt(t / 60), Mathf.FloorToInt(t % 60), t * 1000 % 1000); }
+    static string Clock(float t) { return string.Format("{0:00}:{1:00}:{2:000}", Mathf.FloorToInt(t / 60), Mathf.FloorToInt(t % 60), Mathf.FloorToInt(t * 1000 % 1000)); }
 
     [Theory]
     [InlineData("PlayGame", "FinishMenuPlayGame", true)]
@@ -345,13 +363,14 @@ public class GameTests
     {
         using var scene = new TestScene();
         Directory.CreateDirectory(Path.GetDirectoryName(GameScene.Best));
-        File.WriteAllBytes(GameScene.Best, GameScene.Pack(new SaveBestClass { b = old }));
+        File.WriteAllBytes(GameScene.Best, GameScene.Pack(new SaveBestClass { b = old, lev_progress = { new lev_p { m = 1, n = 2 } } }));
         SaveClass level = GameScene.Level();
         level.m.Add(new mission { m = 0, v = 5, t = "Fast" });
+        level.m.Add(new mission { m = 1, n = 3, t = "Coins" });
         GameObject cam = GameScene.Play(level, "PlayGame");
         cam.SendMessage("MissionCompleteTime", time);
         var best = GameScene.Unpack<SaveBestClass>(GameScene.Best);
-        Assert.Equal((stored, done), (best.b, best.lev_progress.Any(p => p.m == 0 && p.n == 1)));
+        Assert.Equal((stored, done, true), (best.b, best.lev_progress.Any(p => p.m == 0 && p.n == 1), best.lev_progress.Any(p => p.m == 1 && p.n == 2)));
         Assert.Equal(done, cam.GetComponent<Game_start>().mission_obj[0].GetComponentsInChildren<Image>(true)[1].enabled);
     }
 

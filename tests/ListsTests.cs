@@ -137,6 +137,9 @@ public class ListsTests
         PlayerLoop.Frames(10);
         Assert.Equal(Enumerable.Range(1, 30).Reverse().Select(i => "lev_" + i), SelectLevel.LevelName);
 
+        File.Delete(Path.Combine(dir, "lev_30"));
+        cells[0].onClick.Invoke();
+        Assert.Equal((null, null), (loaded(), GB.LoadLevel));
         cells[1].onClick.Invoke();
         Assert.Equal("game", loaded());
         Assert.Equal(("community", "lev_29", "big rider"), (GB.Perehod, GB.LevelName, GB.LevUser));
@@ -148,11 +151,13 @@ public class ListsTests
     {
         using var scene = new TestScene();
         var m = Menu(out var loaded);
+        m.Levels.EditorNumberRow = 2;
         string dir = Path.Combine(scene.Data, "levels");
         foreach (string f in new[] { "alpha", "beta", "notes.txt" }) File.WriteAllText(Path.Combine(dir, f), "x");
         File.Copy(Path.Combine(Application.dataPath, "Resources", "Levels", "Loraga.jpg"), Path.Combine(dir, "alpha.jpg"));
         Button[] cells = Open(m, "Editor", "Levels", 3).OrderBy(c => c.GetComponentInChildren<Text>().text).ToArray();
         Assert.Equal("alpha beta track17", string.Join(" ", cells.Select(c => c.GetComponentInChildren<Text>().text)));
+        Assert.Equal(new[] { -200f, -200f, 0f }, cells.Select(c => c.GetComponent<RectTransform>().anchoredPosition.x).OrderBy(x => x));
         PlayerLoop.Frame();
         Assert.Equal(4, cells[0].GetComponentInChildren<RawImage>().material.mainTexture.width);
         Assert.Null(cells[1].GetComponentInChildren<RawImage>().material.mainTexture);

@@ -75,10 +75,13 @@ public class PanelsTests
         Button(cam, "Button_physic");
         var panel = cam.GetComponent<SliderPhysic>();
         Assert.True(panel.SelectPhysic.activeSelf);
+        Material first = Shape(2).GetComponent<Renderer>().material;
         Slide(panel.MASS, 5); Slide(panel.FRICTION, 3); Slide(panel.BOUNCE, 2); Slide(panel.COLLISION, 1);
         Slide(panel.SMOOTH, 4); Slide(panel.ROTATE, 1);
         panel.SHADOW.isOn = false;
         panel.LIGHT.isOn = false;
+        PlayerLoop.Frame();
+        Assert.False(first);
         foreach (RageSpline rs in new[] { Shape(1), Shape(2) })
         {
             Assert.Equal((5, 3, 2, 1, 4, 1, 1, 1), (rs.mass, rs.friction, rs.bounce, rs.coll, rs.VertexDensity, rs.rot, rs.shadow, rs.light));
@@ -194,7 +197,8 @@ public class PanelsTests
         Assert.True(p.SelectTriggerMission.activeSelf);
         Assert.Equal(new[] { "a", "b" }, p.MISSION_sel.options.Select(o => o.text));
         p.MISSION_sel.value = 1;
-        Assert.Equal(1, Shape(8).mission_n);
+        Slide(p.ACTIVATE_mission, 3);
+        Assert.Equal((1, 3), (Shape(8).mission_n, Shape(8).tr_activate));
 
         p = Panel<SliderTrigger>(cam, 42, 10);
         Assert.True(p.SelectTriggerWeather.activeSelf);
@@ -219,6 +223,10 @@ public class PanelsTests
         Assert.Contains(w, Shape(2).SwSpine);
         Panel<SliderTrigger>(cam, 30, 10).INVERT.onClick.Invoke();
         Assert.Equal((1, 2, 1), (w.o1, w.o2, w.tr_invert));
+        Select(cam, 30, 10, 10, 2, 0, -5);
+        Button(cam, "Button_physic");
+        p.Joint.isOn = false;
+        Assert.Equal((0, 0, false, false), (w.o1, w.o2, Shape(1).SwSpine.Contains(w), Shape(2).SwSpine.Contains(w)));
     }
 
     [Fact]
@@ -278,12 +286,12 @@ public class PanelsTests
     {
         using var scene = new TestScene();
         SaveClass level = GameScene.Level();
-        level.m.Add(new mission { v = 75.25f, t = "fast" });
+        level.m.Add(new mission { v = 75.05f, t = "fast" });
         level.m.Add(new mission { m = 1, n = 4, t = "coins" });
         GameObject cam = Editor(level);
         var draw = cam.GetComponent<Draw_my>();
         SS[] rows = draw.parMission.GetComponentsInChildren<SS>();
-        Assert.Equal(new[] { "1", "15", "250", "fast" }, new[] { rows[0].text_obj_mm, rows[0].text_obj_ss, rows[0].text_obj_ms, rows[0].text_mission }.Select(f => f.text));
+        Assert.Equal(new[] { "1", "15", "050", "fast" }, new[] { rows[0].text_obj_mm, rows[0].text_obj_ss, rows[0].text_obj_ms, rows[0].text_mission }.Select(f => f.text));
         Assert.Equal((true, false, "4"), (rows[1].NMission.activeSelf, rows[1].TimeMission.activeSelf, rows[1].text_missionN.text));
         cam.SendMessage("AddMission");
         PlayerLoop.Frame();
