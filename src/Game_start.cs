@@ -390,7 +390,7 @@ public class Game_start : MonoBehaviour
                     int seconds = Mathf.FloorToInt(m.v % 60F);
                     float ms = m.v * 1000;
                     ms %= 1000;
-                    string dd = string.Format("{0:00}:{1:00}:{2:000}", minutes, seconds, ms);
+                    string dd = string.Format("{0:00}:{1:00}:{2:000}", minutes, seconds, Mathf.FloorToInt(ms));
                     Txt[1].gameObject.SetActive(true);
                     Txt[1].text = dd;
                     if (pr == 1) { Txt[0].color = new Color(1.0F, 0.776F, 0.0F); Txt[1].color = new Color(1.0F, 0.776F, 0.0F);
