@@ -1,4 +1,4 @@
-// The level editor's jobs (J23-J26): a new level, drawing, placing lights, texts and switches, selecting
+// The level editor's jobs: a new level, drawing, placing lights, texts and switches, selecting
 // and changing shapes, all through the mouse on the editor camera.
 using System.Linq;
 using UnityEngine;

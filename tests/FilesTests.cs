@@ -1,4 +1,4 @@
-// The level editor's level files (J29-J34): save and load, photo and test play, rename and duplicate,
+// The level editor's level files: save and load, photo and test play, rename and duplicate,
 // delete, upload to the server stand-in, help and exit.
 using System.IO;
 using System.Linq;

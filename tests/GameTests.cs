@@ -1,4 +1,4 @@
-// The game scene's jobs (J14-J22): a level made here is loaded, ridden, fallen, switched, finished,
+// The game scene's jobs: a level made here is loaded, ridden, fallen, switched, finished,
 // paused and left through the real classes on the player loop.
 using System.Collections.Generic;
 using System.IO;
@@ -14,7 +14,7 @@ public class GameTests
     static T Of<T>(int id) where T : Component { return Draw_my.all_object[id].GetComponent<T>(); }
 
     [Fact]
-    public void J14_LoadBuildsShapesLightsTextsSwitchesPlayerAndMissions()
+    public void LoadBuildsShapesLightsTextsSwitchesPlayerAndMissions()
     {
         using var scene = new TestScene();
         SaveClass level = GameScene.Level();
@@ -71,7 +71,7 @@ public class GameTests
     [InlineData(-700, -850, false)]
     [InlineData(-1300, -1400, false)]
     [InlineData(-1700, -1700, false)]
-    public void J15_UpKeyOrButtonStartsTimeAndSpinsTheRearWheelByItsSpeedTier(float spin, float expected, bool onScreen)
+    public void UpKeyOrButtonStartsTimeAndSpinsTheRearWheelByItsSpeedTier(float spin, float expected, bool onScreen)
     {
         using var scene = new TestScene();
         GameScene.Play(GameScene.Level());
@@ -87,7 +87,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J15_BrakeStopsBothWheelsAndHoldsEachAtItsOwnAngle()
+    public void BrakeStopsBothWheelsAndHoldsEachAtItsOwnAngle()
     {
         using var scene = new TestScene();
         GameScene.Play(GameScene.Level());
@@ -102,7 +102,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J15_JumpPushesOnlyWhileAWheelIsGrounded_FromJumpFOrATap()
+    public void JumpPushesOnlyWhileAWheelIsGrounded_FromJumpFOrATap()
     {
         using var scene = new TestScene();
         GameScene.Play(GameScene.Level());
@@ -136,7 +136,7 @@ public class GameTests
     [InlineData("hit_bmx_sound", 0, "hit")]
     [InlineData("hit_wheel_sound", 0, "wheel")]
     [InlineData("blood_sound", 1, null)]
-    public void J15_SoundsPlayOneOfTheirClipsOnlyWhileSoundsAreOn(string message, int off, string clip)
+    public void SoundsPlayOneOfTheirClipsOnlyWhileSoundsAreOn(string message, int off, string clip)
     {
         using var scene = new TestScene();
         GameScene.Play(GameScene.Level());
@@ -158,7 +158,7 @@ public class GameTests
     [InlineData("arm joints lost", true)]
     [InlineData("one arm joint lost", false)]
     [InlineData("leg joints lost", true)]
-    public void J16_FallBreaksTheRiderApartOnce(string cause, bool falls)
+    public void FallBreaksTheRiderApartOnce(string cause, bool falls)
     {
         using var scene = new TestScene();
         GameScene.Play(GameScene.Level());
@@ -200,7 +200,7 @@ public class GameTests
     [InlineData(2000, true)]
     [InlineData(-2000, true)]
     [InlineData(500, false)]
-    public void J16_CuttingCutsALimbWhoseJointForcePassesItsLimit(float force, bool cut)
+    public void CuttingCutsALimbWhoseJointForcePassesItsLimit(float force, bool cut)
     {
         using var scene = new TestScene();
         GameScene.Play(GameScene.Level());
@@ -218,7 +218,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J16_DeadShowMarksDeathAndTheKeysNoLongerRide()
+    public void DeadShowMarksDeathAndTheKeysNoLongerRide()
     {
         using var scene = new TestScene();
         GameObject cam = GameScene.Play(GameScene.Level());
@@ -247,7 +247,7 @@ public class GameTests
     [InlineData("move")]
     [InlineData("spin")]
     [InlineData("stop")]
-    public void J17_PlayerEnteringASwitchActsOnItsTarget(string action)
+    public void PlayerEnteringASwitchActsOnItsTarget(string action)
     {
         using var scene = new TestScene();
         PlaySwitch(new switch_prop { o2 = 2, o = { new objects_trigger { d = action == "hide" ? 2 : action == "show" ? 1 : 0,
@@ -272,7 +272,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J17_ShowLetsATargetHiddenWithItsBodyFallAgain()
+    public void ShowLetsATargetHiddenWithItsBodyFallAgain()
     {
         using var scene = new TestScene();
         SaveClass level = GameScene.Level();
@@ -294,7 +294,7 @@ public class GameTests
     [InlineData(2, "dynamic", 0, true)]
     [InlineData(2, "vehicle", 9, true)]
     [InlineData(2, "Untagged", 0, false)]
-    public void J17_TheSwitchFilterPicksWhatMayFireIt(int act, string tag, int layer, bool fires)
+    public void TheSwitchFilterPicksWhatMayFireIt(int act, string tag, int layer, bool fires)
     {
         using var scene = new TestScene();
         PlaySwitch(new switch_prop { o2 = 2, a = act, o = { new objects_trigger { d = 2 } } });
@@ -303,7 +303,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J17_ASwitchSendsMissionCheckpointWeatherAndCameraOnceUntilContactEnds()
+    public void ASwitchSendsMissionCheckpointWeatherAndCameraOnceUntilContactEnds()
     {
         using var scene = new TestScene();
         SaveClass level = GameScene.Level();
@@ -336,7 +336,7 @@ public class GameTests
     [InlineData("PlayChallenge", "FinishMenuPlayGame", true)]
     [InlineData("community", "FinishMenuCommunity", false)]
     [InlineData("GameEditor", "FinishMenu", false)]
-    public void J18_FinishShowsTheMenuOfTheModeAndStoresTheTime(string mode, string menu, bool stored)
+    public void FinishShowsTheMenuOfTheModeAndStoresTheTime(string mode, string menu, bool stored)
     {
         using var scene = new TestScene();
         Application.productName = TestScene.ProductName();
@@ -359,7 +359,7 @@ public class GameTests
     [InlineData(0f, 5f, 5f, true)]
     [InlineData(10f, 5f, 5f, true)]
     [InlineData(10f, 20f, 10f, false)]
-    public void J18_AFasterTimeReplacesTheBestAndTimeMissionsAtOrUnderTheirValueAreDone(float old, float time, float stored, bool done)
+    public void AFasterTimeReplacesTheBestAndTimeMissionsAtOrUnderTheirValueAreDone(float old, float time, float stored, bool done)
     {
         using var scene = new TestScene();
         Directory.CreateDirectory(Path.GetDirectoryName(GameScene.Best));
@@ -377,7 +377,7 @@ public class GameTests
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
-    public void J18_NextIsHiddenOnTheLastLevelElseItLoadsTheNextOne(bool last)
+    public void NextIsHiddenOnTheLastLevelElseItLoadsTheNextOne(bool last)
     {
         using var scene = new TestScene();
         SelectLevel.LevelName = last ? new List<string> { "First", GameScene.Name } : new List<string> { GameScene.Name, "Loraga" };
@@ -398,7 +398,7 @@ public class GameTests
     [Theory]
     [InlineData("finish")]
     [InlineData("space")]
-    public void J18_J20_WunomolEndsWithTheLogoOrASkipAndReturnsToTheMenu(string how)
+    public void WunomolEndsWithTheLogoOrASkipAndReturnsToTheMenu(string how)
     {
         using var scene = new TestScene();
         GameObject cam = GameScene.Play(GameScene.Level(), "PlayGame");
@@ -415,7 +415,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J19_CountMissionAdvancesToItsCapWithItsPanelAndIsSaved()
+    public void CountMissionAdvancesToItsCapWithItsPanelAndIsSaved()
     {
         using var scene = new TestScene();
         SaveClass level = GameScene.Level();
@@ -436,7 +436,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J19_RestartFastStartsAtTheCheckpointWithTheClockKept_RestartAtTheStart()
+    public void RestartFastStartsAtTheCheckpointWithTheClockKept_RestartAtTheStart()
     {
         using var scene = new TestScene();
         GameObject cam = GameScene.Play(GameScene.Level());
@@ -461,7 +461,7 @@ public class GameTests
     [InlineData("GameEditor", "me", "PauseMenu")]
     [InlineData("community", "other", "PauseCommunityMenu")]
     [InlineData("community", "me", "PauseCommunityMenuLogin")]
-    public void J20_PauseOpensTheMenuOfTheModeAndResumeGoesOn(string mode, string author, string menu)
+    public void PauseOpensTheMenuOfTheModeAndResumeGoesOn(string mode, string author, string menu)
     {
         using var scene = new TestScene();
         GB.Login = "me";
@@ -483,7 +483,7 @@ public class GameTests
     [InlineData("GameEditor", "ExitEditor", "BackGameEditor", "menu")]
     [InlineData("community", "ExitComm", "Backcommunity", "menu")]
     [InlineData("GameEditor", "Edit", "GameEditor", "editor")]
-    public void J20_ExitsSaveTheZoomShowTheAdAndLeaveByTheirMode(string mode, string button, string back, string to)
+    public void ExitsSaveTheZoomShowTheAdAndLeaveByTheirMode(string mode, string button, string back, string to)
     {
         using var scene = new TestScene();
         Application.productName = TestScene.ProductName();
@@ -505,7 +505,7 @@ public class GameTests
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
-    public void J21_CameraFollowsTheRiderWithinItsLimitsUntilFollowIsOff(bool invert)
+    public void CameraFollowsTheRiderWithinItsLimitsUntilFollowIsOff(bool invert)
     {
         using var scene = new TestScene();
         GameScene.Play(GameScene.Level());
@@ -531,7 +531,7 @@ public class GameTests
     [Theory]
     [InlineData("me", "Backcommunity")]
     [InlineData("other", "community")]
-    public void J22_TheAuthorRemovesTheLevelFromTheCommunity(string author, string after)
+    public void TheAuthorRemovesTheLevelFromTheCommunity(string author, string after)
     {
         using var scene = new TestScene();
         using var server = new TestServer();

@@ -1,4 +1,4 @@
-// Level list jobs J10–J13: story, challenge, community and editor lists on the menu's UI object as
+// Level list jobs: story, challenge, community and editor lists on the menu's UI object as
 // MenuScene builds it, with the Resources levels and prefabs, best files on disk and the server stand-in.
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Menu scene jobs J3–J9: navigation, options, popups, the on-screen keyboard and accounts, through the
+// Menu scene jobs: navigation, options, popups, the on-screen keyboard and accounts, through the
 // menu's UI object as MenuScene builds it, on the player loop (and the server stand-in for accounts).
 using System.IO;
 using UnityEngine;

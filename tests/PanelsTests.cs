@@ -1,4 +1,4 @@
-// The level editor's panels (J27) and missions (J28), on shapes selected in the editor scene.
+// The level editor's panels and missions, on shapes selected in the editor scene.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// The small parts (J35), the rig tools run from the inspector (J36) and the Game helpers (J37).
+// The small parts, the rig tools run from the inspector and the Game helpers.
 using System.IO;
 using System.Linq;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// J1 launch and J2 first run and settings, through StartScene and StartGame on the player loop.
+// The launch and the first run and settings, through StartScene and StartGame on the player loop.
 using System.IO;
 using System.Text;
 using UnityEngine;
