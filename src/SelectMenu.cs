@@ -67,7 +67,7 @@ public class SelectMenu : MonoBehaviour
     int select_main_menu = 0;
     int select_mode_menu = 0;
     int select_options = 0;
-    string level_patch;
+    string level_path;
     private Dictionary<string, GameObject> bObj = new Dictionary<string, GameObject>();
     private Dictionary<string, Button> b = new Dictionary<string, Button>();
     private float Fade_a_in;
@@ -143,15 +143,15 @@ public class SelectMenu : MonoBehaviour
             GB.LevelName = lName;
             string levelname = Regex.Replace(levName, "_", " ");
             StoryLevelName.text = levelname;
-            Texture2D sprite = Resources.Load<Texture2D>("Levels/" + levName);
-            Sprite sss = Sprite.Create(sprite, new Rect(0, 0, sprite.width, sprite.height), new Vector2(0.5f, 0.5f));
-            StoryLevelImage.sprite = sss;
-            level_patch = "Levels/" + levName;
+            Texture2D texture = Resources.Load<Texture2D>("Levels/" + levName);
+            Sprite preview = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+            StoryLevelImage.sprite = preview;
+            level_path = "Levels/" + levName;
             if (GB.LevelName == "Homalie")
             {
-                level_patch = "Levels_m/" + levName;
+                level_path = "Levels_m/" + levName;
             }
-            byte[] buffer = Resources.Load<TextAsset>(level_patch).bytes;
+            byte[] buffer = Resources.Load<TextAsset>(level_path).bytes;
             byte[] decomp = LZMAtools.DecompressLZMAByteArrayToByteArray(buffer);
             jsonload = Encoding.UTF8.GetString(decomp);
             SaveClass loadedData = new SaveClass();
@@ -814,7 +814,6 @@ public class SelectMenu : MonoBehaviour
         }
         AudioSource[] sound = GameObject.Find("GameMusic").GetComponents<AudioSource>();
         sound[1].Stop();
-        RectTransform Canvasw = MainMenu.GetComponent<RectTransform>();
         b["Exit"].gameObject.SetActive(false);
     }
 
