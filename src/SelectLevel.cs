@@ -90,7 +90,7 @@ public class SelectLevel : MonoBehaviour
         d_levels.lev.Clear();
         
         GameObject loadingPrefab = (GameObject)Resources.Load("Sprites/CanvasLoading", typeof(GameObject));
-        GameObject loading_obj = (GameObject)Instantiate(loadingPrefab, loadingPrefab.transform.position, loadingPrefab.transform.rotation);
+        Instantiate(loadingPrefab, loadingPrefab.transform.position, loadingPrefab.transform.rotation);
     }
    
     [Header("Story")]
@@ -106,7 +106,7 @@ public class SelectLevel : MonoBehaviour
         GB.LevelName = levName;
         d_levels.lev.Clear();
         GameObject loadingPrefab = (GameObject)Resources.Load("Sprites/CanvasLoading", typeof(GameObject));
-        GameObject loading_obj = (GameObject)Instantiate(loadingPrefab, loadingPrefab.transform.position, loadingPrefab.transform.rotation);
+        Instantiate(loadingPrefab, loadingPrefab.transform.position, loadingPrefab.transform.rotation);
     }
   
     /// <summary>
@@ -119,8 +119,8 @@ public class SelectLevel : MonoBehaviour
         {
             // LevelUser is indexed by the button's own cell index, so the author shown for the
             // loaded level matches the clicked cell.
-            String pai = System.Text.RegularExpressions.Regex.Replace(LevelUser[nn], "_", " ");
-            GB.LevUser= pai;
+            String author = System.Text.RegularExpressions.Regex.Replace(LevelUser[nn], "_", " ");
+            GB.LevUser= author;
             GB.LevelName = levName;
             StartCoroutine(loadLevelURL("http://levels.example/dr2/lev/" + levName));
         }
@@ -130,7 +130,7 @@ public class SelectLevel : MonoBehaviour
             GB.LevelName = levName;
             d_levels.lev.Clear();
             GameObject loadingPrefab = (GameObject)Resources.Load("Sprites/CanvasLoading", typeof(GameObject));
-            GameObject loading_obj = (GameObject)Instantiate(loadingPrefab, loadingPrefab.transform.position, loadingPrefab.transform.rotation);
+            Instantiate(loadingPrefab, loadingPrefab.transform.position, loadingPrefab.transform.rotation);
         }
     }
 
@@ -208,8 +208,8 @@ public class SelectLevel : MonoBehaviour
 
         WWW www = new WWW(url);
         yield return www;
-        ((RawImage)obj).material = new Material(((RawImage)obj).material);
-        ((RawImage)obj).material.mainTexture = www.texture;
+        obj.material = new Material(obj.material);
+        obj.material.mainTexture = www.texture;
     }
     /// <summary>
     /// Creates the button for LevelName[count] and advances the layout: the position, the row
@@ -244,10 +244,10 @@ public class SelectLevel : MonoBehaviour
         rr.anchoredPosition3D = new Vector3(Pos.x + WeightHeight.x, Pos.y + WeightHeight.y, 0);
         Levels[count].transform.localScale = new Vector3(1, 1, 1);
 
-        Text[] Lev;
-        Lev = Levels[count].transform.GetComponentsInChildren<Text>();
+        Text[] labels;
+        labels = Levels[count].transform.GetComponentsInChildren<Text>();
         string result = Regex.Replace(LevelName[count], "_", " ");
-        Lev[0].text = result;
+        labels[0].text = result;
 
         // Copies of the name and index are captured, because the lambda would otherwise read the
         // count field at click time, after it has moved on.
@@ -259,17 +259,17 @@ public class SelectLevel : MonoBehaviour
         btn.onClick.AddListener(() => GoLevel(name_old,sav_count));
       
 
-        RawImage[] names = Levels[count].transform.GetComponentsInChildren<RawImage>();
+        RawImage[] images = Levels[count].transform.GetComponentsInChildren<RawImage>();
 
         // Story and challenge cells take their thumbnail from a Resources texture named after the
         // level, and their label is moved down by 14.
         if (GB.LevelMenu == "playgame"|(GB.LevelMenu == "challenge"))
         {
-                Lev[0].gameObject.transform.localPosition = new Vector3(Lev[0].gameObject.transform.localPosition.x, Lev[0].gameObject.transform.localPosition.y - 14, Lev[0].gameObject.transform.localPosition.z);
+                labels[0].gameObject.transform.localPosition = new Vector3(labels[0].gameObject.transform.localPosition.x, labels[0].gameObject.transform.localPosition.y - 14, labels[0].gameObject.transform.localPosition.z);
 
                 Texture2D SavTex = Resources.Load<Texture2D>("Levels/" + LevelName[count]);
                 
-                names[0].texture = SavTex;
+                images[0].texture = SavTex;
 
 
 
@@ -295,12 +295,12 @@ public class SelectLevel : MonoBehaviour
         if (GB.LevelMenu == "leveleditor")
         {
 
-            Lev[0].gameObject.transform.localPosition = new Vector3(Lev[0].gameObject.transform.localPosition.x, Lev[0].gameObject.transform.localPosition.y - 14, Lev[0].gameObject.transform.localPosition.z);
+            labels[0].gameObject.transform.localPosition = new Vector3(labels[0].gameObject.transform.localPosition.x, labels[0].gameObject.transform.localPosition.y - 14, labels[0].gameObject.transform.localPosition.z);
             // Editor thumbnails are the level name plus .jpg in the same folder and load only if
             // that file exists.
             if (System.IO.File.Exists(Application.persistentDataPath + "/levels/" + LevelName[count] + ".jpg") == true)
             {
-                StartCoroutine(loadImage(names[0], "file://" + Application.persistentDataPath + "/levels/" + LevelName[count] + ".jpg"));
+                StartCoroutine(loadImage(images[0], "file://" + Application.persistentDataPath + "/levels/" + LevelName[count] + ".jpg"));
             }
         }
 
@@ -308,9 +308,9 @@ public class SelectLevel : MonoBehaviour
         {
             // Community cells have a second Text that shows the author, with underscores turned
             // into spaces.
-            String pai = System.Text.RegularExpressions.Regex.Replace(LevelUser[count], "_", " ");
-            Lev[1].text = pai;
-            StartCoroutine(loadImageURL(names[0], "http://levels.example/dr2/lev_im/" + LevelName[count] + ".jpg"));
+            String author = System.Text.RegularExpressions.Regex.Replace(LevelUser[count], "_", " ");
+            labels[1].text = author;
+            StartCoroutine(loadImageURL(images[0], "http://levels.example/dr2/lev_im/" + LevelName[count] + ".jpg"));
         }
         count_r++;
         // The cell's index goes into the current row's list, which the scale methods use to map a
@@ -513,8 +513,8 @@ public class SelectLevel : MonoBehaviour
     void scale_norm()
     {
         // Maps the grid selection to a cell: with NumberRow 3, row 1 column 2 gives index 5.
-        int trtr = d_levels.lev[select_lev_y].n[select_lev_x];
-        Levels[trtr].gameObject.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+        int cell = d_levels.lev[select_lev_y].n[select_lev_x];
+        Levels[cell].gameObject.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
         
         
     }
@@ -525,17 +525,17 @@ public class SelectLevel : MonoBehaviour
         if ((SelectMenu.showMenu != "playgame") & (SelectMenu.showMenu != "challenge"))
         {
 
-            int trtr = d_levels.lev[select_lev_y].n[select_lev_x];
+            int cell = d_levels.lev[select_lev_y].n[select_lev_x];
            
-            Levels[trtr].gameObject.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
+            Levels[cell].gameObject.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
         }
     }
     void scale_icon()
     {
 
-        int trtr = d_levels.lev[select_lev_y].n[select_lev_x];
-        Levels[trtr].gameObject.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
-        Levels[trtr].SendMessage("Shake");
+        int cell = d_levels.lev[select_lev_y].n[select_lev_x];
+        Levels[cell].gameObject.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
+        Levels[cell].SendMessage("Shake");
     }
   
     void Update()
