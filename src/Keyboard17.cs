@@ -52,12 +52,12 @@ public class Keyboard17 : MonoBehaviour {
     }
    bool GetLevels()
 	{
-        bool test = false;
+        bool found = false;
         // имя уровня так, как оно сохраняется в файле
         string nDisplay = Regex.Replace(active_field.text, " ", "_");
         // список файлов 
-        string[] fileName = Directory.GetFiles(Application.persistentDataPath+"/levels");
-        foreach (string s in fileName)
+        string[] files = Directory.GetFiles(Application.persistentDataPath+"/levels");
+        foreach (string s in files)
         {
             // формируем имя файла
             string fileN = Path.GetFileName(s);
@@ -67,11 +67,11 @@ public class Keyboard17 : MonoBehaviour {
                 if (nDisplay == Path.GetFileName(s))
                 {
                     print("sovpalo");
-                    test = true;
+                    found = true;
                 }
             }
         }
-    	return test;
+    	return found;
     }
 	
 	// кнопка OK
@@ -165,8 +165,8 @@ public class Keyboard17 : MonoBehaviour {
         yield return www;
         if (www.error == null)
         {
-            int m_v = int.Parse(www.text);
-            if (m_v<=16){
+            int version = int.Parse(www.text);
+            if (version<=16){
                 string nLogin = Regex.Replace(GB.Login, " ", "_");
                 string nPass = Regex.Replace(GB.password, " ", "_");
                 StartCoroutine (name_log ("http://game-server.example/dr2/login.php?n="+nLogin+"&p="+nPass));
@@ -200,13 +200,13 @@ public class Keyboard17 : MonoBehaviour {
                 if (field[1].text.Length > 4 && field[1].text.Contains("@")){
                  if (field[2].text == field[3].text && field[2].text.Length > 4 && field[3].text.Length > 4){
                      Toggle TogleAds = KeyboardGroup.GetComponentInChildren<Toggle>();
-                     int mgn=0;
+                     int adsOn=0;
                      if (TogleAds.isOn){
-                         mgn=1;
+                         adsOn=1;
                      }
                     string nLogin = Regex.Replace(field[0].text, " ", "_");
                     string nPass = Regex.Replace(field[2].text, " ", "_");
-                    StartCoroutine(name_reg("http://game-server.example/dr2/nick_r.php?n="+nLogin+"&m="+field[1].text+"&p="+nPass+"&t="+mgn));
+                    StartCoroutine(name_reg("http://game-server.example/dr2/nick_r.php?n="+nLogin+"&m="+field[1].text+"&p="+nPass+"&t="+adsOn));
                     
                
                  }else{
@@ -224,7 +224,6 @@ public class Keyboard17 : MonoBehaviour {
         // получение имени уровня создание
          if (GB.keyboard_tip == "create level"){
             if (field[0].text.Length > 2){
-                string oldName = GB.LevelName;
 			    string nDisplay = Regex.Replace(active_field.text, " ", "_");
                 GB.LevelName = nDisplay; // сохраняем имя уровня
                 KeyboardGroup.SetActive(false); // и удаляем клавиатуру
@@ -252,16 +251,16 @@ public class Keyboard17 : MonoBehaviour {
                 SendMessage("show_popup", new object[] { "You have not changed the name of the level", string.Empty,"okay",string.Empty });  
                 KeyboardGroup.SetActive(false);// и удаляем клавиатуру
             }
-            bool test = GetLevels();
+            bool exists = GetLevels();
             // если переименование не в тот же файл
-            print("rename ok" + GB.LevelName + " ff" + test);
-            if (test == true && nDisplay!=GB.LevelName){
+            print("rename ok" + GB.LevelName + " ff" + exists);
+            if (exists == true && nDisplay!=GB.LevelName){
                 SendMessage("show_popup", new object[] { "Are you sure want to overwrite level with the same name?", "no",string.Empty,"yes" });
                 KeyboardGroup.SetActive(false);// и удаляем клавиатуру
             }
-            if (test == false && nDisplay != GB.LevelName)
+            if (exists == false && nDisplay != GB.LevelName)
             {
-                print("rename" + test);
+                print("rename" + exists);
                 // читаем файлы
                 string sourcePath = Application.persistentDataPath + "/levels/" + GB.LevelName; // файл для переименования
                 string sourceImagePath = Application.persistentDataPath + "/levels/" + GB.LevelName + ".jpg"; // скриншот для переименования
@@ -286,12 +285,12 @@ public class Keyboard17 : MonoBehaviour {
                 SendMessage("show_popup", new object[] { "You have not changed the name of the level", string.Empty,"okay",string.Empty });  
                 KeyboardGroup.SetActive(false);// и удаляем клавиатуру
             }
-            bool test = GetLevels();
-            if (test == true && nDisplay != GB.LevelName){
+            bool exists = GetLevels();
+            if (exists == true && nDisplay != GB.LevelName){
                 SendMessage("show_popup", new object[] { "Are you sure want to overwrite level with the same name?", "no",string.Empty,"yes" });
                 KeyboardGroup.SetActive(false);// и удаляем клавиатуру
             }
-            if (test == false) {
+            if (exists == false) {
                 print("duplicate");
                 // читаем файлы
                 string sourcePath = Application.persistentDataPath + "/levels/" + GB.LevelName; // файл для копирования
@@ -353,12 +352,12 @@ public class Keyboard17 : MonoBehaviour {
         rect.anchoredPosition3D = new Vector3(Pos.x + WeightHeight.x, Pos.y + WeightHeight.y, 0);// позиция кнопок
         Buttons[count].transform.localScale = new Vector3(1, 1, 1);
         // назначаем буквы кнопкам
-        Text[] LevelText = Buttons[count].transform.GetComponentsInChildren<Text>();
-        LevelText[0].text = ButtonsName[count];// букву заносим в текст кнопки
-        Buttons[count].name = LevelText[0].text; // и в имя кнопки
+        Text[] keyTexts = Buttons[count].transform.GetComponentsInChildren<Text>();
+        keyTexts[0].text = ButtonsName[count];// букву заносим в текст кнопки
+        Buttons[count].name = keyTexts[0].text; // и в имя кнопки
         // события добавление буквы в поле ввода
         Button GoButton = Buttons[count].GetComponent<Button>();
-        GoButton.onClick.AddListener(()=>{EnterText(LevelText[0].text);});
+        GoButton.onClick.AddListener(()=>{EnterText(keyTexts[0].text);});
         // позиции кнопок
         Pos.x += WeightHeight.x;
         if (count == 9)
@@ -387,9 +386,9 @@ public class Keyboard17 : MonoBehaviour {
         rect.anchoredPosition3D = new Vector3(Pos.x + WeightHeight.x, Pos.y + WeightHeight.y, 0);// позиция кнопок
         Buttons[count].transform.localScale = new Vector3(1, 1, 1);
         // назначаем буквы кнопкам
-        Text[] LevelText = Buttons[count].transform.GetComponentsInChildren<Text>();
-        LevelText[0].text = ButtonsName[count];// букву заносим в текст кнопки
-        Buttons[count].name = LevelText[0].text;// и в имя кнопки
+        Text[] keyTexts = Buttons[count].transform.GetComponentsInChildren<Text>();
+        keyTexts[0].text = ButtonsName[count];// букву заносим в текст кнопки
+        Buttons[count].name = keyTexts[0].text;// и в имя кнопки
         // события добавление буквы в поле ввода
         Button GoButton = Buttons[count].GetComponent<Button>();
         // позиции кнопок в зависимости от номера
@@ -421,9 +420,9 @@ public class Keyboard17 : MonoBehaviour {
         rect.anchoredPosition3D = new Vector3(Pos.x + WeightHeight.x, Pos.y + WeightHeight.y, 0);// позиция кнопок
         Buttons[count].transform.localScale = new Vector3(1, 1, 1);
         // назначаем буквы кнопкам
-        Text[] LevelText = Buttons[count].transform.GetComponentsInChildren<Text>();
-        LevelText[0].text = ButtonsName[count];// букву заносим в текст кнопки
-        Buttons[count].name = LevelText[0].text;// и в имя кнопки
+        Text[] keyTexts = Buttons[count].transform.GetComponentsInChildren<Text>();
+        keyTexts[0].text = ButtonsName[count];// букву заносим в текст кнопки
+        Buttons[count].name = keyTexts[0].text;// и в имя кнопки
         // события на кнопки клавиатуры
         Button GoButton = Buttons[count].GetComponent<Button>();
         // позиции кнопок в зависимости от номера
@@ -441,7 +440,7 @@ public class Keyboard17 : MonoBehaviour {
          if (count == 40){
             Pos.x = PosStart.x + 743f;
             rect.anchoredPosition3D = new Vector3(Pos.x,rect.anchoredPosition3D.y,0);
-            GoButton.onClick.AddListener(()=>{EnterText(LevelText[0].text);});
+            GoButton.onClick.AddListener(()=>{EnterText(keyTexts[0].text);});
         }
         count += 1;
     }
@@ -456,12 +455,12 @@ public class Keyboard17 : MonoBehaviour {
         rect.anchoredPosition3D = new Vector3(Pos.x + WeightHeight.x, Pos.y + WeightHeight.y, 0);// позиция кнопок
         Buttons[count].transform.localScale = new Vector3(1, 1, 1);
         // назначаем буквы кнопкам
-        Text[] LevelText = Buttons[count].transform.GetComponentsInChildren<Text>();
-        LevelText[0].text = ButtonsName[count];// букву заносим в текст кнопки
-        Buttons[count].name = LevelText[0].text;// и в имя кнопки
+        Text[] keyTexts = Buttons[count].transform.GetComponentsInChildren<Text>();
+        keyTexts[0].text = ButtonsName[count];// букву заносим в текст кнопки
+        Buttons[count].name = keyTexts[0].text;// и в имя кнопки
         // события на кнопки клавиатуры
         Button GoButton = Buttons[count].GetComponent<Button>();
-        GoButton.onClick.AddListener(()=>{EnterText(LevelText[0].text);});
+        GoButton.onClick.AddListener(()=>{EnterText(keyTexts[0].text);});
         // позиции кнопок в зависимости от номера
         Pos.x = PosStart.x + 9;
         if (count==41){
