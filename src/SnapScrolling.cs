@@ -56,10 +56,10 @@ public class SnapScrolling : MonoBehaviour
 		instPans = new GameObject[panCount];
 		pansPos = new Vector2[panCount];
 		pansScale = new Vector2[panCount];
-		// op counts open levels: the first level always adds one, and each level whose b is above
-		// zero adds one more. Example: if the first has b 5 and the second b 0, op is 2, so the
-		// second stays open and later levels with b 0 get locked.
-		int op = 0;
+		// openCount counts open levels: the first level always adds one, and each level whose b is
+		// above zero adds one more. Example: if the first has b 5 and the second b 0, openCount is 2,
+		// so the second stays open and later levels with b 0 get locked.
+		int openCount = 0;
 		for (int i = 0; i < panCount; i++)
 		{
 			instPans[i] = Instantiate(panPrefab, transform, false);
@@ -81,29 +81,29 @@ public class SnapScrolling : MonoBehaviour
 			pictTrack[0].texture = new_photo;
 			
 			if (System.IO.File.Exists (Application.persistentDataPath + "/best/" +  level_list [i])) {
-				byte [] ss = System.IO.File.ReadAllBytes (Application.persistentDataPath + "/best/" + level_list [i]);
-				byte[] jz = LZMAtools.DecompressLZMAByteArrayToByteArray (ss);
-				string re = System.Text.Encoding.UTF8.GetString (jz);
-				SaveBestClass SS = new SaveBestClass ();
-				JsonUtility.FromJsonOverwrite (re, SS);
+				byte [] compressed = System.IO.File.ReadAllBytes (Application.persistentDataPath + "/best/" + level_list [i]);
+				byte[] decompressed = LZMAtools.DecompressLZMAByteArrayToByteArray (compressed);
+				string json = System.Text.Encoding.UTF8.GetString (decompressed);
+				SaveBestClass best = new SaveBestClass ();
+				JsonUtility.FromJsonOverwrite (json, best);
 				if (i == 0) {
-					op++;
+					openCount++;
 				}
-				if (SS.b > 0 ) {
-					op++;
+				if (best.b > 0 ) {
+					openCount++;
 				}
 			}
 			else {
 				// A missing best-result file is written with default values, so the second loop
 				// finds a file for every level.
-				SaveBestClass SS = new SaveBestClass ();
-				string json_best = JsonUtility.ToJson (SS);
+				SaveBestClass best = new SaveBestClass ();
+				string json_best = JsonUtility.ToJson (best);
 				byte[] bytes_best = System.Text.Encoding.UTF8.GetBytes (json_best);
 				byte[] bytes_jz_best = LZMAtools.CompressByteArrayToLZMAByteArray (bytes_best);
 
 			System.IO.File.WriteAllBytes (Application.persistentDataPath + "/best/" + level_list [i],  bytes_jz_best);
 				if (i == 0) {
-					op++;
+					openCount++;
 				}
 			}
 			if (i != 0)
@@ -115,17 +115,17 @@ public class SnapScrolling : MonoBehaviour
 				pansPos[i] = -instPans[i].transform.localPosition;
 			}
 		}
-		print ("open_level " + op);
+		print ("open_level " + openCount);
 		for (int z = 0; z < panCount; z++) {
 			if (System.IO.File.Exists (Application.persistentDataPath + "/best/" +  level_list [z])) {
-				byte [] ss = System.IO.File.ReadAllBytes (Application.persistentDataPath + "/best/" + level_list [z]);
-				byte[] jz = LZMAtools.DecompressLZMAByteArrayToByteArray (ss);
-				string re = System.Text.Encoding.UTF8.GetString (jz);
-				SaveBestClass SS = new SaveBestClass ();
-				JsonUtility.FromJsonOverwrite (re, SS);
+				byte [] compressed = System.IO.File.ReadAllBytes (Application.persistentDataPath + "/best/" + level_list [z]);
+				byte[] decompressed = LZMAtools.DecompressLZMAByteArrayToByteArray (compressed);
+				string json = System.Text.Encoding.UTF8.GetString (decompressed);
+				SaveBestClass best = new SaveBestClass ();
+				JsonUtility.FromJsonOverwrite (json, best);
 				// Image index 1 under a panel is the lock mark, and GoLevel refuses a level while
 				// its mark is active.
-				if (SS.b == 0 & z > op-1) {
+				if (best.b == 0 & z > openCount-1) {
 					Image[] pictTrack2 = instPans [z].transform.GetComponentsInChildren<Image> (true);
 					pictTrack2 [1].gameObject.SetActive (true);
 				}
@@ -148,11 +148,11 @@ public class SnapScrolling : MonoBehaviour
 	{
         if(GB.LevelMenu != "playgame" & GB.LevelMenu != "challenge") { return; }
 		
-		byte [] ss = System.IO.File.ReadAllBytes (Application.persistentDataPath + "/best/" + levName);
-		byte[] jz = LZMAtools.DecompressLZMAByteArrayToByteArray(ss);
-		string re = System.Text.Encoding.UTF8.GetString(jz);
-		SaveBestClass SS = new SaveBestClass ();
-		JsonUtility.FromJsonOverwrite (re, SS);
+		byte [] compressed = System.IO.File.ReadAllBytes (Application.persistentDataPath + "/best/" + levName);
+		byte[] decompressed = LZMAtools.DecompressLZMAByteArrayToByteArray(compressed);
+		string json = System.Text.Encoding.UTF8.GetString(decompressed);
+		SaveBestClass best = new SaveBestClass ();
+		JsonUtility.FromJsonOverwrite (json, best);
 		Image[] pictTrack2 = instPans[nn].transform.GetComponentsInChildren<Image>(true);
 		
 		if (!pictTrack2[1].gameObject.activeSelf) {
