@@ -149,12 +149,12 @@ public class SS : MonoBehaviour
 			// Pads to three digits: "5" becomes "05" and then, still under 10, "005", while "42"
 			// becomes "042".
 			if (int.Parse (text_obj_mm.text) < 100) {
-				int rr = int.Parse (text_obj_mm.text);
-				text_obj_mm.text = "0" + rr;
+				int minutes = int.Parse (text_obj_mm.text);
+				text_obj_mm.text = "0" + minutes;
 			}
 			if (int.Parse (text_obj_mm.text) < 10) {
-				int rr = int.Parse (text_obj_mm.text);
-				text_obj_mm.text = "00" + rr;
+				int minutes = int.Parse (text_obj_mm.text);
+				text_obj_mm.text = "00" + minutes;
 			}
 			Send_time ();
 			Debug.Log("Text has been entered");
@@ -172,8 +172,8 @@ public class SS : MonoBehaviour
 			
 			// Pads seconds to two digits, so "7" becomes "07".
 			if (int.Parse (text_obj_ss.text) < 10) {
-				int rr = int.Parse (text_obj_ss.text);
-				text_obj_ss.text = "0" + rr;
+				int seconds = int.Parse (text_obj_ss.text);
+				text_obj_ss.text = "0" + seconds;
 			}
 			Send_time ();
 			Debug.Log("Text has been entered");
@@ -192,12 +192,12 @@ public class SS : MonoBehaviour
 			// The padding matters here because Send_time reads these digits after "0.": "5" padded
 			// to "005" means 0.005 seconds, not 0.5.
 			if (int.Parse (text_obj_ms.text) < 100) {
-				int rr = int.Parse (text_obj_ms.text);
-				text_obj_ms.text = "0" + rr;
+				int thousandths = int.Parse (text_obj_ms.text);
+				text_obj_ms.text = "0" + thousandths;
 			}
 			if (int.Parse (text_obj_ms.text) < 10) {
-				int rr = int.Parse (text_obj_ms.text);
-				text_obj_ms.text = "00" + rr;
+				int thousandths = int.Parse (text_obj_ms.text);
+				text_obj_ms.text = "00" + thousandths;
 			}
 			Send_time ();
 			Debug.Log("Text has been entered");
@@ -232,8 +232,8 @@ public class SS : MonoBehaviour
 			GB.index_m = transform.GetSiblingIndex();
 			print (input.text);
 			// The count is sent as an integer after the row index has been set.
-			int rr = int.Parse (input.text);
-			Camera.main.SendMessage ("set_mission_N", rr);
+			int count = int.Parse (input.text);
+			Camera.main.SendMessage ("set_mission_N", count);
 
 			Debug.Log("Text has been entered");
 		}
