@@ -20,7 +20,7 @@ public class StartGame : MonoBehaviour
 	void Awake () 
 	{
 		Application.targetFrameRate = 60;
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 	
     void InitBanner ()
@@ -56,9 +56,8 @@ public class StartGame : MonoBehaviour
         {
             string json_sett = JsonUtility.ToJson(SettingsJSON);
             File.WriteAllText(Application.persistentDataPath + "/settings", json_sett);
-            byte[] data_hero = Resources.Load<TextAsset>("track17").bytes;
-            string path_save_file = Application.persistentDataPath + "/levels/track17";
-            File.WriteAllBytes(Application.persistentDataPath + "/levels/track17", data_hero);
+            byte[] track_data = Resources.Load<TextAsset>("track17").bytes;
+            File.WriteAllBytes(Application.persistentDataPath + "/levels/track17", track_data);
             Texture2D photo_track = Resources.Load<Texture2D>("track17");
             File.WriteAllBytes(Application.persistentDataPath + "/levels/track17.jpg", photo_track.EncodeToJPG());
 
@@ -97,9 +96,8 @@ public class StartGame : MonoBehaviour
                 SettingsJSON.r = 1;
                 string json_sett = JsonUtility.ToJson(SettingsJSON);
                 File.WriteAllText(Application.persistentDataPath + "/settings", json_sett);
-                byte[] data_hero = Resources.Load<TextAsset>("track17").bytes;
-                string path_save_file = Application.persistentDataPath + "/levels/track17";
-                File.WriteAllBytes(Application.persistentDataPath + "/levels/track17", data_hero);
+                byte[] track_data = Resources.Load<TextAsset>("track17").bytes;
+                File.WriteAllBytes(Application.persistentDataPath + "/levels/track17", track_data);
                 Texture2D photo_track = Resources.Load<Texture2D>("track17");
                 File.WriteAllBytes(Application.persistentDataPath + "/levels/track17.jpg", photo_track.EncodeToJPG());
             }
