@@ -82,32 +82,32 @@ public class ViewSkeleton : MonoBehaviour
                 // sorting order is copied onto the node on the player layer. l_leg_t is skipped.
                 // GameObject.Find returns null when no active object has that name, so a missing
                 // partner throws here.
-                string nam1 = "p_" + nam;
+                string partnerName = "p_" + nam;
                 if (nam == "hel_a")
                 {
-                    nam1 = "p_Head";
+                    partnerName = "p_Head";
                 }
                 if (nam == "hel_b")
                 {
-                    nam1 = "p_Tors_a";
+                    partnerName = "p_Tors_a";
                 }
                 if (nam == "hel_c")
                 {
-                    nam1 = "p_Tors_b";
+                    partnerName = "p_Tors_b";
                 }
                 if (nam == "rubaha")
                 {
-                    nam1 = "p_cl_d";
+                    partnerName = "p_cl_d";
                 }
                 if (nam == "volos")
                 {
-                    nam1 = "p_hair_b";
+                    partnerName = "p_hair_b";
                 }
-                print("NAME1  " + node.name + "NAME1  new " + nam1);
+                print("NAME1  " + node.name + "NAME1  new " + partnerName);
                 if (nam != "l_leg_t")
                 {
 
-                    Renderer ren = GameObject.Find(nam1).GetComponent<Renderer>();
+                    Renderer ren = GameObject.Find(partnerName).GetComponent<Renderer>();
                     node.GetComponent<Renderer>().sortingLayerName = "player";
                     node.GetComponent<Renderer>().sortingOrder = ren.sortingOrder;
 
@@ -126,21 +126,21 @@ public class ViewSkeleton : MonoBehaviour
 
 
 
-                string nam1 = "p_" + node.name.Replace("_par", string.Empty);
+                string partnerName = "p_" + node.name.Replace("_par", string.Empty);
                 if (node.name == "l_Tors_b_par")
                 {
-                    nam1 = "p_Tors_b";
+                    partnerName = "p_Tors_b";
                 }
                 if(node.name == "hair_par")
                 {
-                  nam1 = "p_Head";
+                  partnerName = "p_Head";
                 }
-                print(nam1);
-                Rigidbody2D body1 = GameObject.Find(nam1).GetComponent<Rigidbody2D>();
+                print(partnerName);
+                Rigidbody2D partnerBody = GameObject.Find(partnerName).GetComponent<Rigidbody2D>();
 
 
                 FixedJoint2D joint = node.gameObject.AddComponent<FixedJoint2D>();
-                joint.connectedBody = body1;
+                joint.connectedBody = partnerBody;
                 Rigidbody2D body = node.gameObject.GetComponent<Rigidbody2D>();
                 
                 body.interpolation = RigidbodyInterpolation2D.Interpolate;
