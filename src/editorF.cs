@@ -6,18 +6,18 @@ using System.Collections.Generic;
 
 public class editorF
 {
-	static int oo;
+	static int linkedIndex;
 
 	public static void testObject(GameObject newGameObject){
 		
 		Debug.Log("TEST "+newGameObject.name);
 	}
 
-	public static void CreateLight(float xx,float yy,float r,Color col,int w,int h,int tip,float intensity,int zamok,Transform par,bool editor,int gr){
+	public static void CreateLight(float x,float y,float r,Color col,int w,int h,int tip,float intensity,int zamok,Transform par,bool editor,int gr){
 
-		GameObject sp =(GameObject) Resources.Load("Sprites/s", typeof(GameObject));
+		GameObject prefab =(GameObject) Resources.Load("Sprites/s", typeof(GameObject));
 
-		var light = GameObject.Instantiate(sp, new Vector3(xx,yy,0) , Quaternion.AngleAxis(r, Vector3.forward)) as GameObject;
+		var light = GameObject.Instantiate(prefab, new Vector3(x,y,0) , Quaternion.AngleAxis(r, Vector3.forward)) as GameObject;
 		var sf = light.GetComponent<SFLight>();
 
 		sf.color = col;
@@ -27,7 +27,7 @@ public class editorF
 		light.name = "s";
 		GB.Rage=light.GetComponent<RageSpline>();
 
-		GB.Rage.transform.localPosition = new Vector3 (xx,yy, 0);
+		GB.Rage.transform.localPosition = new Vector3 (x,y, 0);
 		GB.Rage.mass=0;
 		GB.Rage.friction=0;
 		GB.Rage.bounce=0;
@@ -69,9 +69,9 @@ public class editorF
 	public static void CreateText(Vector3 pos,float r,Color col,string loadtext,int i,int l,int zamok
 		,Transform par,int a,int s,bool editor,int gr){
 
-		GameObject sp =(GameObject) Resources.Load("Sprites/t", typeof(GameObject));
+		GameObject prefab =(GameObject) Resources.Load("Sprites/t", typeof(GameObject));
 
-		var txt = GameObject.Instantiate(sp, pos , Quaternion.AngleAxis(r, Vector3.forward)) as GameObject;
+		var txt = GameObject.Instantiate(prefab, pos , Quaternion.AngleAxis(r, Vector3.forward)) as GameObject;
 		var textmesh = txt.GetComponentInChildren<TextMesh>();
 
 		textmesh.color = col;
@@ -130,7 +130,7 @@ public class editorF
 
 	}
 
-	public static void CreateSwitch(float xx,float yy,float r,Color col
+	public static void CreateSwitch(float x,float y,float r,Color col
 		,int zamok,int o1,int o2,int i,int a,List<objects_trigger> o
 		,List<camera_trigger> m,List<mission_trigger> mi,List<checkpoint_trigger> ch
 		,List<weather_trigger> w 
@@ -140,9 +140,9 @@ public class editorF
 
 		if (editor == true) {
 
-			GameObject sp =(GameObject) Resources.Load("Sprites/w", typeof(GameObject));
+			GameObject prefab =(GameObject) Resources.Load("Sprites/w", typeof(GameObject));
 
-			var s1 = GameObject.Instantiate(sp, new Vector3(xx,yy,0) , Quaternion.AngleAxis(0, Vector3.forward)) as GameObject;
+			var s1 = GameObject.Instantiate(prefab, new Vector3(x,y,0) , Quaternion.AngleAxis(0, Vector3.forward)) as GameObject;
 			s1.name = "w";
 			s1.transform.SetParent (par);
 			GB.Rage=s1.GetComponent<RageSpline>();
@@ -168,19 +168,19 @@ public class editorF
 			if ((o1 == 0 && o2 != 0) || (o2 == 0 && o1 != 0) ) {
 
 				if (o1 != 0)
-					oo = o1;
+					linkedIndex = o1;
 
 				if (o2 != 0)
-					oo = o2;
+					linkedIndex = o2;
 
 				LineRenderer lr = GB.Rage.GetComponentInChildren<LineRenderer>();
 				lr.SetPosition(0,GB.Rage.transform.position);
-				lr.SetPosition(1,Draw_my.all_object [oo].transform.position);
-				lr.SetPosition(2,Draw_my.all_object [oo].transform.position);
+				lr.SetPosition(1,Draw_my.all_object [linkedIndex].transform.position);
+				lr.SetPosition(2,Draw_my.all_object [linkedIndex].transform.position);
 				lr.startColor = col;
 				lr.endColor = col;
 
-				Draw_my.all_object [oo].SwSpine.Add(GB.Rage);
+				Draw_my.all_object [linkedIndex].SwSpine.Add(GB.Rage);
 
 			}		
 
@@ -287,21 +287,21 @@ public class editorF
 				if ((o1 == 0 && o2 != 0) || (o2 == 0 && o1 != 0)) {
 
 					if (o1 != 0)
-						oo = o1;
+						linkedIndex = o1;
 
 					if (o2 != 0)
-						oo = o2;
+						linkedIndex = o2;
 
-					RageSpline o2_edit = Draw_my.all_object [oo];
+					RageSpline linked_edit = Draw_my.all_object [linkedIndex];
 
 
-				if (Draw_my.all_object [oo].GetComponent<PolygonCollider2D>().enabled == false && Draw_my.all_object [oo].Visible == tr) 
-					{ Draw_my.all_object [oo].GetComponent<PolygonCollider2D>().enabled = true;}
+				if (Draw_my.all_object [linkedIndex].GetComponent<PolygonCollider2D>().enabled == false && Draw_my.all_object [linkedIndex].Visible == tr) 
+					{ Draw_my.all_object [linkedIndex].GetComponent<PolygonCollider2D>().enabled = true;}
 
-				if (o2_edit.gameObject.GetComponent<TriggerAct>() == null) 
-					{o2_edit.gameObject.AddComponent<TriggerAct>();}
+				if (linked_edit.gameObject.GetComponent<TriggerAct>() == null) 
+					{linked_edit.gameObject.AddComponent<TriggerAct>();}
 					
-				TriggerAct trig = o2_edit.gameObject.GetComponent<TriggerAct>();
+				TriggerAct trig = linked_edit.gameObject.GetComponent<TriggerAct>();
 
 				trig.tr_mass.Add(o [0].m);
 				trig.tr_rot.Add(o [0].r);
@@ -340,12 +340,12 @@ public class editorF
 				if (a != 3)
 					{ trig.tr_act = a;}
 
-				trig.target_obj.Add(Draw_my.all_object [oo]);
+				trig.target_obj.Add(Draw_my.all_object [linkedIndex]);
 
 				if (a == 3) 
-					{ o2_edit.gameObject.SendMessage ("Activate", true);}
+					{ linked_edit.gameObject.SendMessage ("Activate", true);}
 
-				o2_edit.gameObject.SendMessage ("ActivateStart");
+				linked_edit.gameObject.SendMessage ("ActivateStart");
 
 				}
 		}
