@@ -7,7 +7,7 @@ public class Mov_crest : MonoBehaviour {
     float x, y;
     float posX, posY;
     public Vector3 pos_move; // позиция движения
-    int obj_name;
+    int obj_index;
 
 
     void Update(){
@@ -26,18 +26,18 @@ public class Mov_crest : MonoBehaviour {
         posY = transform.position.y - pos_start.y;
     }
     void OnMouseDrag(){
-        obj_name = int.Parse(gameObject.name.Replace("ob", string.Empty));
+        obj_index = int.Parse(gameObject.name.Replace("ob", string.Empty));
         transform.position = new Vector3(pos_move.x + posX, pos_move.y + posY, 0);
-        LineRenderer li = GB.pointMarker[obj_name].GetComponent<LineRenderer>();
-        li.SetPosition(0,GB.pointMarker[obj_name].transform.position); // смещение линии отрисовки пути
+        LineRenderer li = GB.pointMarker[obj_index].GetComponent<LineRenderer>();
+        li.SetPosition(0,GB.pointMarker[obj_index].transform.position); // смещение линии отрисовки пути
 
-        if (GB.pointMarker.Count>obj_name+1){  // если кол-во меток точек пути больше чем имя
-            LineRenderer li1 = GB.pointMarker[obj_name+1].GetComponent<LineRenderer>(); // указываем линию отрисовки объекта +1
+        if (GB.pointMarker.Count>obj_index+1){  // если кол-во меток точек пути больше чем имя
+            LineRenderer li1 = GB.pointMarker[obj_index+1].GetComponent<LineRenderer>(); // указываем линию отрисовки объекта +1
             if (li1){ // если линия отрисовки объекта +1 существует
-           li1.SetPosition(1,GB.pointMarker[obj_name].transform.position);} // смещение линии отрисовки пути к объекту -1
+           li1.SetPosition(1,GB.pointMarker[obj_index].transform.position);} // смещение линии отрисовки пути к объекту -1
         }else{ // если имя последняя точка в списке
             LineRenderer li1 = GB.pointMarker[0].GetComponent<LineRenderer>(); // указываем линию отрисовки объекта 0
-            li1.SetPosition(1,GB.pointMarker[obj_name].transform.position);} // смещение линии отрисовки пути
+            li1.SetPosition(1,GB.pointMarker[obj_index].transform.position);} // смещение линии отрисовки пути
            
         }
        
