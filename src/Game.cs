@@ -34,6 +34,6 @@ public class Game{
     /// </summary>
     public static bool GetBool(string name)
     {
-        return PlayerPrefs.GetInt(name) == 1 ? true : false;
+        return PlayerPrefs.GetInt(name) == 1;
     }
 }
