@@ -19,8 +19,8 @@ public class LevelName : MonoBehaviour
     {
         l.Clear(); // список уровней 
         // список файлов 
-        string[] fileName = Directory.GetFiles(Application.persistentDataPath + "/levels");
-        foreach (string s in fileName)
+        string[] files = Directory.GetFiles(Application.persistentDataPath + "/levels");
+        foreach (string s in files)
         {
             // формируем имя файла
             string fileN = Path.GetFileName(s);
