@@ -50,7 +50,7 @@ public class Keyboard17 : MonoBehaviour {
             active_field.text = active_field.text.Remove(active_field.text.Length - 1); 
         }
     }
-   bool GetLevels()
+   bool LevelExists()
 	{
         bool found = false;
         // имя уровня так, как оно сохраняется в файле
@@ -251,7 +251,7 @@ public class Keyboard17 : MonoBehaviour {
                 SendMessage("show_popup", new object[] { "You have not changed the name of the level", string.Empty,"okay",string.Empty });  
                 KeyboardGroup.SetActive(false);// и удаляем клавиатуру
             }
-            bool exists = GetLevels();
+            bool exists = LevelExists();
             // если переименование не в тот же файл
             print("rename ok" + GB.LevelName + " ff" + exists);
             if (exists == true && nDisplay!=GB.LevelName){
@@ -285,7 +285,7 @@ public class Keyboard17 : MonoBehaviour {
                 SendMessage("show_popup", new object[] { "You have not changed the name of the level", string.Empty,"okay",string.Empty });  
                 KeyboardGroup.SetActive(false);// и удаляем клавиатуру
             }
-            bool exists = GetLevels();
+            bool exists = LevelExists();
             if (exists == true && nDisplay != GB.LevelName){
                 SendMessage("show_popup", new object[] { "Are you sure want to overwrite level with the same name?", "no",string.Empty,"yes" });
                 KeyboardGroup.SetActive(false);// и удаляем клавиатуру

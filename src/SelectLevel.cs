@@ -72,7 +72,7 @@ public class SelectLevel : MonoBehaviour
     /// the same page.
     /// </summary>
     bool LOAD;
-    Transform[] GetLevels;
+    Transform[] levelChildren;
     int n_l;
 
     /// <summary>
@@ -341,13 +341,13 @@ public class SelectLevel : MonoBehaviour
     {
         if (GB.LevelMenu == "playgame"|(GB.LevelMenu == "challenge"))
         {
-            GetLevels = LevsStory.GetComponentsInChildren<Transform>(true);
+            levelChildren = LevsStory.GetComponentsInChildren<Transform>(true);
         }
         else
         {
-            GetLevels = levs.transform.GetComponentsInChildren<Transform>(true);
+            levelChildren = levs.transform.GetComponentsInChildren<Transform>(true);
         }
-        foreach (Transform child in GetLevels)
+        foreach (Transform child in levelChildren)
         {
             if ((child.name != "Levels") & (child.name != "Content"))
             {
