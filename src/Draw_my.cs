@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
-using System.Collections.Generic;
 using System.IO;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
