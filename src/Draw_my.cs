@@ -142,9 +142,9 @@ public partial class Draw_my : MonoBehaviour
 
         number.Sort();
 
-        foreach (int bb in number)
+        foreach (int trigger_number in number)
         {
-            print("NNN " + bb);
+            print("NNN " + trigger_number);
         }
         for (int i = 1; i < number.Count+1; i++)
         {
@@ -170,19 +170,19 @@ public partial class Draw_my : MonoBehaviour
 
     public int GetId(RageSpline rs)
     {            
-        List<int> numb = new List<int>();        
+        List<int> ids = new List<int>();        
         foreach (RageSpline rs_all in all_object.Values)
         {
-            numb.Add(rs_all.id);
+            ids.Add(rs_all.id);
         }
-        numb.Sort();
+        ids.Sort();
         for (int i = 1; i < all_object.Count + 1; i++)
         {
-            if (i == numb[i - 1])
+            if (i == ids[i - 1])
             {
                 sav_id = (i+ 1);
             }
-            if (i != numb[i - 1])
+            if (i != ids[i - 1])
             {
                 sav_id = i ;
                 break;
@@ -213,9 +213,9 @@ public partial class Draw_my : MonoBehaviour
 
         foreach (RageSpline rs in all_rs)
         {
-            Renderer seg = rs.GetComponent<Renderer>();
+            Renderer rend = rs.GetComponent<Renderer>();
             rs.gameObject.transform.parent = Objects.transform;
-            rs.transform.SetSiblingIndex(seg.sortingOrder);
+            rs.transform.SetSiblingIndex(rend.sortingOrder);
             if (rs.name=="p_edit")
             {
                 rs.name = "p";
@@ -228,32 +228,32 @@ public partial class Draw_my : MonoBehaviour
              col=new Vector4(rs.GetFillColor1().r,rs.GetFillColor1().g,rs.GetFillColor1().b,rs.GetFillColor1().a);
             if (rs.name == "t")
             {
-                SaveJSON.tex.Add(new text_prop { p = new Vector3(rs.transform.position.x, (float)Math.Round(rs.transform.position.y, 3), (float)Math.Round(rs.transform.position.z, 3)), r = rs.transform.rotation.eulerAngles.z, c = new Vector4(rs.GetFillColor1().r, rs.GetFillColor1().g, rs.GetFillColor1().b, rs.GetFillColor1().a), t = rs.GetComponentInChildren<TextMesh>().text, l = seg.sortingOrder, i = rs.layer, z = rs.locked, n = rs.id, a=rs.text_alignment, s=rs.text_size, gr=rs.group });
-                print("SAVE Text " + seg.sortingOrder);
+                SaveJSON.tex.Add(new text_prop { p = new Vector3(rs.transform.position.x, (float)Math.Round(rs.transform.position.y, 3), (float)Math.Round(rs.transform.position.z, 3)), r = rs.transform.rotation.eulerAngles.z, c = new Vector4(rs.GetFillColor1().r, rs.GetFillColor1().g, rs.GetFillColor1().b, rs.GetFillColor1().a), t = rs.GetComponentInChildren<TextMesh>().text, l = rend.sortingOrder, i = rs.layer, z = rs.locked, n = rs.id, a=rs.text_alignment, s=rs.text_size, gr=rs.group });
+                print("SAVE Text " + rend.sortingOrder);
             }
             if (rs.name == "p" || rs.name == "b" || rs.name == "l" || rs.name == "c")
             {                            
-                objects_prop sol = new objects_prop();
-                sol.p = new Vector3(rs.transform.position.x, (float)Math.Round(rs.transform.position.y, 3), (float)Math.Round(rs.transform.position.z, 3));
-                sol.v = rs.spline.points;
-                sol.r = rs.transform.rotation.eulerAngles.z;
-                sol.s = new Vector2(rs.transform.localScale.x, rs.transform.localScale.y);
-                sol.c = col;
-                sol.t = rs.name;
-                sol.m = rs.mass;
-                sol.f = rs.friction;
-                sol.b = rs.bounce;
-                sol.o = rs.coll;
-                sol.l = seg.sortingOrder;
-                sol.i = rs.layer;
-                sol.g = rs.VertexDensity;
-                sol.z = rs.locked;
-                sol.w = rs.OutlineWidth;
-                sol.h = rs.shadow;
-                sol.li = rs.light;
-                sol.n = rs.id;
-                sol.gr = rs.group;                
-                SaveJSON.obj.Add(sol);
+                objects_prop object_data = new objects_prop();
+                object_data.p = new Vector3(rs.transform.position.x, (float)Math.Round(rs.transform.position.y, 3), (float)Math.Round(rs.transform.position.z, 3));
+                object_data.v = rs.spline.points;
+                object_data.r = rs.transform.rotation.eulerAngles.z;
+                object_data.s = new Vector2(rs.transform.localScale.x, rs.transform.localScale.y);
+                object_data.c = col;
+                object_data.t = rs.name;
+                object_data.m = rs.mass;
+                object_data.f = rs.friction;
+                object_data.b = rs.bounce;
+                object_data.o = rs.coll;
+                object_data.l = rend.sortingOrder;
+                object_data.i = rs.layer;
+                object_data.g = rs.VertexDensity;
+                object_data.z = rs.locked;
+                object_data.w = rs.OutlineWidth;
+                object_data.h = rs.shadow;
+                object_data.li = rs.light;
+                object_data.n = rs.id;
+                object_data.gr = rs.group;                
+                SaveJSON.obj.Add(object_data);
             }           
         }
 
@@ -261,22 +261,22 @@ public partial class Draw_my : MonoBehaviour
         RageSpline[] all_rs_special = Special.GetComponentsInChildren<RageSpline>(true);
         foreach (RageSpline rs in all_rs_special)
         {
-            Renderer seg_b = rs.GetComponent<Renderer>();
+            Renderer rend = rs.GetComponent<Renderer>();
             rs.gameObject.transform.parent = Special.transform;
-            rs.transform.SetSiblingIndex(seg_b.sortingOrder);
+            rs.transform.SetSiblingIndex(rend.sortingOrder);
             if (rs.name == "w")
             {
-                switch_prop me = new switch_prop();
-                me.p = new Vector3(rs.transform.position.x, (float)Math.Round(rs.transform.position.y, 3), (float)Math.Round(rs.transform.position.z, 3));
-                me.r = rs.transform.rotation.eulerAngles.z;
-                me.c = new Vector4(rs.GetFillColor1().r, rs.GetFillColor1().g, rs.GetFillColor1().b, rs.GetFillColor1().a);
-                me.o1 = rs.o1;
-                me.o2 = rs.o2;
-                me.z = rs.locked;
-                me.i = rs.tr_invert;
-                me.a = rs.tr_activate;
-                me.n = rs.id;
-                me.gr = rs.group;
+                switch_prop switch_data = new switch_prop();
+                switch_data.p = new Vector3(rs.transform.position.x, (float)Math.Round(rs.transform.position.y, 3), (float)Math.Round(rs.transform.position.z, 3));
+                switch_data.r = rs.transform.rotation.eulerAngles.z;
+                switch_data.c = new Vector4(rs.GetFillColor1().r, rs.GetFillColor1().g, rs.GetFillColor1().b, rs.GetFillColor1().a);
+                switch_data.o1 = rs.o1;
+                switch_data.o2 = rs.o2;
+                switch_data.z = rs.locked;
+                switch_data.i = rs.tr_invert;
+                switch_data.a = rs.tr_activate;
+                switch_data.n = rs.id;
+                switch_data.gr = rs.group;
                 objects_trigger physic = new objects_trigger();
                 physic.m = rs.tr_mass;
                 physic.r = rs.tr_rot;
@@ -285,7 +285,7 @@ public partial class Draw_my : MonoBehaviour
                 physic.d = rs.tr_del;
                 physic.h = rs.tr_hide;
                 physic.o = rs.tr_relative;
-                me.o.Add(physic);
+                switch_data.o.Add(physic);
 
                 camera_trigger camera = new camera_trigger();         
                 camera.v = rs.tr_cam_pos;
@@ -293,7 +293,7 @@ public partial class Draw_my : MonoBehaviour
                 camera.h = rs.tr_hide;
                 camera.g = rs.tr_gaz;
                 if (rs.tr_cam_pos != new Vector3(0, 0,0)){
-                    me.m.Add(camera);
+                    switch_data.m.Add(camera);
                 }
 
  
@@ -301,14 +301,14 @@ public partial class Draw_my : MonoBehaviour
                 mission.n = rs.mission_n;
                 if (rs.mission_n!=-1)
                 {
-                    me.mi.Add(mission);
+                    switch_data.mi.Add(mission);
                 }
 
                 checkpoint_trigger checkpoint = new checkpoint_trigger();
                 checkpoint.n = rs.checkpoint;
                 if (rs.checkpoint != -1)
                 {
-                    me.ch.Add(checkpoint);
+                    switch_data.ch.Add(checkpoint);
                     print("trigger_data_checkpoint");
                 }
 
@@ -321,10 +321,10 @@ public partial class Draw_my : MonoBehaviour
                 weather.i = rs.tr_intensity;
                 if (rs.tr_time != -1)
                 {
-                    me.w.Add(weather);
+                    switch_data.w.Add(weather);
                 }
 
-                SaveJSON.sw.Add(me);
+                SaveJSON.sw.Add(switch_data);
             }
             if (rs.name == "s")
             {             
@@ -346,8 +346,8 @@ public partial class Draw_my : MonoBehaviour
         string yy = Regex.Replace(json, @"[+-]?\d[\d\.]*", m => { return double.TryParse(m.Groups[0].Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double v) ? Math.Round(v, 3).ToString(System.Globalization.CultureInfo.InvariantCulture) : m.Groups[0].Value; });
 
         var data = System.Text.Encoding.UTF8.GetBytes(json);
-         var aaa = LZMAtools.CompressByteArrayToLZMAByteArray(data);
-        File.WriteAllBytes(path, aaa);
+         var compressed = LZMAtools.CompressByteArrayToLZMAByteArray(data);
+        File.WriteAllBytes(path, compressed);
 
 
 
@@ -360,9 +360,9 @@ public partial class Draw_my : MonoBehaviour
             if (File.Exists(Application.persistentDataPath + "/levels/" + GB.LevelName))
         {
             var data_load = File.ReadAllBytes(Application.persistentDataPath + "/levels/" + GB.LevelName);
-            var dec = LZMAtools.DecompressLZMAByteArrayToByteArray(data_load);
+            var decompressed = LZMAtools.DecompressLZMAByteArrayToByteArray(data_load);
 
-             var unicodeString = System.Text.Encoding.UTF8.GetString(dec);
+             var unicodeString = System.Text.Encoding.UTF8.GetString(decompressed);
             JsonUtility.FromJsonOverwrite(unicodeString, SaveJSON);
 
                 inputCamera.transform.position = SaveJSON.cam_pos;
@@ -435,20 +435,20 @@ public partial class Draw_my : MonoBehaviour
             }
 
             int i = 0;
-                foreach (mission lll in SaveJSON.m)
+                foreach (mission mission_data in SaveJSON.m)
               
                 {
                 GameObject prefab = (GameObject)Resources.Load("Sprites/NewMission", typeof(GameObject));       
-                GameObject mission2;
+                GameObject mission_row;
 
-                mission2 = Instantiate(prefab) as GameObject;
-                mission2.transform.SetParent(parMission, false);
-                mission2.name = "mission";
+                mission_row = Instantiate(prefab) as GameObject;
+                mission_row.transform.SetParent(parMission, false);
+                mission_row.name = "mission";
                 GB.index_m = i;
-                mission2.SendMessage("LoadMissionTime", lll.v);
-                mission2.SendMessage("LoadMissionText", lll.t);
-                mission2.SendMessage("LoadMissionN", lll.n);
-                mission2.SendMessage("LoadMissionTip", lll.m);
+                mission_row.SendMessage("LoadMissionTime", mission_data.v);
+                mission_row.SendMessage("LoadMissionText", mission_data.t);
+                mission_row.SendMessage("LoadMissionN", mission_data.n);
+                mission_row.SendMessage("LoadMissionTip", mission_data.m);
                      i++;
                 }
             
@@ -469,11 +469,11 @@ public partial class Draw_my : MonoBehaviour
         GameObject prefab = (GameObject)Resources.Load("Sprites/NewMission", typeof(GameObject));
 
         
-        GameObject mission2;
+        GameObject mission_row;
 
-        mission2 = Instantiate(prefab) as GameObject;
-        mission2.transform.SetParent(parMission, false);
-        mission2.name = "mission";
+        mission_row = Instantiate(prefab) as GameObject;
+        mission_row.transform.SetParent(parMission, false);
+        mission_row.name = "mission";
         mission mis = new mission();
         mis.m = 0;
         mis.n = 0;
@@ -796,21 +796,21 @@ public partial class Draw_my : MonoBehaviour
             print(object_sel[0].gameObject.name+" ww "+object_sel.Count+" ww  "+tr_on);
             if ((object_sel[0].gameObject.name == "w" && object_sel.Count==1)|(object_sel[0].gameObject.name == "w" && tr_n > 1) && !tr_on)
             {
-                Renderer seg = object_sel[0].GetComponent<Renderer>();
-                print(seg.material.mainTexture.name);
-                if (seg.material.mainTexture.name == "gear")
+                Renderer rend = object_sel[0].GetComponent<Renderer>();
+                print(rend.material.mainTexture.name);
+                if (rend.material.mainTexture.name == "gear")
                 {
                     SendMessage("show_trigger");
                 }
-                if (seg.material.mainTexture.name == "switch_cam")
+                if (rend.material.mainTexture.name == "switch_cam")
                 {
                     SendMessage("show_trigger_cam");
                 }
-                if (seg.material.mainTexture.name == "switch_mission")
+                if (rend.material.mainTexture.name == "switch_mission")
                 {
                     SendMessage("show_trigger_mission");
                 }
-                if (seg.material.mainTexture.name == "switch_weather")
+                if (rend.material.mainTexture.name == "switch_weather")
                 {
                     SendMessage("show_trigger_weather");
                 }
