@@ -12,19 +12,19 @@ public partial class Draw_my : MonoBehaviour {//attached to the camera
     //show or hide grid editor scene
     void grid_scene()
     {
-        showG += 1;
+        showGrid += 1;
 
-        if (showG == 1)
+        if (showGrid == 1)
         {
             Image img = b["Button_grid"].GetComponent<Image>();
             img.sprite = Resources.Load("Sprites/editor/grid_on", typeof(Sprite)) as Sprite;
             GB.Grid_on = true;
         }
-        if (showG == 2)
+        if (showGrid == 2)
         {
             Image img = b["Button_grid"].GetComponent<Image>();
             img.sprite = Resources.Load("Sprites/editor/grid_off", typeof(Sprite)) as Sprite;
-            showG = 0;
+            showGrid = 0;
             GB.Grid_on = false;
         }
     }
@@ -77,13 +77,13 @@ public partial class Draw_my : MonoBehaviour {//attached to the camera
         {
             Image img = b["Button_grid"].GetComponent<Image>();
             img.sprite = Resources.Load("Sprites/editor/grid_on", typeof(Sprite)) as Sprite;
-            showG = 1;
+            showGrid = 1;
         }
         if (GB.Grid_on == false) {
 
             Image img = b["Button_grid"].GetComponent<Image>();
             img.sprite = Resources.Load("Sprites/editor/grid_off", typeof(Sprite)) as Sprite;
-            showG = 0;
+            showGrid = 0;
         }
        
     }

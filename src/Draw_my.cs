@@ -98,12 +98,12 @@ public partial class Draw_my : MonoBehaviour
     Vector3 groupVectors;
      int showRotate=0;
     int showScale=0;
-    int showC=0;
-    int showP = 0;
+    int showColor=0;
+    int showPhysic = 0;
     bool tr_on = false;
     int tr_n = 0;
-    int showL = 0;
-    int showG = 0;
+    int showLayer = 0;
+    int showGrid = 0;
     int lockObj = 0;
     int showSetting = 0;
     int showPoint = 0;
@@ -577,12 +577,12 @@ public partial class Draw_my : MonoBehaviour
     void CancelSelect()
     {
         SendMessage("hide_color");
-        showC = 0;
+        showColor = 0;
         SendMessage("hide_physic");
-        showP = 0;
+        showPhysic = 0;
         SendMessage("hide_trigger");
         SendMessage("hide_layer");
-        showL = 0;
+        showLayer = 0;
         SendMessage("hide_setting");
         showSetting = 0;
         SendMessage("hide_width");
@@ -725,14 +725,14 @@ public partial class Draw_my : MonoBehaviour
     }
     void color_object()
     {
-        showC += 1;
-        if (showC == 1)
+        showColor += 1;
+        if (showColor == 1)
         {
             CancelSelect();
-            showC += 1;
+            showColor += 1;
             SendMessage("show_color");
         }
-        if (showC == 2)
+        if (showColor == 2)
         {
             CancelSelect();
         }
@@ -748,11 +748,11 @@ public partial class Draw_my : MonoBehaviour
     }
     void physic_object()
     {
-        showP += 1;
-        if (showP == 1)
+        showPhysic += 1;
+        if (showPhysic == 1)
         {
             CancelSelect();
-            showP += 1;
+            showPhysic += 1;
             tr_on = false;
             tr_n = 0;
             if (object_sel.Count > 1)
@@ -822,7 +822,7 @@ public partial class Draw_my : MonoBehaviour
             }
 
         }
-        if (showP == 2)
+        if (showPhysic == 2)
         {
             CancelSelect();
         }
@@ -835,14 +835,14 @@ public partial class Draw_my : MonoBehaviour
     {
         if (object_sel[0].gameObject.name != "s")
         {
-            showL += 1;
-            if (showL == 1)
+            showLayer += 1;
+            if (showLayer == 1)
             {
                 CancelSelect();
-                showL += 1;
+                showLayer += 1;
                 SendMessage("show_layer");
             }
-            if (showL == 2)
+            if (showLayer == 2)
             {
                 CancelSelect();
             }
