@@ -103,17 +103,17 @@ public partial class Draw_my : MonoBehaviour {//attached to the camera
     {
         CanvasMenu.SetActive(false);
 
-        int resWidth =2;
-	    int resWidth_ = 320*resWidth;
-		int resHeight_ = 180*resWidth;
+        int resScale =2;
+	    int resWidth = 320*resScale;
+		int resHeight = 180*resScale;
 
-        RenderTexture rt = new RenderTexture( resWidth_, resHeight_, 24);
+        RenderTexture rt = new RenderTexture( resWidth, resHeight, 24);
         Camera.main.targetTexture = rt;
-        Texture2D screenShot = new Texture2D(resWidth_, resHeight_, TextureFormat.RGB24, false);
+        Texture2D screenShot = new Texture2D(resWidth, resHeight, TextureFormat.RGB24, false);
         Camera.main.Render();
         RenderTexture.active = rt;
-        screenShot.ReadPixels(new Rect(0, 0, resWidth_, resHeight_), 0, 0);
-        screenShot.SetPixels(screenShot.GetPixels(0, 0, resWidth_, resHeight_));
+        screenShot.ReadPixels(new Rect(0, 0, resWidth, resHeight), 0, 0);
+        screenShot.SetPixels(screenShot.GetPixels(0, 0, resWidth, resHeight));
 
         screenShot.Apply();
 
@@ -131,18 +131,18 @@ public partial class Draw_my : MonoBehaviour {//attached to the camera
 
 		if (GB.sound_off == 0) { transform.GetComponentInParent<AudioSource>().Play (); }
 
-        resWidth = 1;
-		resWidth_ = 320*resWidth;
-		resHeight_ = 180*resWidth;
+        resScale = 1;
+		resWidth = 320*resScale;
+		resHeight = 180*resScale;
 
-		rt         = new RenderTexture( resWidth_, resHeight_, 24);
+		rt         = new RenderTexture( resWidth, resHeight, 24);
 		Camera.main.targetTexture = rt;
 		var format = TextureFormat.RGB24;
 
-		screenShot = new Texture2D(resWidth_, resHeight_, format, false);
+		screenShot = new Texture2D(resWidth, resHeight, format, false);
 		Camera.main.Render();
 		RenderTexture.active = rt;
-		screenShot.ReadPixels(new Rect(0, 0, resWidth_, resHeight_), 0, 0);
+		screenShot.ReadPixels(new Rect(0, 0, resWidth, resHeight), 0, 0);
 
 		Camera.main.targetTexture = null;
 		RenderTexture.active = null;
@@ -204,9 +204,9 @@ public partial class Draw_my : MonoBehaviour {//attached to the camera
 	}
 
 	void PlayerStatic(){
-		Rigidbody2D[] rb = Camera.main.GetComponent<SelectPlayer>().Players[GB.PLAYER].GetComponentsInChildren<Rigidbody2D>(true);
-		foreach (Rigidbody2D rbb in rb) {
-			rbb.bodyType = RigidbodyType2D.Static;
+		Rigidbody2D[] bodies = Camera.main.GetComponent<SelectPlayer>().Players[GB.PLAYER].GetComponentsInChildren<Rigidbody2D>(true);
+		foreach (Rigidbody2D rb in bodies) {
+			rb.bodyType = RigidbodyType2D.Static;
 		}
 	}
 
@@ -296,9 +296,9 @@ public partial class Draw_my : MonoBehaviour {//attached to the camera
 		IEnumerator UploadFile(string url, string file)
 		{
 
-			string hert = "//";
+			string slashes = "//";
 
-			WWW localFile = new WWW("file:"+hert+Application.persistentDataPath+"/levels/"+file);
+			WWW localFile = new WWW("file:"+slashes+Application.persistentDataPath+"/levels/"+file);
 			yield return localFile;
 			if (localFile.error == null){
 				Debug.Log("Loaded file successfully");
@@ -559,9 +559,9 @@ public partial class Draw_my : MonoBehaviour {//attached to the camera
         
 		PlayerStatic();
 
-		foreach (Button MenuButtons_ in MenuButtons) {
+		foreach (Button button in MenuButtons) {
 
-			b.Add (MenuButtons_.name, MenuButtons_);
+			b.Add (button.name, button);
 		}
 
 		ColorButton = b ["Button_color"].GetComponent<Image>();
@@ -657,14 +657,14 @@ public partial class Draw_my : MonoBehaviour {//attached to the camera
         text_DEPTH = DEPTH.transform.GetComponentsInChildren<Text>(true);
         text_DEPTH[0].text = GB.Depth.ToString("#0");
 
-		string tmp_json = File.ReadAllText(Application.persistentDataPath+"/settings");
-		JsonUtility.FromJsonOverwrite(tmp_json, SettingsJSON);
+		string settings_json = File.ReadAllText(Application.persistentDataPath+"/settings");
+		JsonUtility.FromJsonOverwrite(settings_json, SettingsJSON);
 
 		if(SettingsJSON.help_editor == 0){
 			
 			SettingsJSON.help_editor = 1;
-			string tmp_s = JsonUtility.ToJson(SettingsJSON);
-			File.WriteAllText(Application.persistentDataPath+"/settings", tmp_s);
+			string updated_json = JsonUtility.ToJson(SettingsJSON);
+			File.WriteAllText(Application.persistentDataPath+"/settings", updated_json);
 
 			SendMessage("help_menu");
 		}
