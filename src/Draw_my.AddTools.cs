@@ -569,9 +569,9 @@ public partial class Draw_my : MonoBehaviour
             List<objects_trigger> objects = new  List<objects_trigger>();
             List<camera_trigger> camera = new List<camera_trigger>();
             List<mission_trigger> mission = new List<mission_trigger>();
-            mission_trigger camera_ = new mission_trigger();
-            camera_.n = 0;
-            mission.Add(camera_);
+            mission_trigger mission_ = new mission_trigger();
+            mission_.n = 0;
+            mission.Add(mission_);
             List<checkpoint_trigger> checkpoint = new List<checkpoint_trigger>();
             List<weather_trigger> weather = new List<weather_trigger>();
             
@@ -594,9 +594,9 @@ public partial class Draw_my : MonoBehaviour
             List<camera_trigger> camera = new List<camera_trigger>();
             List<mission_trigger> mission = new List<mission_trigger>();
             List<checkpoint_trigger> checkpoint = new List<checkpoint_trigger>();
-            checkpoint_trigger camera_ = new checkpoint_trigger();
-            camera_.n = 0;
-            checkpoint.Add(camera_);
+            checkpoint_trigger checkpoint_ = new checkpoint_trigger();
+            checkpoint_.n = 0;
+            checkpoint.Add(checkpoint_);
             List<weather_trigger> weather = new List<weather_trigger>();
 
             editorF.CreateSwitch((mousePos.x), (mousePos.y),0, ColorButton.color,
@@ -617,9 +617,9 @@ public partial class Draw_my : MonoBehaviour
             List<objects_trigger> objects = new  List<objects_trigger>();
             List<camera_trigger> camera = new List<camera_trigger>();
             List<weather_trigger> weather = new List<weather_trigger>();
-            weather_trigger camera_ = new weather_trigger();
-            camera_.t = 0;
-            weather.Add(camera_);
+            weather_trigger weather_ = new weather_trigger();
+            weather_.t = 0;
+            weather.Add(weather_);
             List<mission_trigger> mission = new List<mission_trigger>();
             List<checkpoint_trigger> checkpoint = new List<checkpoint_trigger>();
             editorF.CreateSwitch((mousePos.x), (mousePos.y),0, ColorButton.color,
