@@ -369,7 +369,6 @@ public partial class Draw_my : MonoBehaviour
                     GB.Rage.RefreshMesh ();
                     GB.Rage.RefreshMeshInEditor (true, true, false);
                     draw_line = true;
-                    PolygonCollider2D poly = GB.Rage.GetComponent<PolygonCollider2D> ();
                     
                  
                     GB.Rage.PhysicsIsTrigger = true;

@@ -122,7 +122,6 @@ public partial class Draw_my : MonoBehaviour {//attached to the camera
 		ImagePhoto.sprite = newSp;
 		ImageText.text = Regex.Replace( GB.LevelName, "_", " ");
 
-		var tmpCol = ImageText.transform.GetComponentInParent<CanvasGroup>();
 		ImageText.transform.GetComponentInParent<CanvasGroup>().alpha = 0f;
 		for(int n = 1; n < 11; n++)
 				Invoke("FadePhoto", 0.03f*n);
@@ -537,7 +536,7 @@ public partial class Draw_my : MonoBehaviour {//attached to the camera
         SceneManager.sceneUnloaded += SceneUnloaded;
 
         GameObject CanvasPrefab = (GameObject)Resources.Load("Sprites/CanvasLoading", typeof(GameObject));
-        GameObject tmp_CanvasPrefab = Instantiate(CanvasPrefab, CanvasPrefab.transform.position, CanvasPrefab.transform.rotation) as GameObject;
+        Instantiate(CanvasPrefab, CanvasPrefab.transform.position, CanvasPrefab.transform.rotation);
     }
     void SceneUnloaded(Scene scene)
     {

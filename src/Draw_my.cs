@@ -220,7 +220,6 @@ public partial class Draw_my : MonoBehaviour
             {
                 rs.name = "p";
             }
-            Vector3 pos = new Vector3((float)Math.Round(rs.transform.position.x, 3), (float)Math.Round(rs.transform.position.x, 3), (float)Math.Round(rs.transform.position.x, 3));
             Vector4 col;
             if (rs.name=="l_edit" || rs.name=="l"){
                  col=new Vector4(rs.outlineColor1.r,rs.outlineColor1.g,rs.outlineColor1.b,rs.outlineColor1.a);
@@ -621,7 +620,7 @@ public partial class Draw_my : MonoBehaviour
         GB.Perehod = "BackGameEditor";
         SceneManager.sceneUnloaded += SceneUnloaded;
         GameObject prefab = (GameObject)Resources.Load("Sprites/CanvasLoading", typeof(GameObject));
-        GameObject canv = (GameObject)Instantiate(prefab, prefab.transform.position, prefab.transform.rotation);
+        Instantiate(prefab, prefab.transform.position, prefab.transform.rotation);
 
     }
 
