@@ -342,7 +342,6 @@ public partial class Draw_my : MonoBehaviour
         SaveJSON.cam_scal = (float)Math.Round(inputCamera.transform.localScale.x,3);
         string path = Application.persistentDataPath + "/levels/"+GB.LevelName;
         string json = JsonUtility.ToJson(SaveJSON);
-        string yy = Regex.Replace(json, @"[+-]?\d[\d\.]*", m => { return double.TryParse(m.Groups[0].Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double v) ? Math.Round(v, 3).ToString(System.Globalization.CultureInfo.InvariantCulture) : m.Groups[0].Value; });
 
         var data = System.Text.Encoding.UTF8.GetBytes(json);
          var compressed = LZMAtools.CompressByteArrayToLZMAByteArray(data);
