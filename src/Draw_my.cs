@@ -383,7 +383,7 @@ public partial class Draw_my : MonoBehaviour
                 {
                     
                     GameObject prefab = (GameObject)Resources.Load("Sprites/Copy", typeof(GameObject));
-                    CopyObj = Instantiate(prefab) as GameObject;
+                    CopyObj = Instantiate(prefab);
                     DontDestroyOnLoad(CopyObj);
                     GB.copy = CopyObj;
                     
@@ -439,7 +439,7 @@ public partial class Draw_my : MonoBehaviour
                 GameObject prefab = (GameObject)Resources.Load("Sprites/NewMission", typeof(GameObject));       
                 GameObject mission_row;
 
-                mission_row = Instantiate(prefab) as GameObject;
+                mission_row = Instantiate(prefab);
                 mission_row.transform.SetParent(parMission, false);
                 mission_row.name = "mission";
                 GB.index_m = i;
@@ -469,7 +469,7 @@ public partial class Draw_my : MonoBehaviour
         
         GameObject mission_row;
 
-        mission_row = Instantiate(prefab) as GameObject;
+        mission_row = Instantiate(prefab);
         mission_row.transform.SetParent(parMission, false);
         mission_row.name = "mission";
         mission mis = new mission();
