@@ -128,34 +128,34 @@ public partial class Draw_my : MonoBehaviour
         RageSpline[] all_rs = Objects.GetComponentsInChildren<RageSpline>(true);           
         Centr.transform.parent = Camera.main.transform;
         Centr.transform.parent = null;
-        List<int> number = new List<int>();
+        List<int> trigger_numbers = new List<int>();
         for (int i = 0; i < all_rs.Length; i++)
         {
             if (all_rs[i].tg != 0)
             {
                 if (all_rs[i].tr_activate > 1)
                 {
-                    number.Add(all_rs[i].tg);
+                    trigger_numbers.Add(all_rs[i].tg);
                 }
             }
         }
 
-        number.Sort();
+        trigger_numbers.Sort();
 
-        foreach (int trigger_number in number)
+        foreach (int trigger_number in trigger_numbers)
         {
             print("NNN " + trigger_number);
         }
-        for (int i = 1; i < number.Count+1; i++)
+        for (int i = 1; i < trigger_numbers.Count+1; i++)
         {
-            print(i+"  iii  "+number[i - 1]);
-            if (i == number[i - 1])
+            print(i+"  iii  "+trigger_numbers[i - 1]);
+            if (i == trigger_numbers[i - 1])
             {
                 print("равно " + i);
                 GB.TriggerNumber = i+1;
             }
 
-            if (i != number[i - 1])
+            if (i != trigger_numbers[i - 1])
             {
                 print("пропущенное число в данном массиве " + i);
                 GB.TriggerNumber = i;
