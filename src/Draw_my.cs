@@ -517,8 +517,7 @@ public partial class Draw_my : MonoBehaviour
     {
         GB.selectedControlPoints.Clear();
         SendMessage("clear_point");
-        int number = 0;
-        number = int.Parse(Regex.Replace(obj.name, "[^0-9]", ""));
+        int number = int.Parse(Regex.Replace(obj.name, "[^0-9]", ""));
         if (GB.selectedControlPoints.Contains(number))
         {
             return;
