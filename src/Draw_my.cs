@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
-using System.Collections.Generic;
 using System.IO;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
@@ -99,12 +98,12 @@ public partial class Draw_my : MonoBehaviour
     Vector3 groupVectors;
      int showRotate=0;
     int showScale=0;
-    int showC=0;
-    int showP = 0;
+    int showColor=0;
+    int showPhysic = 0;
     bool tr_on = false;
     int tr_n = 0;
-    int showL = 0;
-    int showG = 0;
+    int showLayer = 0;
+    int showGrid = 0;
     int lockObj = 0;
     int showSetting = 0;
     int showPoint = 0;
@@ -129,34 +128,34 @@ public partial class Draw_my : MonoBehaviour
         RageSpline[] all_rs = Objects.GetComponentsInChildren<RageSpline>(true);           
         Centr.transform.parent = Camera.main.transform;
         Centr.transform.parent = null;
-        List<int> number = new List<int>();
+        List<int> trigger_numbers = new List<int>();
         for (int i = 0; i < all_rs.Length; i++)
         {
             if (all_rs[i].tg != 0)
             {
                 if (all_rs[i].tr_activate > 1)
                 {
-                    number.Add(all_rs[i].tg);
+                    trigger_numbers.Add(all_rs[i].tg);
                 }
             }
         }
 
-        number.Sort();
+        trigger_numbers.Sort();
 
-        foreach (int bb in number)
+        foreach (int trigger_number in trigger_numbers)
         {
-            print("NNN " + bb);
+            print("NNN " + trigger_number);
         }
-        for (int i = 1; i < number.Count+1; i++)
+        for (int i = 1; i < trigger_numbers.Count+1; i++)
         {
-            print(i+"  iii  "+number[i - 1]);
-            if (i == number[i - 1])
+            print(i+"  iii  "+trigger_numbers[i - 1]);
+            if (i == trigger_numbers[i - 1])
             {
                 print("равно " + i);
                 GB.TriggerNumber = i+1;
             }
 
-            if (i != number[i - 1])
+            if (i != trigger_numbers[i - 1])
             {
                 print("пропущенное число в данном массиве " + i);
                 GB.TriggerNumber = i;
@@ -171,19 +170,19 @@ public partial class Draw_my : MonoBehaviour
 
     public int GetId(RageSpline rs)
     {            
-        List<int> numb = new List<int>();        
+        List<int> ids = new List<int>();        
         foreach (RageSpline rs_all in all_object.Values)
         {
-            numb.Add(rs_all.id);
+            ids.Add(rs_all.id);
         }
-        numb.Sort();
+        ids.Sort();
         for (int i = 1; i < all_object.Count + 1; i++)
         {
-            if (i == numb[i - 1])
+            if (i == ids[i - 1])
             {
                 sav_id = (i+ 1);
             }
-            if (i != numb[i - 1])
+            if (i != ids[i - 1])
             {
                 sav_id = i ;
                 break;
@@ -214,14 +213,13 @@ public partial class Draw_my : MonoBehaviour
 
         foreach (RageSpline rs in all_rs)
         {
-            Renderer seg = rs.GetComponent<Renderer>();
+            Renderer rend = rs.GetComponent<Renderer>();
             rs.gameObject.transform.parent = Objects.transform;
-            rs.transform.SetSiblingIndex(seg.sortingOrder);
+            rs.transform.SetSiblingIndex(rend.sortingOrder);
             if (rs.name=="p_edit")
             {
                 rs.name = "p";
             }
-            Vector3 pos = new Vector3((float)Math.Round(rs.transform.position.x, 3), (float)Math.Round(rs.transform.position.x, 3), (float)Math.Round(rs.transform.position.x, 3));
             Vector4 col;
             if (rs.name=="l_edit" || rs.name=="l"){
                  col=new Vector4(rs.outlineColor1.r,rs.outlineColor1.g,rs.outlineColor1.b,rs.outlineColor1.a);
@@ -229,32 +227,32 @@ public partial class Draw_my : MonoBehaviour
              col=new Vector4(rs.GetFillColor1().r,rs.GetFillColor1().g,rs.GetFillColor1().b,rs.GetFillColor1().a);
             if (rs.name == "t")
             {
-                SaveJSON.tex.Add(new text_prop { p = new Vector3(rs.transform.position.x, (float)Math.Round(rs.transform.position.y, 3), (float)Math.Round(rs.transform.position.z, 3)), r = rs.transform.rotation.eulerAngles.z, c = new Vector4(rs.GetFillColor1().r, rs.GetFillColor1().g, rs.GetFillColor1().b, rs.GetFillColor1().a), t = rs.GetComponentInChildren<TextMesh>().text, l = seg.sortingOrder, i = rs.layer, z = rs.locked, n = rs.id, a=rs.text_alignment, s=rs.text_size, gr=rs.group });
-                print("SAVE Text " + seg.sortingOrder);
+                SaveJSON.tex.Add(new text_prop { p = new Vector3(rs.transform.position.x, (float)Math.Round(rs.transform.position.y, 3), (float)Math.Round(rs.transform.position.z, 3)), r = rs.transform.rotation.eulerAngles.z, c = new Vector4(rs.GetFillColor1().r, rs.GetFillColor1().g, rs.GetFillColor1().b, rs.GetFillColor1().a), t = rs.GetComponentInChildren<TextMesh>().text, l = rend.sortingOrder, i = rs.layer, z = rs.locked, n = rs.id, a=rs.text_alignment, s=rs.text_size, gr=rs.group });
+                print("SAVE Text " + rend.sortingOrder);
             }
             if (rs.name == "p" || rs.name == "b" || rs.name == "l" || rs.name == "c")
             {                            
-                objects_prop sol = new objects_prop();
-                sol.p = new Vector3(rs.transform.position.x, (float)Math.Round(rs.transform.position.y, 3), (float)Math.Round(rs.transform.position.z, 3));
-                sol.v = rs.spline.points;
-                sol.r = rs.transform.rotation.eulerAngles.z;
-                sol.s = new Vector2(rs.transform.localScale.x, rs.transform.localScale.y);
-                sol.c = col;
-                sol.t = rs.name;
-                sol.m = rs.mass;
-                sol.f = rs.friction;
-                sol.b = rs.bounce;
-                sol.o = rs.coll;
-                sol.l = seg.sortingOrder;
-                sol.i = rs.layer;
-                sol.g = rs.VertexDensity;
-                sol.z = rs.locked;
-                sol.w = rs.OutlineWidth;
-                sol.h = rs.shadow;
-                sol.li = rs.light;
-                sol.n = rs.id;
-                sol.gr = rs.group;                
-                SaveJSON.obj.Add(sol);
+                objects_prop object_data = new objects_prop();
+                object_data.p = new Vector3(rs.transform.position.x, (float)Math.Round(rs.transform.position.y, 3), (float)Math.Round(rs.transform.position.z, 3));
+                object_data.v = rs.spline.points;
+                object_data.r = rs.transform.rotation.eulerAngles.z;
+                object_data.s = new Vector2(rs.transform.localScale.x, rs.transform.localScale.y);
+                object_data.c = col;
+                object_data.t = rs.name;
+                object_data.m = rs.mass;
+                object_data.f = rs.friction;
+                object_data.b = rs.bounce;
+                object_data.o = rs.coll;
+                object_data.l = rend.sortingOrder;
+                object_data.i = rs.layer;
+                object_data.g = rs.VertexDensity;
+                object_data.z = rs.locked;
+                object_data.w = rs.OutlineWidth;
+                object_data.h = rs.shadow;
+                object_data.li = rs.light;
+                object_data.n = rs.id;
+                object_data.gr = rs.group;                
+                SaveJSON.obj.Add(object_data);
             }           
         }
 
@@ -262,22 +260,22 @@ public partial class Draw_my : MonoBehaviour
         RageSpline[] all_rs_special = Special.GetComponentsInChildren<RageSpline>(true);
         foreach (RageSpline rs in all_rs_special)
         {
-            Renderer seg_b = rs.GetComponent<Renderer>();
+            Renderer rend = rs.GetComponent<Renderer>();
             rs.gameObject.transform.parent = Special.transform;
-            rs.transform.SetSiblingIndex(seg_b.sortingOrder);
+            rs.transform.SetSiblingIndex(rend.sortingOrder);
             if (rs.name == "w")
             {
-                switch_prop me = new switch_prop();
-                me.p = new Vector3(rs.transform.position.x, (float)Math.Round(rs.transform.position.y, 3), (float)Math.Round(rs.transform.position.z, 3));
-                me.r = rs.transform.rotation.eulerAngles.z;
-                me.c = new Vector4(rs.GetFillColor1().r, rs.GetFillColor1().g, rs.GetFillColor1().b, rs.GetFillColor1().a);
-                me.o1 = rs.o1;
-                me.o2 = rs.o2;
-                me.z = rs.locked;
-                me.i = rs.tr_invert;
-                me.a = rs.tr_activate;
-                me.n = rs.id;
-                me.gr = rs.group;
+                switch_prop switch_data = new switch_prop();
+                switch_data.p = new Vector3(rs.transform.position.x, (float)Math.Round(rs.transform.position.y, 3), (float)Math.Round(rs.transform.position.z, 3));
+                switch_data.r = rs.transform.rotation.eulerAngles.z;
+                switch_data.c = new Vector4(rs.GetFillColor1().r, rs.GetFillColor1().g, rs.GetFillColor1().b, rs.GetFillColor1().a);
+                switch_data.o1 = rs.o1;
+                switch_data.o2 = rs.o2;
+                switch_data.z = rs.locked;
+                switch_data.i = rs.tr_invert;
+                switch_data.a = rs.tr_activate;
+                switch_data.n = rs.id;
+                switch_data.gr = rs.group;
                 objects_trigger physic = new objects_trigger();
                 physic.m = rs.tr_mass;
                 physic.r = rs.tr_rot;
@@ -286,7 +284,7 @@ public partial class Draw_my : MonoBehaviour
                 physic.d = rs.tr_del;
                 physic.h = rs.tr_hide;
                 physic.o = rs.tr_relative;
-                me.o.Add(physic);
+                switch_data.o.Add(physic);
 
                 camera_trigger camera = new camera_trigger();         
                 camera.v = rs.tr_cam_pos;
@@ -294,7 +292,7 @@ public partial class Draw_my : MonoBehaviour
                 camera.h = rs.tr_hide;
                 camera.g = rs.tr_gaz;
                 if (rs.tr_cam_pos != new Vector3(0, 0,0)){
-                    me.m.Add(camera);
+                    switch_data.m.Add(camera);
                 }
 
  
@@ -302,14 +300,14 @@ public partial class Draw_my : MonoBehaviour
                 mission.n = rs.mission_n;
                 if (rs.mission_n!=-1)
                 {
-                    me.mi.Add(mission);
+                    switch_data.mi.Add(mission);
                 }
 
                 checkpoint_trigger checkpoint = new checkpoint_trigger();
                 checkpoint.n = rs.checkpoint;
                 if (rs.checkpoint != -1)
                 {
-                    me.ch.Add(checkpoint);
+                    switch_data.ch.Add(checkpoint);
                     print("trigger_data_checkpoint");
                 }
 
@@ -322,10 +320,10 @@ public partial class Draw_my : MonoBehaviour
                 weather.i = rs.tr_intensity;
                 if (rs.tr_time != -1)
                 {
-                    me.w.Add(weather);
+                    switch_data.w.Add(weather);
                 }
 
-                SaveJSON.sw.Add(me);
+                SaveJSON.sw.Add(switch_data);
             }
             if (rs.name == "s")
             {             
@@ -344,11 +342,10 @@ public partial class Draw_my : MonoBehaviour
         SaveJSON.cam_scal = (float)Math.Round(inputCamera.transform.localScale.x,3);
         string path = Application.persistentDataPath + "/levels/"+GB.LevelName;
         string json = JsonUtility.ToJson(SaveJSON);
-        string yy = Regex.Replace(json, @"[+-]?\d[\d\.]*", m => { return double.TryParse(m.Groups[0].Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double v) ? Math.Round(v, 3).ToString(System.Globalization.CultureInfo.InvariantCulture) : m.Groups[0].Value; });
 
         var data = System.Text.Encoding.UTF8.GetBytes(json);
-         var aaa = LZMAtools.CompressByteArrayToLZMAByteArray(data);
-        File.WriteAllBytes(path, aaa);
+         var compressed = LZMAtools.CompressByteArrayToLZMAByteArray(data);
+        File.WriteAllBytes(path, compressed);
 
 
 
@@ -361,9 +358,9 @@ public partial class Draw_my : MonoBehaviour
             if (File.Exists(Application.persistentDataPath + "/levels/" + GB.LevelName))
         {
             var data_load = File.ReadAllBytes(Application.persistentDataPath + "/levels/" + GB.LevelName);
-            var dec = LZMAtools.DecompressLZMAByteArrayToByteArray(data_load);
+            var decompressed = LZMAtools.DecompressLZMAByteArrayToByteArray(data_load);
 
-             var unicodeString = System.Text.Encoding.UTF8.GetString(dec);
+             var unicodeString = System.Text.Encoding.UTF8.GetString(decompressed);
             JsonUtility.FromJsonOverwrite(unicodeString, SaveJSON);
 
                 inputCamera.transform.position = SaveJSON.cam_pos;
@@ -386,7 +383,7 @@ public partial class Draw_my : MonoBehaviour
                 {
                     
                     GameObject prefab = (GameObject)Resources.Load("Sprites/Copy", typeof(GameObject));
-                    CopyObj = Instantiate(prefab) as GameObject;
+                    CopyObj = Instantiate(prefab);
                     DontDestroyOnLoad(CopyObj);
                     GB.copy = CopyObj;
                     
@@ -436,20 +433,20 @@ public partial class Draw_my : MonoBehaviour
             }
 
             int i = 0;
-                foreach (mission lll in SaveJSON.m)
+                foreach (mission mission_data in SaveJSON.m)
               
                 {
                 GameObject prefab = (GameObject)Resources.Load("Sprites/NewMission", typeof(GameObject));       
-                GameObject mission2;
+                GameObject mission_row;
 
-                mission2 = Instantiate(prefab) as GameObject;
-                mission2.transform.SetParent(parMission, false);
-                mission2.name = "mission";
+                mission_row = Instantiate(prefab);
+                mission_row.transform.SetParent(parMission, false);
+                mission_row.name = "mission";
                 GB.index_m = i;
-                mission2.SendMessage("LoadMissionTime", lll.v);
-                mission2.SendMessage("LoadMissionText", lll.t);
-                mission2.SendMessage("LoadMissionN", lll.n);
-                mission2.SendMessage("LoadMissionTip", lll.m);
+                mission_row.SendMessage("LoadMissionTime", mission_data.v);
+                mission_row.SendMessage("LoadMissionText", mission_data.t);
+                mission_row.SendMessage("LoadMissionN", mission_data.n);
+                mission_row.SendMessage("LoadMissionTip", mission_data.m);
                      i++;
                 }
             
@@ -470,11 +467,11 @@ public partial class Draw_my : MonoBehaviour
         GameObject prefab = (GameObject)Resources.Load("Sprites/NewMission", typeof(GameObject));
 
         
-        GameObject mission2;
+        GameObject mission_row;
 
-        mission2 = Instantiate(prefab) as GameObject;
-        mission2.transform.SetParent(parMission, false);
-        mission2.name = "mission";
+        mission_row = Instantiate(prefab);
+        mission_row.transform.SetParent(parMission, false);
+        mission_row.name = "mission";
         mission mis = new mission();
         mis.m = 0;
         mis.n = 0;
@@ -520,8 +517,7 @@ public partial class Draw_my : MonoBehaviour
     {
         GB.selectedControlPoints.Clear();
         SendMessage("clear_point");
-        int number = 0;
-        number = int.Parse(Regex.Replace(obj.name, "[^0-9]", ""));
+        int number = int.Parse(Regex.Replace(obj.name, "[^0-9]", ""));
         if (GB.selectedControlPoints.Contains(number))
         {
             return;
@@ -578,12 +574,12 @@ public partial class Draw_my : MonoBehaviour
     void CancelSelect()
     {
         SendMessage("hide_color");
-        showC = 0;
+        showColor = 0;
         SendMessage("hide_physic");
-        showP = 0;
+        showPhysic = 0;
         SendMessage("hide_trigger");
         SendMessage("hide_layer");
-        showL = 0;
+        showLayer = 0;
         SendMessage("hide_setting");
         showSetting = 0;
         SendMessage("hide_width");
@@ -622,7 +618,7 @@ public partial class Draw_my : MonoBehaviour
         GB.Perehod = "BackGameEditor";
         SceneManager.sceneUnloaded += SceneUnloaded;
         GameObject prefab = (GameObject)Resources.Load("Sprites/CanvasLoading", typeof(GameObject));
-        GameObject canv = (GameObject)Instantiate(prefab, prefab.transform.position, prefab.transform.rotation);
+        Instantiate(prefab, prefab.transform.position, prefab.transform.rotation);
 
     }
 
@@ -726,14 +722,14 @@ public partial class Draw_my : MonoBehaviour
     }
     void color_object()
     {
-        showC += 1;
-        if (showC == 1)
+        showColor += 1;
+        if (showColor == 1)
         {
             CancelSelect();
-            showC += 1;
+            showColor += 1;
             SendMessage("show_color");
         }
-        if (showC == 2)
+        if (showColor == 2)
         {
             CancelSelect();
         }
@@ -749,11 +745,11 @@ public partial class Draw_my : MonoBehaviour
     }
     void physic_object()
     {
-        showP += 1;
-        if (showP == 1)
+        showPhysic += 1;
+        if (showPhysic == 1)
         {
             CancelSelect();
-            showP += 1;
+            showPhysic += 1;
             tr_on = false;
             tr_n = 0;
             if (object_sel.Count > 1)
@@ -797,21 +793,21 @@ public partial class Draw_my : MonoBehaviour
             print(object_sel[0].gameObject.name+" ww "+object_sel.Count+" ww  "+tr_on);
             if ((object_sel[0].gameObject.name == "w" && object_sel.Count==1)|(object_sel[0].gameObject.name == "w" && tr_n > 1) && !tr_on)
             {
-                Renderer seg = object_sel[0].GetComponent<Renderer>();
-                print(seg.material.mainTexture.name);
-                if (seg.material.mainTexture.name == "gear")
+                Renderer rend = object_sel[0].GetComponent<Renderer>();
+                print(rend.material.mainTexture.name);
+                if (rend.material.mainTexture.name == "gear")
                 {
                     SendMessage("show_trigger");
                 }
-                if (seg.material.mainTexture.name == "switch_cam")
+                if (rend.material.mainTexture.name == "switch_cam")
                 {
                     SendMessage("show_trigger_cam");
                 }
-                if (seg.material.mainTexture.name == "switch_mission")
+                if (rend.material.mainTexture.name == "switch_mission")
                 {
                     SendMessage("show_trigger_mission");
                 }
-                if (seg.material.mainTexture.name == "switch_weather")
+                if (rend.material.mainTexture.name == "switch_weather")
                 {
                     SendMessage("show_trigger_weather");
                 }
@@ -823,7 +819,7 @@ public partial class Draw_my : MonoBehaviour
             }
 
         }
-        if (showP == 2)
+        if (showPhysic == 2)
         {
             CancelSelect();
         }
@@ -836,14 +832,14 @@ public partial class Draw_my : MonoBehaviour
     {
         if (object_sel[0].gameObject.name != "s")
         {
-            showL += 1;
-            if (showL == 1)
+            showLayer += 1;
+            if (showLayer == 1)
             {
                 CancelSelect();
-                showL += 1;
+                showLayer += 1;
                 SendMessage("show_layer");
             }
-            if (showL == 2)
+            if (showLayer == 2)
             {
                 CancelSelect();
             }
