@@ -11,11 +11,11 @@ public class spJoint : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-			var localTickNumbers = GetComponents<SpringJoint2D>();
+			var springs = GetComponents<SpringJoint2D>();
 			
-			foreach (var tickNumber in localTickNumbers)
+			foreach (var spring in springs)
 			{
-			tickNumber.distance = tickNumber.distance *0.5f;
+			spring.distance = spring.distance *0.5f;
 			}
 	}
 
