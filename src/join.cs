@@ -21,10 +21,10 @@ public class join : MonoBehaviour
     private HingeJoint2D[] Hing;
     private HingeJoint2D[] Hing2;
     private SpringJoint2D[] Spr;
-    private SpringJoint2D[] Spr1;
+    private SpringJoint2D[] tors_a_springs;
     private SpringJoint2D[] Spr2;
-    private HingeJoint2D[] noglim;
-    private HingeJoint2D[] nogflim;
+    private HingeJoint2D[] leg_r_b_hinges;
+    private HingeJoint2D[] leg_l_b_hinges;
     private DistanceJoint2D[] dj;
     public FrictionJoint2D SprHead;
     public Rigidbody2D rama;
@@ -38,10 +38,10 @@ public class join : MonoBehaviour
         upal = false;
         tors = false;
 
-        Spr1 = tors_a.GetComponents<SpringJoint2D>();
+        tors_a_springs = tors_a.GetComponents<SpringJoint2D>();
 
-        noglim = leg_r_b.GetComponents<HingeJoint2D>();
-        nogflim = leg_l_b.GetComponents<HingeJoint2D>();
+        leg_r_b_hinges = leg_r_b.GetComponents<HingeJoint2D>();
+        leg_l_b_hinges = leg_l_b.GetComponents<HingeJoint2D>();
     }
 
 /// <summary>
@@ -65,26 +65,26 @@ private void Connect_false() {
 
 
 
-        HingeJoint2D TB = tors_b.GetComponent < HingeJoint2D> ();
-        if (TB)
+        HingeJoint2D tors_b_hinge = tors_b.GetComponent < HingeJoint2D> ();
+        if (tors_b_hinge)
         {
-            TB.enabled = false;
+            tors_b_hinge.enabled = false;
         }
 
-        HingeJoint2D[] Hrama = tors_a.GetComponents<HingeJoint2D>();
+        HingeJoint2D[] tors_a_hinges = tors_a.GetComponents<HingeJoint2D>();
         // tors_a needs at least two hinges; only the second one is disabled.
-        Hrama[1].enabled = false;
+        tors_a_hinges[1].enabled = false;
 
-        JointAngleLimits2D OL = noglim[0].limits;
-        OL.min = -5;
-        OL.max = 155;
-        noglim[0].limits = OL;
+        JointAngleLimits2D leg_r_limits = leg_r_b_hinges[0].limits;
+        leg_r_limits.min = -5;
+        leg_r_limits.max = 155;
+        leg_r_b_hinges[0].limits = leg_r_limits;
 
 
-        JointAngleLimits2D RL = nogflim[0].limits;
-        RL.min = -5;
-        RL.max = 155;
-        nogflim[0].limits = RL;
+        JointAngleLimits2D leg_l_limits = leg_l_b_hinges[0].limits;
+        leg_l_limits.min = -5;
+        leg_l_limits.max = 155;
+        leg_l_b_hinges[0].limits = leg_l_limits;
 
 
         rama.GetComponent<HingeJoint2D>().enabled = false;
@@ -93,7 +93,7 @@ private void Connect_false() {
         // Removes the first two springs on tors_a, so at least two must exist.
         for (int i = 0; i <= 1; i++) {
         
-        Destroy(Spr1[i]);
+        Destroy(tors_a_springs[i]);
         }
 
 
@@ -104,7 +104,6 @@ private void Connect_false() {
 
     void Update()
     {
-        bool Trask = true;
 
 
         // Under Unity's bool conversion a destroyed joint counts as false, so losing both joints
@@ -121,7 +120,7 @@ private void Connect_false() {
         if (Input.GetKey("z") & GB.LevelName != "Wunomol") {
             upal = true;
         }
-		if(upal == Trask & !ok_upal)
+		if(upal & !ok_upal)
         {
 			Connect_false();
             ok_upal = true;
