@@ -68,8 +68,8 @@ public class SmoothFollow17 : MonoBehaviour {
 	void LateUpdate () {
 		
 		if (ntim > zad) {
-			Vector3 _tooo = Vector3.SmoothDamp (FollowCam.transform.position, target.position - CameraOffset, ref _smoothDampVelocityTohk, smoothDampTimeFollowCam);
-			FollowCam.transform.position = _tooo;
+			Vector3 _toFollow = Vector3.SmoothDamp (FollowCam.transform.position, target.position - CameraOffset, ref _smoothDampVelocityTohk, smoothDampTimeFollowCam);
+			FollowCam.transform.position = _toFollow;
 			
 			Vector3 _to = Vector3.SmoothDamp (transform.position, FollowCam.position, ref _smoothDampVelocity, smoothDampTime);
 			transform.position = _to;
