@@ -45,7 +45,7 @@ public class TriggerAct : MonoBehaviour
     /// <summary>
     /// Shared index into the parallel lists, reset to 0 at the start of each pass.
     /// </summary>
-    private int nn;
+    private int index;
 
     /// <summary>
     /// Target of RotDelay, which applies the index-0 rotation settings to it.
@@ -53,7 +53,7 @@ public class TriggerAct : MonoBehaviour
     private RageSpline trRot;
 
     /// <summary>
-    /// Per-target settings indexed alongside target_obj, so every list read with [nn] needs at
+    /// Per-target settings indexed alongside target_obj, so every list read with [index] needs at
     /// least as many entries as target_obj or the pass throws. A non-zero tr_mass makes a target
     /// dynamic, tr_rot spins it, tr_movx/tr_movy move it, and tr_del 1 shows it while 2 hides it.
     /// </summary>
@@ -184,7 +184,7 @@ public class TriggerAct : MonoBehaviour
     /// </summary>
     public void RotDelay()
     {
-        nn = 0;
+        index = 0;
         if(trRot.gameObject.GetComponentsInChildren<Transform>().Length == 1) {
         trRot.gameObject.transform.localEulerAngles = new Vector3(0,0,0);
         trRot.gameObject.SetActive(false);
@@ -199,19 +199,19 @@ public class TriggerAct : MonoBehaviour
 
         GameObject prefab = (GameObject)Resources.Load("Sprites/EmptyRot", typeof(GameObject));
         GameObject emRot = Instantiate(prefab, new Vector3(0, 0, 0), prefab.transform.localRotation);
-        if (tr_mass[nn] == 0)
+        if (tr_mass[index] == 0)
             emRot.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
 
         emRot.transform.parent = body.transform;
         emRot.transform.position = body.transform.position;
-        HingeJoint2D f = trRot.gameObject.AddComponent<HingeJoint2D>();
-        f.useMotor = true;
-        f.connectedBody = emRot.GetComponent<Rigidbody2D>();
+        HingeJoint2D hinge = trRot.gameObject.AddComponent<HingeJoint2D>();
+        hinge.useMotor = true;
+        hinge.connectedBody = emRot.GetComponent<Rigidbody2D>();
         // Motor speed is 100 times the tr_rot entry, in degrees per second, so tr_rot = -2 gives
         // -200, and the sign sets the direction.
         jm.maxMotorTorque = 100000;
-        jm.motorSpeed = 100 * tr_rot[nn];
-        f.motor = jm;
+        jm.motorSpeed = 100 * tr_rot[index];
+        hinge.motor = jm;
             body.gameObject.SetActive(true);
             body.transform.eulerAngles = new Vector3(0, 0, 0);
         }
@@ -219,7 +219,7 @@ public class TriggerAct : MonoBehaviour
         {
             HingeJoint2D joint = trRot.gameObject.GetComponent<HingeJoint2D>();
             jm.maxMotorTorque = 10000;
-            jm.motorSpeed = 100 * tr_rot[nn];
+            jm.motorSpeed = 100 * tr_rot[index];
             joint.motor = jm;
         }      
 
@@ -233,33 +233,33 @@ public class TriggerAct : MonoBehaviour
     /// </summary>
     public void ActivateStart()
     {
-        nn = 0;
-        foreach (RageSpline src in target_obj)
+        index = 0;
+        foreach (RageSpline target in target_obj)
         {
-            if (tr_hide[nn] == 1)
+            if (tr_hide[index] == 1)
             {
                 this.gameObject.GetComponent<RageSpline>().SetFillColor1(new Color(0, 0, 0, 0));
                 this.gameObject.GetComponent<RageSpline>().RefreshMeshInEditor(true, true, false);
                 this.gameObject.GetComponent<PolygonCollider2D>().isTrigger = true;
                 this.gameObject.GetComponent<RageSpline>().reload = true;
             }
-            if (tr_del[nn] == 1)
+            if (tr_del[index] == 1)
             {
-                if (src.gameObject.name == "t")
-                    src.gameObject.SetActive(false);
-                src.Visible = false;
-                src.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
-                Rigidbody2D MyOtherRigidbody = src.GetComponent<Rigidbody2D>();
+                if (target.gameObject.name == "t")
+                    target.gameObject.SetActive(false);
+                target.Visible = false;
+                target.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
+                Rigidbody2D body = target.GetComponent<Rigidbody2D>();
                 
-                if (MyOtherRigidbody)
+                if (body)
                 {
                     // A kinematic body is not moved by gravity or contacts while the target is
                     // hidden.
-                    MyOtherRigidbody.isKinematic = true;
+                    body.isKinematic = true;
                 }
-                src.reload = true;
+                target.reload = true;
             }
-            nn++;
+            index++;
         }
     }
     /// <summary>
@@ -272,22 +272,22 @@ public class TriggerAct : MonoBehaviour
         bool use = true;
         if (tr_on == 0)
         {
-            nn = 0;
-            foreach (RageSpline src in target_obj)
+            index = 0;
+            foreach (RageSpline target in target_obj)
             {
                 int use_obj = 0;
-                if (this.gameObject.GetComponent<RageSpline>() == src && tr_one[nn] == true)
+                if (this.gameObject.GetComponent<RageSpline>() == target && tr_one[index] == true)
                     use_obj = 1;
-                if (tr_one[nn] == false)
+                if (tr_one[index] == false)
                     use_obj = 1;
-                if (selfobj && tr_one[nn] == false)
+                if (selfobj && tr_one[index] == false)
                     use_obj = 0;
 
                 // The mission id is read at the current index, so the first applied target decides
                 // which id is sent.
                 if (tr_mission.Count > 0 & mission_on == 0 & use_obj == 1)
                 {
-                    Camera.main.SendMessage("MissionComplete", tr_mission[nn]);
+                    Camera.main.SendMessage("MissionComplete", tr_mission[index]);
                     mission_on = 1;
                 }
                 if (tr_checkpoint.Count > 0 & checkpoint_on == 0 & use_obj == 1)
@@ -298,102 +298,102 @@ public class TriggerAct : MonoBehaviour
                 // GB.speed_time is read from tr_speed_time at the same index, so that list must be
                 // at least as long as tr_weather. The weather value is scaled by 0.001 before
                 // SetTime, so 1200 becomes 1.2.
-                if (tr_weather.Count > 0 & use_obj == 1 && tr_weather.Count - 1 == nn)
+                if (tr_weather.Count > 0 & use_obj == 1 && tr_weather.Count - 1 == index)
                 {
-                    Camera.main.SendMessage("SetTime", tr_weather[nn] * 0.001f);
-                    GB.speed_time = tr_speed_time[nn];
+                    Camera.main.SendMessage("SetTime", tr_weather[index] * 0.001f);
+                    GB.speed_time = tr_speed_time[index];
                 }
-                if (tr_rain.Count > 0 & use_obj == 1 && tr_rain.Count - 1 == nn)
+                if (tr_rain.Count > 0 & use_obj == 1 && tr_rain.Count - 1 == index)
                 {
-                    Camera.main.SendMessage("Rain", tr_rain[nn]);
+                    Camera.main.SendMessage("Rain", tr_rain[index]);
                 }
-                if (tr_lightning.Count > 0 & use_obj == 1 && tr_lightning.Count - 1 == nn)
+                if (tr_lightning.Count > 0 & use_obj == 1 && tr_lightning.Count - 1 == index)
                 {
-                    Camera.main.SendMessage("Lightning", tr_lightning[nn]);
+                    Camera.main.SendMessage("Lightning", tr_lightning[index]);
                 }
-                if (tr_intensity.Count > 0 & use_obj == 1 && tr_intensity.Count - 1 == nn)
+                if (tr_intensity.Count > 0 & use_obj == 1 && tr_intensity.Count - 1 == index)
                 {
-                    Camera.main.SendMessage("Intensity", tr_intensity[nn]);
+                    Camera.main.SendMessage("Intensity", tr_intensity[index]);
                 }
-                if (tr_cam_pos.Count > 0 & use_obj == 1 && tr_cam_pos.Count - 1 == nn)
+                if (tr_cam_pos.Count > 0 & use_obj == 1 && tr_cam_pos.Count - 1 == index)
                 {                   
                     // An entry of (5, 2, -10) switches camera follow off and moves the camera
                     // there. An entry of (0, 0, -1) skips the move but still applies follow, gaz
                     // and time scale.
-                    if (tr_cam_pos[nn] != new Vector3(0, 0, -1))
+                    if (tr_cam_pos[index] != new Vector3(0, 0, -1))
                     {
-                        src.reload = true;
+                        target.reload = true;
                         GB.CameraFollowOff = true;
-                        Camera.main.gameObject.transform.position = tr_cam_pos[nn];
+                        Camera.main.gameObject.transform.position = tr_cam_pos[index];
                     }
                     
-                    if (tr_follow[nn] == 1)
+                    if (tr_follow[index] == 1)
                     {
                         GB.CameraFollowOff = false;
                     }
-                    if (tr_gaz[nn] > 0 )
+                    if (tr_gaz[index] > 0 )
                     {
                         Camera.main.SendMessage("camera_menu_hide");                      
                     }
-                    GB.Gaz = tr_gaz[nn];
+                    GB.Gaz = tr_gaz[index];
                     // Restores normal time scale whenever a camera entry is applied.
                     Time.timeScale = 1;
                 }      
                 // Hide: the target stays in place but becomes invisible and non-colliding, and
                 // objects named t are deactivated entirely.
-                if (tr_del[nn] == 2 & use_obj == 1 )
+                if (tr_del[index] == 2 & use_obj == 1 )
                 {
-                    src.Visible = false;
-                    src.reload = true;
-                    src.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
+                    target.Visible = false;
+                    target.reload = true;
+                    target.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
 
-                    if (src.gameObject.name == "t")
-                        src.gameObject.SetActive(false);
+                    if (target.gameObject.name == "t")
+                        target.gameObject.SetActive(false);
                 }                
                 // Show, the inverse of the hide in ActivateStart: objects named t are reactivated,
                 // and others get their visibility, their collider and a moving body back.
-                if (tr_del[nn] == 1 & use_obj == 1)
+                if (tr_del[index] == 1 & use_obj == 1)
                 {
-                    src.reload = true;
-                    if (src.gameObject.name == "t")
-                        src.gameObject.SetActive(true);
+                    target.reload = true;
+                    if (target.gameObject.name == "t")
+                        target.gameObject.SetActive(true);
                     else
                     {
-                        src.gameObject.GetComponent<PolygonCollider2D>().enabled = true;
-                        src.Visible = true;
-                        if (src.GetComponent<Rigidbody2D>()) src.GetComponent<Rigidbody2D>().isKinematic = false;
+                        target.gameObject.GetComponent<PolygonCollider2D>().enabled = true;
+                        target.Visible = true;
+                        if (target.GetComponent<Rigidbody2D>()) target.GetComponent<Rigidbody2D>().isKinematic = false;
                     }
                 }
                 // Gives the target a Rigidbody2D whose mass is the entry, and tags it dynamic so
                 // that triggers with tr_act 1 or 2 react to it. A body created here also sets the
                 // material's _Reff int to 0.
-                if (tr_mass[nn] > 0 & use_obj == 1)
+                if (tr_mass[index] > 0 & use_obj == 1)
                 {
 
-                    if (src.gameObject.GetComponent<Rigidbody2D>() == null)
+                    if (target.gameObject.GetComponent<Rigidbody2D>() == null)
                     {
-                        Renderer rend = src.gameObject.GetComponent<Renderer>();
+                        Renderer rend = target.gameObject.GetComponent<Renderer>();
                         rend.material.SetInt("_Reff", 0);
-                        Rigidbody2D body = src.gameObject.AddComponent<Rigidbody2D>();
-                        body.mass = tr_mass[nn];
+                        Rigidbody2D body = target.gameObject.AddComponent<Rigidbody2D>();
+                        body.mass = tr_mass[index];
                         body.interpolation = RigidbodyInterpolation2D.Interpolate;
-                        src.tag = "dynamic";
-                        src.reload = true;
+                        target.tag = "dynamic";
+                        target.reload = true;
                     }
                     else
                     {
-                        Rigidbody2D body = src.gameObject.GetComponent<Rigidbody2D>();
-                        body.mass = tr_mass[nn];
+                        Rigidbody2D body = target.gameObject.GetComponent<Rigidbody2D>();
+                        body.mass = tr_mass[index];
                         body.interpolation = RigidbodyInterpolation2D.Interpolate;
-                        src.tag = "dynamic";
-                        src.reload = true;
+                        target.tag = "dynamic";
+                        target.reload = true;
                     }
                     // GetComponentsInChildren lists the object's own body first, so index 1 is the
                     // first body found below it, and that body is switched to Dynamic as well.
-                    if (src.gameObject.GetComponentsInChildren<Rigidbody2D>().Length > 1 && src.gameObject.GetComponentsInChildren<Rigidbody2D>()[1] != null)
+                    if (target.gameObject.GetComponentsInChildren<Rigidbody2D>().Length > 1 && target.gameObject.GetComponentsInChildren<Rigidbody2D>()[1] != null)
                     {
-                        Rigidbody2D body1 = src.gameObject.GetComponentsInChildren<Rigidbody2D>()[1];
-                        body1.bodyType = RigidbodyType2D.Dynamic;
+                        Rigidbody2D childBody = target.gameObject.GetComponentsInChildren<Rigidbody2D>()[1];
+                        childBody.bodyType = RigidbodyType2D.Dynamic;
                     }
                 }
                 // Spins the target. Without a hinge, the target is reset to zero rotation and
@@ -401,17 +401,17 @@ public class TriggerAct : MonoBehaviour
                 // at its position as a child, and a motorised HingeJoint2D, and is reactivated. If
                 // a hinge already exists, only the motor is replaced, with torque 10000 instead of
                 // 100000.
-                if (tr_rot[nn] != 0 & use_obj == 1)
+                if (tr_rot[index] != 0 & use_obj == 1)
                 {
-                    if (src.gameObject.GetComponent<HingeJoint2D>() == null)
+                    if (target.gameObject.GetComponent<HingeJoint2D>() == null)
                     {
-                        src.gameObject.transform.localEulerAngles = new Vector3(0, 0, 0);
-                        src.gameObject.SetActive(false);
-                        Rigidbody2D body = src.GetComponent<Rigidbody2D>();
+                        target.gameObject.transform.localEulerAngles = new Vector3(0, 0, 0);
+                        target.gameObject.SetActive(false);
+                        Rigidbody2D body = target.GetComponent<Rigidbody2D>();
 
-                        if (!src.GetComponent<Rigidbody2D>())
+                        if (!target.GetComponent<Rigidbody2D>())
                         {
-                            body = src.gameObject.AddComponent<Rigidbody2D>();
+                            body = target.gameObject.AddComponent<Rigidbody2D>();
                             body.mass = 8000;
                             body.interpolation = RigidbodyInterpolation2D.Interpolate;
                         }
@@ -419,28 +419,28 @@ public class TriggerAct : MonoBehaviour
                         GameObject prefab = (GameObject)Resources.Load("Sprites/EmptyRot", typeof(GameObject));
                         GameObject emRot = Instantiate(prefab, new Vector3(0, 0, 0), prefab.transform.localRotation);
                         // With a tr_mass entry of 0, the anchor body is made static.
-                        if (tr_mass[nn] == 0)
+                        if (tr_mass[index] == 0)
                             emRot.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
 
                         emRot.transform.parent = body.transform;
                         emRot.transform.position = body.transform.position;
-                        HingeJoint2D f = src.gameObject.AddComponent<HingeJoint2D>();
-                        f.useMotor = true;
-                        f.connectedBody = emRot.GetComponent<Rigidbody2D>();
+                        HingeJoint2D hinge = target.gameObject.AddComponent<HingeJoint2D>();
+                        hinge.useMotor = true;
+                        hinge.connectedBody = emRot.GetComponent<Rigidbody2D>();
                         jm.maxMotorTorque = 100000;
-                        jm.motorSpeed = 100 * tr_rot[nn];
-                        f.motor = jm;
+                        jm.motorSpeed = 100 * tr_rot[index];
+                        hinge.motor = jm;
                         body.gameObject.SetActive(true);
                         body.transform.eulerAngles = new Vector3(0, 0, 0);
                     }
                     else
                     {
-                        HingeJoint2D joint = src.gameObject.GetComponent<HingeJoint2D>();             
+                        HingeJoint2D joint = target.gameObject.GetComponent<HingeJoint2D>();             
                         jm.maxMotorTorque = 10000;
-                        jm.motorSpeed = 100 * tr_rot[nn];
+                        jm.motorSpeed = 100 * tr_rot[index];
                         joint.motor = jm;
                     }
-                    src.reload = true;
+                    target.reload = true;
 
                 }
 
@@ -448,35 +448,32 @@ public class TriggerAct : MonoBehaviour
                 // the entry is used as a velocity. A body created here is kinematic, gravity-free,
                 // rotation-frozen and has mass 10000, so it slides at that speed and contacts do
                 // not push it.
-                if ((tr_movx[nn] != 0 || tr_movy[nn] != 0) & use_obj == 1)
+                if ((tr_movx[index] != 0 || tr_movy[index] != 0) & use_obj == 1)
                 {
-                    if (src.gameObject.GetComponent<ConstantForce2D>() == null)
+                    if (target.gameObject.GetComponent<ConstantForce2D>() == null)
                     {
-                        int mscale = 1;
-                        if (src.gameObject.GetComponent<Rigidbody2D>() == null)
+                        if (target.gameObject.GetComponent<Rigidbody2D>() == null)
                         {
-                            Rigidbody2D body = src.gameObject.AddComponent<Rigidbody2D>();
+                            Rigidbody2D body = target.gameObject.AddComponent<Rigidbody2D>();
                             body.mass = 10000;
                             body.interpolation = RigidbodyInterpolation2D.Interpolate;
-                            src.tag = "dynamic";
+                            target.tag = "dynamic";
                             body.freezeRotation = true;
-                            src.reload = true;
-                            mscale = 10000;
+                            target.reload = true;
                             body.gravityScale = (float)(0);
                             body.velocity = Vector3.zero;
                             body.angularVelocity = 0;
                             body.isKinematic = true;
                             body.useFullKinematicContacts = true;
-                            body.velocity = new Vector2(tr_movx[nn], tr_movy[nn]);
+                            body.velocity = new Vector2(tr_movx[index], tr_movy[index]);
                             // Angular drag 0.06 marks the body as moved here, and the stop branch
                             // below checks for exactly this value.
                             body.angularDrag = 0.06f;
                         }
                         else
                         {
-                            Rigidbody2D body = src.gameObject.GetComponent<Rigidbody2D>();
-                            mscale = (int)body.mass;
-                            body.velocity = new Vector2(tr_movx[nn], tr_movy[nn]);
+                            Rigidbody2D body = target.gameObject.GetComponent<Rigidbody2D>();
+                            body.velocity = new Vector2(tr_movx[index], tr_movy[index]);
                             body.angularDrag = 0.06f;
                         }
                     }
@@ -487,21 +484,21 @@ public class TriggerAct : MonoBehaviour
                         // below 1 gives zero. Both forces are cleared first. tr_relative 0 then
                         // sets the world-space force, and any other value sets the local-space
                         // relativeForce.
-                        Rigidbody2D body = src.gameObject.GetComponent<Rigidbody2D>();
+                        Rigidbody2D body = target.gameObject.GetComponent<Rigidbody2D>();
                         body.gravityScale = (float)(0);
                         int mscale = (int)body.mass;
                         body.angularDrag = 0.06f;
-                        ConstantForce2D force = src.gameObject.GetComponent<ConstantForce2D>();
+                        ConstantForce2D force = target.gameObject.GetComponent<ConstantForce2D>();
                         force.force = new Vector2(0, 0);
                         force.relativeForce = new Vector2(0, 0);
 
-                        if (tr_relative[nn] == 0)
+                        if (tr_relative[index] == 0)
                         {
-                            force.force = new Vector2(tr_movx[nn] * mscale, tr_movy[nn] * mscale);
+                            force.force = new Vector2(tr_movx[index] * mscale, tr_movy[index] * mscale);
                         }
                         else
                         {
-                            force.relativeForce = new Vector2(tr_movx[nn] * mscale, tr_movy[nn] * mscale);
+                            force.relativeForce = new Vector2(tr_movx[index] * mscale, tr_movy[index] * mscale);
                         }
 
                     }
@@ -510,18 +507,18 @@ public class TriggerAct : MonoBehaviour
                   // Stop: an all-zero move entry halts a body that a move branch marked with
                   // angular drag 0.06, and clears a constant force that pushes it. It then lowers the
                   // drag to 0.05, so the same body is not stopped twice.
-                  if (tr_movx[nn] == 0 & tr_movy[nn] == 0 & use_obj == 1 && src.gameObject.GetComponent<Rigidbody2D>()!=null)
+                  if (tr_movx[index] == 0 & tr_movy[index] == 0 & use_obj == 1 && target.gameObject.GetComponent<Rigidbody2D>()!=null)
                 {
-                    Rigidbody2D body = src.gameObject.GetComponent<Rigidbody2D>();
+                    Rigidbody2D body = target.gameObject.GetComponent<Rigidbody2D>();
                     if (body.angularDrag == 0.06f)
                     {
-                        body.velocity = new Vector2(tr_movx[nn], tr_movy[nn]);
-                        if (src.GetComponent<ConstantForce2D>()) src.GetComponent<ConstantForce2D>().force = src.GetComponent<ConstantForce2D>().relativeForce = Vector2.zero;
+                        body.velocity = new Vector2(tr_movx[index], tr_movy[index]);
+                        if (target.GetComponent<ConstantForce2D>()) target.GetComponent<ConstantForce2D>().force = target.GetComponent<ConstantForce2D>().relativeForce = Vector2.zero;
                         body.angularDrag = 0.05f;
                         // use is always true, so this tests useFullKinematicContacts, which the
                         // move branch sets on bodies it creates. With a mass entry, such a body
                         // becomes dynamic and falls under gravity.
-                        if (body.useFullKinematicContacts == use && tr_mass[nn] > 0)
+                        if (body.useFullKinematicContacts == use && tr_mass[index] > 0)
                         {
                             body.isKinematic = false;
                             body.freezeRotation = false;
@@ -529,7 +526,7 @@ public class TriggerAct : MonoBehaviour
                         }
                     }
                 }
-                nn++;
+                index++;
             }
             // Set after the loop, so the whole pass runs once per activation. It stays set until
             // an exit callback clears it.
