@@ -9,7 +9,7 @@ using UnityStandardAssets.CrossPlatformInput;
 public class hel_contr : MonoBehaviour
 
 {	
-    int mn = 1;
+    int gas_pitch_mul = 1;
 	public int Player;
 
 	public int inv;
@@ -58,7 +58,7 @@ public class hel_contr : MonoBehaviour
 
 	//Обращение к скрипту управления компонентами
 	private SpringJoint2D[] sj;
-	Dictionary<string, SpringJoint2D> j = new Dictionary<string, SpringJoint2D>();
+	Dictionary<string, SpringJoint2D> spring_by_name = new Dictionary<string, SpringJoint2D>();
 
 	public GameObject arm_ra;
 	public GameObject arm_la;
@@ -107,15 +107,15 @@ public class hel_contr : MonoBehaviour
 
 	HingeJoint2D hinge;
 	JointMotor2D motor;
-	HingeJoint2D Hinge;
-	JointMotor2D motor2;
+	HingeJoint2D wheel_hinge;
+	JointMotor2D wheel_motor;
 	public SpringJoint2D[] joint;
 
 
 	bool jump_beg = false;
 
 	float vr_ped;
-	int trz = 0;
+	int stop_sound_set = 0;
 
 	public AudioClip[] blood_audio;
 	public AudioClip[] hit_bmx_audio;
@@ -126,11 +126,11 @@ public class hel_contr : MonoBehaviour
 	void Start()
 	{
 
-		foreach (SpringJoint2D sj in joint)
+		foreach (SpringJoint2D spring in joint)
 		{
 
 
-			j.Add(sj.name, sj);
+			spring_by_name.Add(spring.name, spring);
 		}
 
 
@@ -140,8 +140,8 @@ public class hel_contr : MonoBehaviour
 		hinge = zve.GetComponent<HingeJoint2D>();
 		motor = hinge.motor;
 
-		Hinge = coleso_zad.GetComponent<HingeJoint2D>();
-		motor2 = Hinge.motor;
+		wheel_hinge = coleso_zad.GetComponent<HingeJoint2D>();
+		wheel_motor = wheel_hinge.motor;
 
 		sj = tors_a.GetComponents<SpringJoint2D>();
 
@@ -298,12 +298,12 @@ public class hel_contr : MonoBehaviour
 		
 		}
 
-			float f = coleso_zad.GetComponent<Rigidbody2D>().velocity.magnitude;
-			float f2 = tors_a.GetComponent<Rigidbody2D>().velocity.magnitude;
+			float wheel_speed = coleso_zad.GetComponent<Rigidbody2D>().velocity.magnitude;
+			float tors_speed = tors_a.GetComponent<Rigidbody2D>().velocity.magnitude;
 
 
 		
-			wind_audio.volume = Mathf.Pow(f2, 5) * .0001f / 1000;
+			wind_audio.volume = Mathf.Pow(tors_speed, 5) * .0001f / 1000;
 			wind_audio.pitch = .7f + wind_audio.volume;
 
 
@@ -311,8 +311,8 @@ public class hel_contr : MonoBehaviour
 			if (colission.isColl == 1 | colission_zad.isColl == 1)
 			{
 
-				gas_audio.volume = f / 20;
-				gas_audio.pitch = (1.0f + (gas_audio.volume)) * .5f*mn;
+				gas_audio.volume = wheel_speed / 20;
+				gas_audio.pitch = (1.0f + (gas_audio.volume)) * .5f*gas_pitch_mul;
 			}
 			else
 			{
@@ -476,13 +476,13 @@ public class hel_contr : MonoBehaviour
 			hinge.motor = motor;
 		}
 
-		if (Up_key & coleso_zad.GetComponent<Rigidbody2D>().angularVelocity > -speedmax & Time.timeScale > 0 & !join.upal & !GB.dead & Hinge != null)
+		if (Up_key & coleso_zad.GetComponent<Rigidbody2D>().angularVelocity > -speedmax & Time.timeScale > 0 & !join.upal & !GB.dead & wheel_hinge != null)
 		{
 
 			coleso_zad.GetComponent<Rigidbody2D>().angularVelocity -= speedcol;
 		}
 
-		if (Down_key & Time.timeScale > 0 & !join.upal & !GB.dead & Hinge != null)
+		if (Down_key & Time.timeScale > 0 & !join.upal & !GB.dead & wheel_hinge != null)
 		{
 
 			if (GB.PLAYER == 0)
@@ -508,16 +508,16 @@ public class hel_contr : MonoBehaviour
 
 			coleso_zad.GetComponent<Rigidbody2D>().MoveRotation(torm_rot);
 
-			if (trz == 0 && GB.sound_off == 0) { stop_audio.volume = f / 20; stop_audio.pitch = (1.0f + (gas_audio.volume)) * .5f; trz = 1; mn = 2; }
+			if (stop_sound_set == 0 && GB.sound_off == 0) { stop_audio.volume = wheel_speed / 20; stop_audio.pitch = (1.0f + (gas_audio.volume)) * .5f; stop_sound_set = 1; gas_pitch_mul = 2; }
 		}
 
-		if (!Down_key & Time.timeScale > 0 & !join.upal & Hinge != null)
+		if (!Down_key & Time.timeScale > 0 & !join.upal & wheel_hinge != null)
 		{
-			trz = 0;
-			mn = 1;
+			stop_sound_set = 0;
+			gas_pitch_mul = 1;
 			coleso_zad.GetComponent<Rigidbody2D>().AddTorque(0);
-			Hinge.motor = motor2;
-			Hinge.useMotor = false;
+			wheel_hinge.motor = wheel_motor;
+			wheel_hinge.useMotor = false;
 			torm_raz = false;
 			torm_raz_per = false;
 		}
@@ -534,63 +534,63 @@ public class hel_contr : MonoBehaviour
 				// анимация рук для персонажа на экране
 		if (Left_key && join.upal == raz && !GB.dead)
 		{
-			JointAngleLimits2D l = tors_a.GetComponent<HingeJoint2D>().limits;
-			l.min = -5;
-			l.max = 5;
+			JointAngleLimits2D limits = tors_a.GetComponent<HingeJoint2D>().limits;
+			limits.min = -5;
+			limits.max = 5;
 			if (arm_ra.GetComponent<HingeJoint2D>().enabled)
 			{
-				if (j["arm_r_a"])
+				if (spring_by_name["arm_r_a"])
 				{
-					j["arm_r_a"].connectedAnchor = new Vector2(3.539f, 0.8415f);
-					j["arm_r_a"].enabled = true;
+					spring_by_name["arm_r_a"].connectedAnchor = new Vector2(3.539f, 0.8415f);
+					spring_by_name["arm_r_a"].enabled = true;
 				}
-				if (j["arm_r_b"])
+				if (spring_by_name["arm_r_b"])
 				{
-					j["arm_r_b"].connectedAnchor = new Vector2(2.316f, 2.9286f);
-					j["arm_r_b"].enabled = true;
+					spring_by_name["arm_r_b"].connectedAnchor = new Vector2(2.316f, 2.9286f);
+					spring_by_name["arm_r_b"].enabled = true;
 				}
 			}
 			if (arm_la.GetComponent<HingeJoint2D>().enabled)
 			{
-				if (j["arm_l_a"])
+				if (spring_by_name["arm_l_a"])
 				{
-					j["arm_l_a"].connectedAnchor = new Vector2(3.539f, 0.8415f);
-					j["arm_l_a"].enabled = true;
+					spring_by_name["arm_l_a"].connectedAnchor = new Vector2(3.539f, 0.8415f);
+					spring_by_name["arm_l_a"].enabled = true;
 				}
-				if (j["arm_l_b"])
+				if (spring_by_name["arm_l_b"])
 				{
-					j["arm_l_b"].connectedAnchor = new Vector2(2.316f, 2.9286f);
-					j["arm_l_b"].enabled = true;
+					spring_by_name["arm_l_b"].connectedAnchor = new Vector2(2.316f, 2.9286f);
+					spring_by_name["arm_l_b"].enabled = true;
 				}
 			}
 
-			tors_a.GetComponent<HingeJoint2D>().limits = l;
+			tors_a.GetComponent<HingeJoint2D>().limits = limits;
 			if (leg_ra.GetComponent<HingeJoint2D>().enabled == raz && tors_a.GetComponent<HingeJoint2D>().enabled == raz)
 			{
 
-				if (j["leg_r_a"])
+				if (spring_by_name["leg_r_a"])
 				{
-					j["leg_r_a"].connectedAnchor = new Vector2(-2.328f, -0.24f);
-					j["leg_r_a"].enabled = true;
+					spring_by_name["leg_r_a"].connectedAnchor = new Vector2(-2.328f, -0.24f);
+					spring_by_name["leg_r_a"].enabled = true;
 				}
-				if (j["leg_r_b"])
+				if (spring_by_name["leg_r_b"])
 				{
-					j["leg_r_b"].connectedAnchor = new Vector2(-1.82f, 2.776f);
-					j["leg_r_b"].enabled = true;
+					spring_by_name["leg_r_b"].connectedAnchor = new Vector2(-1.82f, 2.776f);
+					spring_by_name["leg_r_b"].enabled = true;
 				}
 			}
 			if (leg_la.GetComponent<HingeJoint2D>().enabled == raz && tors_a.GetComponent<HingeJoint2D>().enabled == raz)
 			{
 
-				if (j["leg_l_a"])
+				if (spring_by_name["leg_l_a"])
 				{
-					j["leg_l_a"].connectedAnchor = new Vector2(-2.328f, -0.24f);
-					j["leg_l_a"].enabled = true;
+					spring_by_name["leg_l_a"].connectedAnchor = new Vector2(-2.328f, -0.24f);
+					spring_by_name["leg_l_a"].enabled = true;
 				}
-				if (j["leg_l_b"])
+				if (spring_by_name["leg_l_b"])
 				{
-					j["leg_l_b"].connectedAnchor = new Vector2(-1.82f, 2.776f);
-					j["leg_l_b"].enabled = true;
+					spring_by_name["leg_l_b"].connectedAnchor = new Vector2(-1.82f, 2.776f);
+					spring_by_name["leg_l_b"].enabled = true;
 				}
 			}
 		}
@@ -600,64 +600,64 @@ public class hel_contr : MonoBehaviour
 		{
 			if (arm_ra.GetComponent<HingeJoint2D>().enabled)
 			{
-				if (j["arm_r_a"])
+				if (spring_by_name["arm_r_a"])
 				{
-					j["arm_r_a"].connectedAnchor = new Vector2(1.611f, -1.7141f);
-					j["arm_r_a"].enabled = true;
+					spring_by_name["arm_r_a"].connectedAnchor = new Vector2(1.611f, -1.7141f);
+					spring_by_name["arm_r_a"].enabled = true;
 				}
-				if (j["arm_r_b"])
+				if (spring_by_name["arm_r_b"])
 				{
-					j["arm_r_b"].connectedAnchor = new Vector2(1.7568f, -3.856f);
-					j["arm_r_b"].enabled = true;
+					spring_by_name["arm_r_b"].connectedAnchor = new Vector2(1.7568f, -3.856f);
+					spring_by_name["arm_r_b"].enabled = true;
 				}
-				if (j["arm_r_c"])
+				if (spring_by_name["arm_r_c"])
 				{
-					j["arm_r_c"].connectedAnchor = new Vector2(1.7568f, -3.856f);
-					j["arm_r_c"].enabled = true;
+					spring_by_name["arm_r_c"].connectedAnchor = new Vector2(1.7568f, -3.856f);
+					spring_by_name["arm_r_c"].enabled = true;
 				}
 			}
 			if (arm_la.GetComponent<HingeJoint2D>().enabled)
 			{
-				if (j["arm_l_a"])
+				if (spring_by_name["arm_l_a"])
 				{
-					j["arm_l_a"].connectedAnchor = new Vector2(1.611f, -1.7141f);
-					j["arm_l_a"].enabled = true;
+					spring_by_name["arm_l_a"].connectedAnchor = new Vector2(1.611f, -1.7141f);
+					spring_by_name["arm_l_a"].enabled = true;
 				}
-				if (j["arm_l_b"])
+				if (spring_by_name["arm_l_b"])
 				{
-					j["arm_l_b"].connectedAnchor = new Vector2(1.7568f, -3.856f);
-					j["arm_l_b"].enabled = true;
+					spring_by_name["arm_l_b"].connectedAnchor = new Vector2(1.7568f, -3.856f);
+					spring_by_name["arm_l_b"].enabled = true;
 				}
-				if (j["arm_l_c"])
+				if (spring_by_name["arm_l_c"])
 				{
-					j["arm_l_c"].connectedAnchor = new Vector2(1.7568f, -3.856f);
-					j["arm_l_c"].enabled = true;
+					spring_by_name["arm_l_c"].connectedAnchor = new Vector2(1.7568f, -3.856f);
+					spring_by_name["arm_l_c"].enabled = true;
 				}
 			}
 			if (leg_ra.GetComponent<HingeJoint2D>().enabled == raz && tors_a.GetComponent<HingeJoint2D>().enabled == raz)
 			{
-				if (j["leg_r_a"])
+				if (spring_by_name["leg_r_a"])
 				{
-					j["leg_r_a"].connectedAnchor = new Vector2(-2.3282f, -0.24047f);
-					j["leg_r_a"].enabled = true;
+					spring_by_name["leg_r_a"].connectedAnchor = new Vector2(-2.3282f, -0.24047f);
+					spring_by_name["leg_r_a"].enabled = true;
 				}
-				if (j["leg_r_b"])
+				if (spring_by_name["leg_r_b"])
 				{
-					j["leg_r_b"].connectedAnchor = new Vector2(-4.5681f, -0.107f);
-					j["leg_r_b"].enabled = true;
+					spring_by_name["leg_r_b"].connectedAnchor = new Vector2(-4.5681f, -0.107f);
+					spring_by_name["leg_r_b"].enabled = true;
 				}
 			}
 			if (leg_la.GetComponent<HingeJoint2D>().enabled == raz && tors_a.GetComponent<HingeJoint2D>().enabled == raz)
 			{
-				if (j["leg_l_a"])
+				if (spring_by_name["leg_l_a"])
 				{
-					j["leg_l_a"].connectedAnchor = new Vector2(-2.3282f, -0.24047f);
-					j["leg_l_a"].enabled = true;
+					spring_by_name["leg_l_a"].connectedAnchor = new Vector2(-2.3282f, -0.24047f);
+					spring_by_name["leg_l_a"].enabled = true;
 				}
-				if (j["leg_l_b"])
+				if (spring_by_name["leg_l_b"])
 				{
-					j["leg_l_b"].connectedAnchor = new Vector2(-4.5681f, -0.107f);
-					j["leg_l_b"].enabled = true;
+					spring_by_name["leg_l_b"].connectedAnchor = new Vector2(-4.5681f, -0.107f);
+					spring_by_name["leg_l_b"].enabled = true;
 				}
 			}
 		}
@@ -667,54 +667,54 @@ public class hel_contr : MonoBehaviour
 		{
 			if (arm_ra.GetComponent<HingeJoint2D>().enabled)
 			{
-				if (j["arm_r_a"])
+				if (spring_by_name["arm_r_a"])
 				{
-					j["arm_r_a"].connectedAnchor = new Vector2(3.74f, -0.4422f);
-					j["arm_r_a"].enabled = true;
+					spring_by_name["arm_r_a"].connectedAnchor = new Vector2(3.74f, -0.4422f);
+					spring_by_name["arm_r_a"].enabled = true;
 				}
-				if (j["arm_r_b"])
+				if (spring_by_name["arm_r_b"])
 				{
-					j["arm_r_b"].connectedAnchor = new Vector2(6.97f, 0.1355f);
-					j["arm_r_b"].enabled = true;
+					spring_by_name["arm_r_b"].connectedAnchor = new Vector2(6.97f, 0.1355f);
+					spring_by_name["arm_r_b"].enabled = true;
 				}
 			}
 			if (arm_la.GetComponent<HingeJoint2D>().enabled)
 			{
-				if (j["arm_l_a"])
+				if (spring_by_name["arm_l_a"])
 				{
-					j["arm_l_a"].connectedAnchor = new Vector2(3.74f, -0.4422f);
-					j["arm_l_a"].enabled = true;
+					spring_by_name["arm_l_a"].connectedAnchor = new Vector2(3.74f, -0.4422f);
+					spring_by_name["arm_l_a"].enabled = true;
 				}
-				if (j["arm_l_b"])
+				if (spring_by_name["arm_l_b"])
 				{
-					j["arm_l_b"].connectedAnchor = new Vector2(6.97f, 0.1355f);
-					j["arm_l_b"].enabled = true;
+					spring_by_name["arm_l_b"].connectedAnchor = new Vector2(6.97f, 0.1355f);
+					spring_by_name["arm_l_b"].enabled = true;
 				}
 			}
 			if (leg_ra.GetComponent<HingeJoint2D>().enabled == raz && tors_a.GetComponent<HingeJoint2D>().enabled == raz)
 			{
-				if (j["leg_r_a"])
+				if (spring_by_name["leg_r_a"])
 				{
-					j["leg_r_a"].connectedAnchor = new Vector2(-2.3282f, -0.24047f);
-					j["leg_r_a"].enabled = true;
+					spring_by_name["leg_r_a"].connectedAnchor = new Vector2(-2.3282f, -0.24047f);
+					spring_by_name["leg_r_a"].enabled = true;
 				}
-				if (j["leg_r_b"])
+				if (spring_by_name["leg_r_b"])
 				{
-					j["leg_r_b"].connectedAnchor = new Vector2(-4.5681f, -0.107f);
-					j["leg_r_b"].enabled = true;
+					spring_by_name["leg_r_b"].connectedAnchor = new Vector2(-4.5681f, -0.107f);
+					spring_by_name["leg_r_b"].enabled = true;
 				}
 			}
 			if (leg_la.GetComponent<HingeJoint2D>().enabled == raz && tors_a.GetComponent<HingeJoint2D>().enabled == raz)
 			{
-				if (j["leg_l_a"])
+				if (spring_by_name["leg_l_a"])
 				{
-					j["leg_l_a"].connectedAnchor = new Vector2(-2.3282f, -0.24047f);
-					j["leg_l_a"].enabled = true;
+					spring_by_name["leg_l_a"].connectedAnchor = new Vector2(-2.3282f, -0.24047f);
+					spring_by_name["leg_l_a"].enabled = true;
 				}
-				if (j["leg_l_b"])
+				if (spring_by_name["leg_l_b"])
 				{
-					j["leg_l_b"].connectedAnchor = new Vector2(-4.5681f, -0.107f);
-					j["leg_l_b"].enabled = true;
+					spring_by_name["leg_l_b"].connectedAnchor = new Vector2(-4.5681f, -0.107f);
+					spring_by_name["leg_l_b"].enabled = true;
 				}
 			}
 		}
@@ -724,60 +724,60 @@ public class hel_contr : MonoBehaviour
 		{
 			if (arm_ra.GetComponent<HingeJoint2D>().enabled)
 			{
-				if (j["arm_r_a"])
+				if (spring_by_name["arm_r_a"])
 				{
-					j["arm_r_a"].connectedAnchor = new Vector2(-0.319851f, -0.2767057f);
-					j["arm_r_a"].enabled = true;
+					spring_by_name["arm_r_a"].connectedAnchor = new Vector2(-0.319851f, -0.2767057f);
+					spring_by_name["arm_r_a"].enabled = true;
 				}
-				if (j["arm_r_b"])
+				if (spring_by_name["arm_r_b"])
 				{
-					j["arm_r_b"].connectedAnchor = new Vector2(4.110022f, -0.8322291f);
-					j["arm_r_b"].enabled = true;
+					spring_by_name["arm_r_b"].connectedAnchor = new Vector2(4.110022f, -0.8322291f);
+					spring_by_name["arm_r_b"].enabled = true;
 				}
 			}
 			if (arm_la.GetComponent<HingeJoint2D>().enabled)
 			{
-				if (j["arm_l_a"])
+				if (spring_by_name["arm_l_a"])
 				{
-					j["arm_l_a"].connectedAnchor = new Vector2(-0.319851f, -0.2767057f);
-					j["arm_l_a"].enabled = true;
+					spring_by_name["arm_l_a"].connectedAnchor = new Vector2(-0.319851f, -0.2767057f);
+					spring_by_name["arm_l_a"].enabled = true;
 				}
-				if (j["arm_l_b"])
+				if (spring_by_name["arm_l_b"])
 				{
-					j["arm_l_b"].connectedAnchor = new Vector2(4.110022f, -0.8322291f);
-					j["arm_l_b"].enabled = true;
+					spring_by_name["arm_l_b"].connectedAnchor = new Vector2(4.110022f, -0.8322291f);
+					spring_by_name["arm_l_b"].enabled = true;
 				}
 			}
 			if (leg_ra.GetComponent<HingeJoint2D>().enabled == raz && tors_a.GetComponent<HingeJoint2D>().enabled == raz)
 			{
-				if (j["leg_r_a"])
+				if (spring_by_name["leg_r_a"])
 				{
-					j["leg_r_a"].connectedAnchor = new Vector2(-0.1714f, -1.139f);
-					j["leg_r_a"].enabled = true;
+					spring_by_name["leg_r_a"].connectedAnchor = new Vector2(-0.1714f, -1.139f);
+					spring_by_name["leg_r_a"].enabled = true;
 				}
-				if (j["leg_r_b"])
+				if (spring_by_name["leg_r_b"])
 				{
-					j["leg_r_b"].connectedAnchor = new Vector2(-1.305f, -2.0276f);
-					j["leg_r_b"].enabled = true;
+					spring_by_name["leg_r_b"].connectedAnchor = new Vector2(-1.305f, -2.0276f);
+					spring_by_name["leg_r_b"].enabled = true;
 				}
 			}
 			if (leg_la.GetComponent<HingeJoint2D>().enabled == raz && tors_a.GetComponent<HingeJoint2D>().enabled == raz)
 			{
-				if (j["leg_l_a"])
+				if (spring_by_name["leg_l_a"])
 				{
-					j["leg_l_a"].connectedAnchor = new Vector2(-0.1714f, -1.139f);
-					j["leg_l_a"].enabled = true;
+					spring_by_name["leg_l_a"].connectedAnchor = new Vector2(-0.1714f, -1.139f);
+					spring_by_name["leg_l_a"].enabled = true;
 				}
-				if (j["leg_l_b"])
+				if (spring_by_name["leg_l_b"])
 				{
-					j["leg_l_b"].connectedAnchor = new Vector2(-1.305f, -2.0276f);
-					j["leg_l_b"].enabled = true;
+					spring_by_name["leg_l_b"].connectedAnchor = new Vector2(-1.305f, -2.0276f);
+					spring_by_name["leg_l_b"].enabled = true;
 				}
 			}
-			JointAngleLimits2D A = tors_a.GetComponent<HingeJoint2D>().limits;
-			A.min = -5;
-			A.max = 5;
-			tors_a.GetComponent<HingeJoint2D>().limits = A;
+			JointAngleLimits2D limits = tors_a.GetComponent<HingeJoint2D>().limits;
+			limits.min = -5;
+			limits.max = 5;
+			tors_a.GetComponent<HingeJoint2D>().limits = limits;
 		}
 
 
@@ -789,50 +789,50 @@ public class hel_contr : MonoBehaviour
 
 		if (!Right_key && !Left_key && !Up_key && !Down_key)
 		{
-			JointAngleLimits2D L = tors_a.GetComponent<HingeJoint2D>().limits;
-			L.min = -5;
-			L.max = 50;
-			tors_a.GetComponent<HingeJoint2D>().limits = L;
+			JointAngleLimits2D limits = tors_a.GetComponent<HingeJoint2D>().limits;
+			limits.min = -5;
+			limits.max = 50;
+			tors_a.GetComponent<HingeJoint2D>().limits = limits;
 
-			if (j["arm_r_a"])
+			if (spring_by_name["arm_r_a"])
 			{
-				j["arm_r_a"].enabled = false;
+				spring_by_name["arm_r_a"].enabled = false;
 			}
-			if (j["arm_l_a"])
+			if (spring_by_name["arm_l_a"])
 			{
-				j["arm_l_a"].enabled = false;
+				spring_by_name["arm_l_a"].enabled = false;
 			}
-			if (j["arm_r_b"])
+			if (spring_by_name["arm_r_b"])
 			{
-				j["arm_r_b"].enabled = false;
+				spring_by_name["arm_r_b"].enabled = false;
 			}
-			if (j["arm_l_b"])
+			if (spring_by_name["arm_l_b"])
 			{
-				j["arm_l_b"].enabled = false;
+				spring_by_name["arm_l_b"].enabled = false;
 			}
-			if (j["arm_r_c"])
+			if (spring_by_name["arm_r_c"])
 			{
-				j["arm_r_c"].enabled = false;
+				spring_by_name["arm_r_c"].enabled = false;
 			}
-			if (j["arm_l_c"])
+			if (spring_by_name["arm_l_c"])
 			{
-				j["arm_l_c"].enabled = false;
+				spring_by_name["arm_l_c"].enabled = false;
 			}
-			if (j["leg_r_b"])
+			if (spring_by_name["leg_r_b"])
 			{
-				j["leg_r_b"].enabled = false;
+				spring_by_name["leg_r_b"].enabled = false;
 			}
-			if (j["leg_l_b"])
+			if (spring_by_name["leg_l_b"])
 			{
-				j["leg_l_b"].enabled = false;
+				spring_by_name["leg_l_b"].enabled = false;
 			}
-			if (j["leg_r_a"])
+			if (spring_by_name["leg_r_a"])
 			{
-				j["leg_r_a"].enabled = false;
+				spring_by_name["leg_r_a"].enabled = false;
 			}
-			if (j["leg_l_a"])
+			if (spring_by_name["leg_l_a"])
 			{
-				j["leg_l_a"].enabled = false;
+				spring_by_name["leg_l_a"].enabled = false;
 			}
 
 		}
