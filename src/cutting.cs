@@ -17,9 +17,9 @@ public class cutting : MonoBehaviour {
 		"p_r_arm_c","p_l_leg_a","p_l_leg_b","p_l_leg_c","p_r_leg_a","p_r_leg_b","p_r_leg_c"};
 	private string[] add_bone = new string[]{"l_arm_b_par","l_arm_c_par","r_arm_b_par","r_arm_c_par","l_leg_a_par","l_leg_b_par","l_leg_c_par",
 		"r_leg_b_par","r_leg_c_par","Head_par","Tors_a_par"};
-	private Dictionary<string, SkinnedMeshRenderer> sk = new Dictionary<string, SkinnedMeshRenderer>();
-	private Dictionary<string,HingeJoint2D> j = new Dictionary<string,HingeJoint2D>();
-	private Dictionary<string,GameObject> b = new Dictionary<string, GameObject>();
+	private Dictionary<string, SkinnedMeshRenderer> skin_by_name = new Dictionary<string, SkinnedMeshRenderer>();
+	private Dictionary<string,HingeJoint2D> joint_by_name = new Dictionary<string,HingeJoint2D>();
+	private Dictionary<string,GameObject> bone_by_name = new Dictionary<string, GameObject>();
 
 
 	public FrictionJoint2D[] Frictionjoint;
@@ -53,16 +53,16 @@ public class cutting : MonoBehaviour {
 		{ 
 
 
-		foreach (SkinnedMeshRenderer go in Skin) {
-				sk.Add (go.name, go);
-				go.sharedMaterial.SetInt ("_Reff", 0);
+		foreach (SkinnedMeshRenderer skin in Skin) {
+				skin_by_name.Add (skin.name, skin);
+				skin.sharedMaterial.SetInt ("_Reff", 0);
 				
 			}
-		foreach (HingeJoint2D go in joint) {
-			j.Add (go.name, go);
+		foreach (HingeJoint2D hinge in joint) {
+			joint_by_name.Add (hinge.name, hinge);
 		}
-		foreach (GameObject go in  Bone) {
-			b.Add (go.name, go);
+		foreach (GameObject bone in  Bone) {
+			bone_by_name.Add (bone.name, bone);
 		}
 			
 		}
@@ -70,50 +70,50 @@ public class cutting : MonoBehaviour {
 		void Cutter0 ()
 		{
 			//перестраиваем риги
-			Mesh m = sk ["r_arm_b"].sharedMesh;
-			BoneWeight[] wetghts = m.boneWeights;
-			for (int i = 0; i < wetghts.Length; i++) {
-				if (wetghts [i].boneIndex0 == 0) {
-					wetghts [i].boneIndex0 = 1;
+			Mesh m = skin_by_name ["r_arm_b"].sharedMesh;
+			BoneWeight[] weights = m.boneWeights;
+			for (int i = 0; i < weights.Length; i++) {
+				if (weights [i].boneIndex0 == 0) {
+					weights [i].boneIndex0 = 1;
 				}
-				if (wetghts [i].boneIndex1 == 0) {
-					wetghts [i].boneIndex1 = 1;
+				if (weights [i].boneIndex1 == 0) {
+					weights [i].boneIndex1 = 1;
 				}
 			}
 			// Применяем изменения
 			Mesh newMesh = new Mesh ();
 			newMesh.vertices = m.vertices;
 			newMesh.bindposes = m.bindposes;
-			newMesh.boneWeights = wetghts;
+			newMesh.boneWeights = weights;
 			newMesh.uv = m.uv;
 			newMesh.triangles = m.triangles;
 			newMesh.RecalculateNormals ();
-			sk ["r_arm_b"].sharedMesh = newMesh;
+			skin_by_name ["r_arm_b"].sharedMesh = newMesh;
 		//перестраиваем риги
-			Mesh m1 = sk ["r_arm_a"].sharedMesh;
-			BoneWeight[] wetghts1 = m1.boneWeights;
-			for (int i = 0; i < wetghts1.Length; i++) {
-				wetghts1 [i].boneIndex0 = 0;
-				wetghts1 [i].boneIndex1 = 0;
+			Mesh m1 = skin_by_name ["r_arm_a"].sharedMesh;
+			BoneWeight[] weights1 = m1.boneWeights;
+			for (int i = 0; i < weights1.Length; i++) {
+				weights1 [i].boneIndex0 = 0;
+				weights1 [i].boneIndex1 = 0;
 			}
 			//Применяем изменения
 			Mesh newMesh1 = new Mesh ();
 			newMesh1.vertices = m1.vertices;
 			newMesh1.bindposes = m1.bindposes;
-			newMesh1.boneWeights = wetghts1;
+			newMesh1.boneWeights = weights1;
 			newMesh1.uv = m1.uv;
 			newMesh1.triangles = m1.triangles;
 			newMesh1.RecalculateNormals ();
-			sk ["r_arm_a"].sharedMesh = newMesh1;
+			skin_by_name ["r_arm_a"].sharedMesh = newMesh1;
 		//Отключение
-		HingeJoint2D[] j1 = (j ["p_r_arm_b"].gameObject.GetComponents<HingeJoint2D> () as HingeJoint2D[]);
-			j1 [0].enabled = false;
-			j1 [1].enabled = false;
-			print (j1.Length);
+		HingeJoint2D[] hinges = joint_by_name ["p_r_arm_b"].gameObject.GetComponents<HingeJoint2D> ();
+			hinges [0].enabled = false;
+			hinges [1].enabled = false;
+			print (hinges.Length);
 		//включение
-			Transform[] tr = j ["p_r_arm_a"].GetComponentsInChildren<Transform> (true) as Transform[];
+			Transform[] tr = joint_by_name ["p_r_arm_a"].GetComponentsInChildren<Transform> (true);
 			tr [1].gameObject.SetActive (true);
-			tr = j ["p_r_arm_b"].GetComponentsInChildren<Transform> (true) as Transform[];
+			tr = joint_by_name ["p_r_arm_b"].GetComponentsInChildren<Transform> (true);
 			tr [1].gameObject.SetActive (true);
 
 		}
@@ -137,50 +137,49 @@ public class cutting : MonoBehaviour {
 	void Cutter(string obj1,string obj2, string physic_obj)
 	{
 		if (physic_obj.Contains ("arm_a")) {
-			HingeJoint2D[] j1 = (j [physic_obj].gameObject.GetComponents<HingeJoint2D> () as HingeJoint2D[]);
-			j1 [0].enabled = false;
-			j1 [0].gameObject.layer = 0;
-			string physic_objc = physic_obj;
-			physic_objc = physic_objc.Replace ("arm_a","arm_c");
+			HingeJoint2D[] hinges = joint_by_name [physic_obj].gameObject.GetComponents<HingeJoint2D> ();
+			hinges [0].enabled = false;
+			hinges [0].gameObject.layer = 0;
+			string physic_objc = physic_obj.Replace ("arm_a","arm_c");
 
-			j1 = (j [physic_objc].gameObject.GetComponents<HingeJoint2D> () as HingeJoint2D[]);
-			if (j1.Length > 1) {
-				j1 [1].enabled = false;
-				j1 [1].gameObject.layer = 0;
+			hinges = joint_by_name [physic_objc].gameObject.GetComponents<HingeJoint2D> ();
+			if (hinges.Length > 1) {
+				hinges [1].enabled = false;
+				hinges [1].gameObject.layer = 0;
 			}
 			Fixed_off (obj1);
-			Transform[] tr = obj_Tors_a.GetComponentsInChildren<Transform> (true) as Transform[];
+			Transform[] tr = obj_Tors_a.GetComponentsInChildren<Transform> (true);
 			tr [5].gameObject.SetActive (true);
 	
 
 		} else {
 //устанавливаем кости объекта на место в зависимости от направления обрезки
 			if (!obj1.Contains ("leg_a") && !obj1.Contains ("hel")) {
-			b [obj1 + "_par"].transform.parent = this.transform;
+			bone_by_name [obj1 + "_par"].transform.parent = this.transform;
 			}
 
 			//перестраиваем риги
-		Mesh m = sk [obj1].sharedMesh;
-			BoneWeight[] wetghts = m.boneWeights;
+		Mesh m = skin_by_name [obj1].sharedMesh;
+			BoneWeight[] weights = m.boneWeights;
 			if (obj1.Contains ("hel_a")) {
-				for (int i = 0; i < wetghts.Length; i++) {
-					if (wetghts [i].boneIndex0 == 4) {
-						wetghts [i].boneIndex0 = 3;
+				for (int i = 0; i < weights.Length; i++) {
+					if (weights [i].boneIndex0 == 4) {
+						weights [i].boneIndex0 = 3;
 					}
-					if (wetghts [i].boneIndex0 == 5) {
-						wetghts [i].boneIndex0 = 3;
+					if (weights [i].boneIndex0 == 5) {
+						weights [i].boneIndex0 = 3;
 					}
-					if (wetghts [i].boneIndex0 == 3) {
-						wetghts [i].boneIndex0 = 3;
+					if (weights [i].boneIndex0 == 3) {
+						weights [i].boneIndex0 = 3;
 					}
-					if (wetghts [i].boneIndex1 == 0) {
-						wetghts [i].boneIndex1 = 3;
+					if (weights [i].boneIndex1 == 0) {
+						weights [i].boneIndex1 = 3;
 					}
-					if (wetghts [i].boneIndex1 == 2) {
-						wetghts [i].boneIndex1 = 3;
+					if (weights [i].boneIndex1 == 2) {
+						weights [i].boneIndex1 = 3;
 					}
-					if (wetghts [i].boneIndex2 == 6) {
-						wetghts [i].boneIndex2 = 3;
+					if (weights [i].boneIndex2 == 6) {
+						weights [i].boneIndex2 = 3;
 					}
 
 				}
@@ -190,30 +189,30 @@ public class cutting : MonoBehaviour {
 				FixedJoint [2].enabled = false;
 				FixedJoint [3].enabled = false;
 				SendMessage("Connect_false");
-				Transform[] tr = obj_Tors_a.GetComponentsInChildren<Transform> (true) as Transform[];
+				Transform[] tr = obj_Tors_a.GetComponentsInChildren<Transform> (true);
 				tr [1].gameObject.SetActive (true);
-				tr = j ["p_Head"].GetComponentsInChildren<Transform> (true) as Transform[];
+				tr = joint_by_name ["p_Head"].GetComponentsInChildren<Transform> (true);
 				tr [1].gameObject.SetActive (true);
 			}
 
 
 
 			if (obj1.Contains ("hel_c")) {
-				for (int i = 0; i < wetghts.Length; i++) {
-					if (wetghts [i].boneIndex0 == 1) {
-						wetghts [i].boneIndex0 = 0;
+				for (int i = 0; i < weights.Length; i++) {
+					if (weights [i].boneIndex0 == 1) {
+						weights [i].boneIndex0 = 0;
 					}
-					if (wetghts [i].boneIndex1 == 1) {
-						wetghts [i].boneIndex1 = 0;
+					if (weights [i].boneIndex1 == 1) {
+						weights [i].boneIndex1 = 0;
 					}
-					if (wetghts [i].boneIndex2 == 1) {
-						wetghts [i].boneIndex2 = 0;
+					if (weights [i].boneIndex2 == 1) {
+						weights [i].boneIndex2 = 0;
 					}
-					if (wetghts [i].boneIndex2 == 7) {
-						wetghts [i].boneIndex2 = 7;
+					if (weights [i].boneIndex2 == 7) {
+						weights [i].boneIndex2 = 7;
 					}
-					wetghts [i].boneIndex2 =0;
-					wetghts [i].boneIndex3 =0;
+					weights [i].boneIndex2 =0;
+					weights [i].boneIndex3 =0;
 
 				}
 				Frictionjoint[1].enabled =false;
@@ -222,68 +221,68 @@ public class cutting : MonoBehaviour {
 				FixedJoint [2].enabled = false;
 				FixedJoint [3].enabled = false;
 				SendMessage("Connect_false");
-				Transform[] tr = obj_Tors_a.GetComponentsInChildren<Transform> (true) as Transform[];
+				Transform[] tr = obj_Tors_a.GetComponentsInChildren<Transform> (true);
 				tr [3].gameObject.SetActive (true);
-				tr = j ["p_Tors_b"].GetComponentsInChildren<Transform> (true) as Transform[];
+				tr = joint_by_name ["p_Tors_b"].GetComponentsInChildren<Transform> (true);
 				tr [1].gameObject.SetActive (true);
 			}
 
 			if (obj1.Contains ("arm_c")) {
-				for (int i = 0; i < wetghts.Length; i++) {
-					if (wetghts [i].boneIndex0 == 0) {
-						wetghts [i].boneIndex0 = 1;
+				for (int i = 0; i < weights.Length; i++) {
+					if (weights [i].boneIndex0 == 0) {
+						weights [i].boneIndex0 = 1;
 					}
-					if (wetghts [i].boneIndex1 == 1) {
-						wetghts [i].boneIndex1 = 2;
+					if (weights [i].boneIndex1 == 1) {
+						weights [i].boneIndex1 = 2;
 					}
 				}
 				Fixed_off (obj1);
-				string j2 = "p_r_arm_b";
+				string joint_name = "p_r_arm_b";
 				if (obj1.Contains ("l_arm_c")) {
-					j2 = "p_l_arm_b";
+					joint_name = "p_l_arm_b";
 				}
-				Transform[] tr = j [j2].GetComponentsInChildren<Transform> (true) as Transform[];
+				Transform[] tr = joint_by_name [joint_name].GetComponentsInChildren<Transform> (true);
 				tr [1].gameObject.SetActive (true);
 			}
 			if (obj1.Contains ("arm_b") || obj1.Contains("l_leg_b")) {
-				for (int i = 0; i < wetghts.Length; i++) {
-					if (wetghts [i].boneIndex0 == 0) {
-						wetghts [i].boneIndex0 = 1;
+				for (int i = 0; i < weights.Length; i++) {
+					if (weights [i].boneIndex0 == 0) {
+						weights [i].boneIndex0 = 1;
 					}
-					if (wetghts [i].boneIndex1 == 0) {
-						wetghts [i].boneIndex1 = 1;
+					if (weights [i].boneIndex1 == 0) {
+						weights [i].boneIndex1 = 1;
 					}
 				}
 				Fixed_off (obj1);
 				if (obj1.Contains ("_arm_b")) {
-					string j2 = "p_r_arm_a";
+					string joint_name = "p_r_arm_a";
 					if (obj1.Contains ("l_arm_b")) {
-						j2 = "p_l_arm_a";
+						joint_name = "p_l_arm_a";
 					}
-					Transform[] tr = j [j2].GetComponentsInChildren<Transform> (true) as Transform[];
+					Transform[] tr = joint_by_name [joint_name].GetComponentsInChildren<Transform> (true);
 					tr [1].gameObject.SetActive (true);
 				}
 			}
 			// правый и левый
 			if (obj1.Contains ("l_leg_a")) {
-				for (int i = 0; i < wetghts.Length; i++) {
-					if (wetghts [i].boneIndex0 == 3) {
-						wetghts [i].boneIndex0 = 0;
+				for (int i = 0; i < weights.Length; i++) {
+					if (weights [i].boneIndex0 == 3) {
+						weights [i].boneIndex0 = 0;
 					}
-					if (wetghts [i].boneIndex1 == 3) {
-						wetghts [i].boneIndex1 = 0;
+					if (weights [i].boneIndex1 == 3) {
+						weights [i].boneIndex1 = 0;
 					}
 				}
 
 			}
 
 			if (obj1.Contains ("l_leg_c")) {
-				for (int i = 0; i < wetghts.Length; i++) {
-					if (wetghts [i].boneIndex0 == 1) {
-						wetghts [i].boneIndex0 = 2;
+				for (int i = 0; i < weights.Length; i++) {
+					if (weights [i].boneIndex0 == 1) {
+						weights [i].boneIndex0 = 2;
 					}
-					if (wetghts [i].boneIndex1 == 1) {
-						wetghts [i].boneIndex1 = 2;
+					if (weights [i].boneIndex1 == 1) {
+						weights [i].boneIndex1 = 2;
 					}
 				}
 				Fixed_off (obj1);
@@ -291,12 +290,12 @@ public class cutting : MonoBehaviour {
 
 
 			if(obj1.Contains("r_leg_a")) {
-				for (int i = 0; i < wetghts.Length; i++) {
-					if (wetghts [i].boneIndex0 == 0) {
-						wetghts [i].boneIndex0 = 7;
+				for (int i = 0; i < weights.Length; i++) {
+					if (weights [i].boneIndex0 == 0) {
+						weights [i].boneIndex0 = 7;
 					}
-					if (wetghts [i].boneIndex1 == 0) {
-						wetghts [i].boneIndex1 = 7;
+					if (weights [i].boneIndex1 == 0) {
+						weights [i].boneIndex1 = 7;
 					}
 				}
 			}
@@ -305,12 +304,12 @@ public class cutting : MonoBehaviour {
 
 
 			if (obj1.Contains ("r_leg_b")) {
-				for (int i = 0; i < wetghts.Length; i++) {
-					if (wetghts [i].boneIndex0 == 7) {
-						wetghts [i].boneIndex0 = 8;
+				for (int i = 0; i < weights.Length; i++) {
+					if (weights [i].boneIndex0 == 7) {
+						weights [i].boneIndex0 = 8;
 					}
-					if (wetghts [i].boneIndex1 == 7) {
-						wetghts [i].boneIndex1 = 8;
+					if (weights [i].boneIndex1 == 7) {
+						weights [i].boneIndex1 = 8;
 					}
 				}
 				Fixed_off (obj1);
@@ -318,12 +317,12 @@ public class cutting : MonoBehaviour {
 
 
 			if (obj1.Contains ("r_leg_c")) {
-				for (int i = 0; i < wetghts.Length; i++) {
-					if (wetghts [i].boneIndex0 == 8) {
-						wetghts [i].boneIndex0 = 9;
+				for (int i = 0; i < weights.Length; i++) {
+					if (weights [i].boneIndex0 == 8) {
+						weights [i].boneIndex0 = 9;
 					}
-					if (wetghts [i].boneIndex1 == 8) {
-						wetghts [i].boneIndex1 = 9;
+					if (weights [i].boneIndex1 == 8) {
+						weights [i].boneIndex1 = 9;
 					}
 				}
 				Fixed_off (obj1);
@@ -333,159 +332,159 @@ public class cutting : MonoBehaviour {
 			Mesh newMesh = new Mesh ();
 			newMesh.vertices = m.vertices;
 			newMesh.bindposes = m.bindposes;
-			newMesh.boneWeights = wetghts;
+			newMesh.boneWeights = weights;
 			newMesh.uv = m.uv;
 			newMesh.triangles = m.triangles;
 			newMesh.RecalculateNormals ();
-			sk [obj1].sharedMesh = newMesh;
+			skin_by_name [obj1].sharedMesh = newMesh;
 
-			Mesh m1 = sk [obj2].sharedMesh;
-			BoneWeight[] wetghts1 = m1.boneWeights;
+			Mesh m1 = skin_by_name [obj2].sharedMesh;
+			BoneWeight[] weights1 = m1.boneWeights;
 
 			if (obj1 == "hel_a") {
-				for (int i = 0; i < wetghts1.Length; i++) {
-					if (wetghts1 [i].boneIndex0 == 3) {
-						wetghts1 [i].boneIndex0 = 2;
+				for (int i = 0; i < weights1.Length; i++) {
+					if (weights1 [i].boneIndex0 == 3) {
+						weights1 [i].boneIndex0 = 2;
 					}
-					if (wetghts1 [i].boneIndex1 == 3) {
-						wetghts1 [i].boneIndex1 = 2;
+					if (weights1 [i].boneIndex1 == 3) {
+						weights1 [i].boneIndex1 = 2;
 					}
-					if (wetghts1 [i].boneIndex2 == 3) {
-						wetghts1 [i].boneIndex2 = 2;
+					if (weights1 [i].boneIndex2 == 3) {
+						weights1 [i].boneIndex2 = 2;
 					}
-					if (wetghts1 [i].boneIndex3 == 3) {
-						wetghts1 [i].boneIndex3 = 2;
+					if (weights1 [i].boneIndex3 == 3) {
+						weights1 [i].boneIndex3 = 2;
 					}
 
 				}
 			}
 			if (obj1 == "hel_c") {
-				for (int i = 0; i < wetghts1.Length; i++) {
-					if (wetghts1 [i].boneIndex0 == 1) {
-						wetghts1 [i].boneIndex0 = 2;
+				for (int i = 0; i < weights1.Length; i++) {
+					if (weights1 [i].boneIndex0 == 1) {
+						weights1 [i].boneIndex0 = 2;
 					}
-					if (wetghts1 [i].boneIndex0 == 6) {
-						wetghts1 [i].boneIndex0 = 2;
+					if (weights1 [i].boneIndex0 == 6) {
+						weights1 [i].boneIndex0 = 2;
 					}
-					if (wetghts1 [i].boneIndex0 == 3) {
-						wetghts1 [i].boneIndex0 = 2;
+					if (weights1 [i].boneIndex0 == 3) {
+						weights1 [i].boneIndex0 = 2;
 					}
-					if (wetghts1 [i].boneIndex1 == 1) {
-						wetghts1 [i].boneIndex1 = 2;
+					if (weights1 [i].boneIndex1 == 1) {
+						weights1 [i].boneIndex1 = 2;
 					}
-					if (wetghts1 [i].boneIndex1 == 6) {
-						wetghts1 [i].boneIndex1 = 2;
+					if (weights1 [i].boneIndex1 == 6) {
+						weights1 [i].boneIndex1 = 2;
 					}
-					if (wetghts1 [i].boneIndex1 == 6) {
-						wetghts1 [i].boneIndex1 = 2;
+					if (weights1 [i].boneIndex1 == 6) {
+						weights1 [i].boneIndex1 = 2;
 					}
-					if (wetghts1 [i].boneIndex2 == 1) {
-						wetghts1 [i].boneIndex2 = 2;
+					if (weights1 [i].boneIndex2 == 1) {
+						weights1 [i].boneIndex2 = 2;
 					}
-					if (wetghts1 [i].boneIndex2 == 6) {
-						wetghts1 [i].boneIndex2 = 2;
+					if (weights1 [i].boneIndex2 == 6) {
+						weights1 [i].boneIndex2 = 2;
 					}
-					if (wetghts1 [i].boneIndex2 == 3) {
-						wetghts1 [i].boneIndex2 = 2;
+					if (weights1 [i].boneIndex2 == 3) {
+						weights1 [i].boneIndex2 = 2;
 					}
-					if (wetghts1 [i].boneIndex3 == 7) {
-						wetghts1 [i].boneIndex3 = 2;
+					if (weights1 [i].boneIndex3 == 7) {
+						weights1 [i].boneIndex3 = 2;
 					}
-					wetghts1 [i].boneIndex0 =2 ;
-					wetghts1 [i].boneIndex1 = 2;
-					wetghts1 [i].boneIndex2 = 2;
-					wetghts1 [i].boneIndex3 = 2;
+					weights1 [i].boneIndex0 =2 ;
+					weights1 [i].boneIndex1 = 2;
+					weights1 [i].boneIndex2 = 2;
+					weights1 [i].boneIndex3 = 2;
 				}
 			}
 
 
 			if (obj1.Contains ("arm_c")) {
-				for (int i = 0; i < wetghts1.Length; i++) {
-						wetghts1 [i].boneIndex0 = 1;
-						wetghts1 [i].boneIndex1 = 1;
+				for (int i = 0; i < weights1.Length; i++) {
+						weights1 [i].boneIndex0 = 1;
+						weights1 [i].boneIndex1 = 1;
 				}
 			}
 			if (obj1.Contains ("arm_b")  || obj1.Contains("l_leg_b")) {
-				for (int i = 0; i < wetghts1.Length; i++) {
-					wetghts1 [i].boneIndex0 = 0;
-					wetghts1 [i].boneIndex1 = 0;
+				for (int i = 0; i < weights1.Length; i++) {
+					weights1 [i].boneIndex0 = 0;
+					weights1 [i].boneIndex1 = 0;
 				}
 			}
 			if (obj2.Contains ("leg_t")) {
-				for (int i = 0; i < wetghts1.Length; i++) {
-					wetghts1 [i].boneIndex0 = 3;
-					wetghts1 [i].boneIndex1 = 3;
+				for (int i = 0; i < weights1.Length; i++) {
+					weights1 [i].boneIndex0 = 3;
+					weights1 [i].boneIndex1 = 3;
 				}
 			}
 
 			if (obj1.Contains ("l_leg_c")) {
-				for (int i = 0; i < wetghts1.Length; i++) {
-					wetghts1 [i].boneIndex1 = 1;
+				for (int i = 0; i < weights1.Length; i++) {
+					weights1 [i].boneIndex1 = 1;
 				}
 			}
 
 			if (obj2.Contains ("hel_c")) {
-				for (int i = 0; i < wetghts1.Length; i++) {
-					if (wetghts1 [i].boneIndex0 == 7) {
-						wetghts1[i].boneIndex0 = 0;
+				for (int i = 0; i < weights1.Length; i++) {
+					if (weights1 [i].boneIndex0 == 7) {
+						weights1[i].boneIndex0 = 0;
 					}
-					if (wetghts1 [i].boneIndex1 == 7) {
-						wetghts1[i].boneIndex1 = 0;
+					if (weights1 [i].boneIndex1 == 7) {
+						weights1[i].boneIndex1 = 0;
 					}
-					if (wetghts1 [i].boneIndex2 == 7) {
-						wetghts1[i].boneIndex2 = 0;
+					if (weights1 [i].boneIndex2 == 7) {
+						weights1[i].boneIndex2 = 0;
 					}
-					if (wetghts1 [i].boneIndex3 == 7) {
-						wetghts1[i].boneIndex3 = 0;
+					if (weights1 [i].boneIndex3 == 7) {
+						weights1[i].boneIndex3 = 0;
 						
 					}
 				}
-				Mesh m2 = sk ["hel_b"].sharedMesh;
-				BoneWeight[] wetghts2 = m2.boneWeights;
-				for (int i = 0; i < wetghts2.Length; i++) {
+				Mesh m2 = skin_by_name ["hel_b"].sharedMesh;
+				BoneWeight[] weights2 = m2.boneWeights;
+				for (int i = 0; i < weights2.Length; i++) {
 
-					if (wetghts2 [i].boneIndex3 == 7) {
-						wetghts2[i].boneIndex3 = 0;
+					if (weights2 [i].boneIndex3 == 7) {
+						weights2[i].boneIndex3 = 0;
 
 					}
 				}
 				Mesh newMesh2 = new Mesh ();
 				newMesh2.vertices = m2.vertices;
 				newMesh2.bindposes = m2.bindposes;
-				newMesh2.boneWeights = wetghts2;
+				newMesh2.boneWeights = weights2;
 				newMesh2.uv = m2.uv;
 				newMesh2.triangles = m2.triangles;
 				newMesh2.RecalculateNormals ();
-				sk ["hel_b"].sharedMesh = newMesh2;
+				skin_by_name ["hel_b"].sharedMesh = newMesh2;
 			}
 			if (obj1.Contains ("r_leg_b")) {
-				for (int i = 0; i < wetghts1.Length; i++) {
-					wetghts1 [i].boneIndex0 = 7;
-					wetghts1 [i].boneIndex1 = 7;
+				for (int i = 0; i < weights1.Length; i++) {
+					weights1 [i].boneIndex0 = 7;
+					weights1 [i].boneIndex1 = 7;
 				}
 			}
 			if (obj1.Contains ("r_leg_c")) {
-				for (int i = 0; i < wetghts1.Length; i++) {
+				for (int i = 0; i < weights1.Length; i++) {
 
-					wetghts1 [i].boneIndex1 = 8;
+					weights1 [i].boneIndex1 = 8;
 				}
 			}
 			Mesh newMesh1 = new Mesh ();
 			newMesh1.vertices = m1.vertices;
 			newMesh1.bindposes = m1.bindposes;
-			newMesh1.boneWeights = wetghts1;
+			newMesh1.boneWeights = weights1;
 			newMesh1.uv = m1.uv;
 			newMesh1.triangles = m1.triangles;
 			newMesh1.RecalculateNormals ();
-			sk [obj2].sharedMesh = newMesh1;
+			skin_by_name [obj2].sharedMesh = newMesh1;
 
-			HingeJoint2D[] j1 = (j [physic_obj].gameObject.GetComponents<HingeJoint2D> () as HingeJoint2D[]);
-			j1 [0].enabled = false;
-			if (j1.Length > 1) {
-				j1 [1].enabled = false;
-				j1 [1].gameObject.layer = 0;
+			HingeJoint2D[] hinges = joint_by_name [physic_obj].gameObject.GetComponents<HingeJoint2D> ();
+			hinges [0].enabled = false;
+			if (hinges.Length > 1) {
+				hinges [1].enabled = false;
+				hinges [1].gameObject.layer = 0;
 			}
-			j1 [0].gameObject.layer = 0;
+			hinges [0].gameObject.layer = 0;
 		}
 	}
 
@@ -494,65 +493,65 @@ public class cutting : MonoBehaviour {
 	{
 		// голова
 			
-		if ((j ["p_Head"].reactionForce.magnitude > ForceHead) && j ["p_Head"].enabled) {
+		if ((joint_by_name ["p_Head"].reactionForce.magnitude > ForceHead) && joint_by_name ["p_Head"].enabled) {
 					Cutter ("hel_a","hel_b","p_Head");
 			}
 		// торс
-		if ((j ["p_Tors_b"].reactionForce.magnitude > ForceTors) && j ["p_Tors_b"].enabled) {
+		if ((joint_by_name ["p_Tors_b"].reactionForce.magnitude > ForceTors) && joint_by_name ["p_Tors_b"].enabled) {
 			Cutter ("hel_c","hel_b","p_Tors_b");
 		}
 		// руки
 		//правая
 
-		if ((j ["p_r_arm_a"].reactionForce.magnitude > ForceRArmA) && j ["p_r_arm_a"].enabled) {
+		if ((joint_by_name ["p_r_arm_a"].reactionForce.magnitude > ForceRArmA) && joint_by_name ["p_r_arm_a"].enabled) {
 			Cutter ("r_arm_b","r_arm_a","p_r_arm_a");
 		}
 //левая
-		if ((j ["p_l_arm_a"].reactionForce.magnitude > ForceLArmA) && j["p_l_arm_a"].enabled) {
+		if ((joint_by_name ["p_l_arm_a"].reactionForce.magnitude > ForceLArmA) && joint_by_name["p_l_arm_a"].enabled) {
 			Cutter ("l_arm_b","l_arm_a","p_l_arm_a");
 		}
 		//правая	
-		if ((j ["p_r_arm_b"].reactionForce.magnitude > ForceRArmB) && j ["p_r_arm_b"].enabled) {
+		if ((joint_by_name ["p_r_arm_b"].reactionForce.magnitude > ForceRArmB) && joint_by_name ["p_r_arm_b"].enabled) {
 			Cutter ("r_arm_b","r_arm_a","p_r_arm_b");
 		}
 //левая
-		if ((j ["p_l_arm_b"].reactionForce.magnitude > ForceLArmB) && j["p_l_arm_b"].enabled) {
+		if ((joint_by_name ["p_l_arm_b"].reactionForce.magnitude > ForceLArmB) && joint_by_name["p_l_arm_b"].enabled) {
 			Cutter ("l_arm_b","l_arm_a","p_l_arm_b");
 		}
 		//правая	+
-			if ((j ["p_r_arm_c"].reactionForce.magnitude > ForceRArmC) && j ["p_r_arm_c"].enabled) {
+			if ((joint_by_name ["p_r_arm_c"].reactionForce.magnitude > ForceRArmC) && joint_by_name ["p_r_arm_c"].enabled) {
 			Cutter ("r_arm_c","r_arm_b","p_r_arm_c");
 			}
 //левая
-			if ((j ["p_l_arm_c"].reactionForce.magnitude > ForceLArmC) && j ["p_l_arm_c"].enabled) {
+			if ((joint_by_name ["p_l_arm_c"].reactionForce.magnitude > ForceLArmC) && joint_by_name ["p_l_arm_c"].enabled) {
 			Cutter ("l_arm_c","l_arm_b","p_l_arm_c");
 			}
 
 		//ноги
 		//правая
-			if ((j ["p_r_leg_a"].reactionForce.magnitude > ForceRLegA) && j ["p_r_leg_a"].enabled) {
+			if ((joint_by_name ["p_r_leg_a"].reactionForce.magnitude > ForceRLegA) && joint_by_name ["p_r_leg_a"].enabled) {
 				
 			Cutter ("r_leg_a","hel_c","p_r_leg_a");
 			}
 		//левая
-			if ((j ["p_l_leg_a"].reactionForce.magnitude > ForceLLegA) && j ["p_l_leg_a"].enabled) {
+			if ((joint_by_name ["p_l_leg_a"].reactionForce.magnitude > ForceLLegA) && joint_by_name ["p_l_leg_a"].enabled) {
 				
 			Cutter ("l_leg_a","l_leg_t","p_l_leg_a");
 			}
 		//правая
-			if ((j ["p_r_leg_b"].reactionForce.magnitude > ForceRLegB) && j ["p_r_leg_b"].enabled) {
+			if ((joint_by_name ["p_r_leg_b"].reactionForce.magnitude > ForceRLegB) && joint_by_name ["p_r_leg_b"].enabled) {
 			Cutter ("r_leg_b","r_leg_a","p_r_leg_b");
 			}
 		//левая
-			if ((j ["p_l_leg_b"].reactionForce.magnitude > ForceLLegB) && j ["p_l_leg_b"].enabled) {
+			if ((joint_by_name ["p_l_leg_b"].reactionForce.magnitude > ForceLLegB) && joint_by_name ["p_l_leg_b"].enabled) {
 			Cutter ("l_leg_b","l_leg_a","p_l_leg_b");
 			}
 			//правая +
-			if ((j ["p_r_leg_c"].reactionForce.magnitude > ForceRLegC) && j ["p_r_leg_c"].enabled) {
+			if ((joint_by_name ["p_r_leg_c"].reactionForce.magnitude > ForceRLegC) && joint_by_name ["p_r_leg_c"].enabled) {
 			Cutter ("r_leg_c","r_leg_b","p_r_leg_c");
 			}
 			//левая
-			if ((j ["p_l_leg_c"].reactionForce.magnitude > ForceLLegC) && j ["p_l_leg_c"].enabled) {
+			if ((joint_by_name ["p_l_leg_c"].reactionForce.magnitude > ForceLLegC) && joint_by_name ["p_l_leg_c"].enabled) {
 			Cutter ("l_leg_c","l_leg_b","p_l_leg_c");
 			}
 	}
