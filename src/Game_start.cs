@@ -32,11 +32,11 @@ public class Game_start : MonoBehaviour
     private Dictionary<int, int> progress_mission = new Dictionary<int, int>();
     public AudioClip MusicLevel;
     public AudioClip MusicStartLevel;
-    private int tt;
+    private int fixed_steps;
     private string jsonload;
     private float timbest;
     private JointMotor2D jm;
-    private int nn_load;
+    private int load_count;
     public void Rain(int act)
     {
         if (act == 1)
@@ -179,11 +179,11 @@ public class Game_start : MonoBehaviour
 
     void FixedUpdate()
     {
-        if (tt == 0 & !MainMenu)
+        if (fixed_steps == 0 & !MainMenu)
         {
             Time.timeScale = 0;
         }
-        tt++;
+        fixed_steps++;
     }
 
 
@@ -312,7 +312,7 @@ public class Game_start : MonoBehaviour
 
     }
 
-    public void missionLoad(List<mission> mL)
+    public void missionLoad(List<mission> missions)
     {
         if (LevelNameText)
         {
@@ -355,31 +355,31 @@ public class Game_start : MonoBehaviour
             progress_mission.Clear();
             mission_obj.Clear();
             Image[] Img = parMission.GetComponentsInChildren<Image>(true);
-            foreach (var cM in Img)
+            foreach (var img in Img)
             {
-                Destroy(cM.gameObject);
+                Destroy(img.gameObject);
             }
 
-            int u = 0;
+            int n_mission = 0;
 
-            foreach (mission m in mL)
+            foreach (mission m in missions)
             {
-                GameObject MenuSprite = (GameObject)Resources.Load("Sprites/M", typeof(GameObject));
+                GameObject missionPrefab = (GameObject)Resources.Load("Sprites/M", typeof(GameObject));
 
-                GameObject theCube = Instantiate(MenuSprite);
-                theCube.transform.SetParent(parMission, false);
-                theCube.name = "mission";
-                mission_obj.Add(theCube);
-                Text[] Txt = theCube.GetComponentsInChildren<Text>(true);
+                GameObject missionRow = Instantiate(missionPrefab);
+                missionRow.transform.SetParent(parMission, false);
+                missionRow.name = "mission";
+                mission_obj.Add(missionRow);
+                Text[] Txt = missionRow.GetComponentsInChildren<Text>(true);
                 Txt[0].text = m.t;
-                int pr = 0;
+                int progress = 0;
                 int i = 0;
                 foreach (lev_p l in sb.lev_progress)
                 {
-                    if (l.m == u)
+                    if (l.m == n_mission)
                     {
-                        pr = sb.lev_progress[i].n;
-                        progress_mission[u] = pr;
+                        progress = sb.lev_progress[i].n;
+                        progress_mission[n_mission] = progress;
                     }
                     i++;
                 }
@@ -390,12 +390,12 @@ public class Game_start : MonoBehaviour
                     int seconds = Mathf.FloorToInt(m.v % 60F);
                     float ms = m.v * 1000;
                     ms %= 1000;
-                    string dd = string.Format("{0:00}:{1:00}:{2:000}", minutes, seconds, Mathf.FloorToInt(ms));
+                    string timeText = string.Format("{0:00}:{1:00}:{2:000}", minutes, seconds, Mathf.FloorToInt(ms));
                     Txt[1].gameObject.SetActive(true);
-                    Txt[1].text = dd;
-                    if (pr == 1) { Txt[0].color = new Color(1.0F, 0.776F, 0.0F); Txt[1].color = new Color(1.0F, 0.776F, 0.0F);
-                        Image[] I = mission_obj[u].GetComponentsInChildren<Image>(true);
-                        I[1].enabled = true;
+                    Txt[1].text = timeText;
+                    if (progress == 1) { Txt[0].color = new Color(1.0F, 0.776F, 0.0F); Txt[1].color = new Color(1.0F, 0.776F, 0.0F);
+                        Image[] images = mission_obj[n_mission].GetComponentsInChildren<Image>(true);
+                        images[1].enabled = true;
                     }
                 }
                 if (m.m == 1)
@@ -403,27 +403,27 @@ public class Game_start : MonoBehaviour
                     if (m.n == 1)
                     {
                         Txt[1].text = string.Empty;
-                        if (pr == 1)
+                        if (progress == 1)
                         {
                             Txt[0].color = new Color(1.0F, 0.776F, 0.0F); Txt[1].color = new Color(1.0F, 0.776F, 0.0F);
-                            Image[] I = mission_obj[u].GetComponentsInChildren<Image>(true);
-                            I[1].enabled = true;
+                            Image[] images = mission_obj[n_mission].GetComponentsInChildren<Image>(true);
+                            images[1].enabled = true;
                         }
                     }
                     else
                     {
-                        Txt[1].text = pr + " / " + m.n;
-                        if (pr == m.n)
+                        Txt[1].text = progress + " / " + m.n;
+                        if (progress == m.n)
                         {
                             Txt[0].color = new Color(1.0F, 0.776F, 0.0F); Txt[1].color = new Color(1.0F, 0.776F, 0.0F);
-                            Image[] I = mission_obj[u].GetComponentsInChildren<Image>(true);
-                            I[1].enabled = true;
+                            Image[] images = mission_obj[n_mission].GetComponentsInChildren<Image>(true);
+                            images[1].enabled = true;
                         }
                     }
                 }
 
 
-                u++;
+                n_mission++;
             }
         }
 
@@ -433,7 +433,7 @@ public class Game_start : MonoBehaviour
     {
         MenuMissionComplete.SetActive(false);
     }
-    public void SaveMission(int Lm, int Ln)
+    public void SaveMission(int n_mission, int progress)
     {
         if (GB.Perehod == "PlayGame" | GB.Perehod == "PlayChallenge")
         {
@@ -444,22 +444,22 @@ public class Game_start : MonoBehaviour
             JsonUtility.FromJsonOverwrite(jsonload, sb);
             if (sb.lev_progress.Count == 0)
             {
-                sb.lev_progress.Add(new lev_p { m = Lm, n = Ln });
+                sb.lev_progress.Add(new lev_p { m = n_mission, n = progress });
             }
             else
             {
-                int u = 0;
-                bool add = false;
+                int index = 0;
+                bool found = false;
                 foreach (lev_p l in sb.lev_progress)
                 {
-                    if (l.m == Lm)
+                    if (l.m == n_mission)
                     {
-                        sb.lev_progress[u].n = Ln;
-                        add = true;
+                        sb.lev_progress[index].n = progress;
+                        found = true;
                     }
-                    u++;
+                    index++;
                 }
-                if (!add) { sb.lev_progress.Add(new lev_p { m = Lm, n = Ln }); }
+                if (!found) { sb.lev_progress.Add(new lev_p { m = n_mission, n = progress }); }
 
             }
 
@@ -494,23 +494,22 @@ public class Game_start : MonoBehaviour
             }
 
         }
-        int u = 0;
+        int n_mission = 0;
         foreach (mission m in SaveJSON.m)
         {
 
             if (m.m == 0 && timeL <= m.v)
             {
-                MissionComplete(u);
+                MissionComplete(n_mission);
             }
-            u++;
+            n_mission++;
         }
     }
 
     public void CheckpointComplete(Vector3 CheckpointPos)
     {
-        bool b = true;
         GB.savCheckpoint = CheckpointPos;
-        if (GB.savCheckpoint != new Vector3(0, 0, 0) & GB.CameraFollowOff == b)
+        if (GB.savCheckpoint != new Vector3(0, 0, 0) & GB.CameraFollowOff)
         { GB.savCam = Camera.main.transform.position; }
         
     }
@@ -524,8 +523,8 @@ public class Game_start : MonoBehaviour
             }
             Text[] Txt = mission_obj[n_mission].GetComponentsInChildren<Text>(true);
             Txt[0].color = new Color(1.0F, 0.776F, 0.0F); Txt[1].color = new Color(1.0F, 0.776F, 0.0F);
-            Image[] I = mission_obj[n_mission].GetComponentsInChildren<Image>(true);
-            I[1].enabled = true;
+            Image[] images = mission_obj[n_mission].GetComponentsInChildren<Image>(true);
+            images[1].enabled = true;
             SaveMission(n_mission, progress_mission[n_mission]);
         }
         if (SaveJSON.m[n_mission].m == 1)
@@ -563,8 +562,8 @@ public class Game_start : MonoBehaviour
                         MenuMissionCompleteText.text = SaveJSON.m[n_mission].t;
                     }
                         Txt[0].color = new Color(1.0F, 0.776F, 0.0F); Txt[1].color = new Color(1.0F, 0.776F, 0.0F);
-                    Image[] I = mission_obj[n_mission].GetComponentsInChildren<Image>(true);
-                    I[1].enabled = true;
+                    Image[] images = mission_obj[n_mission].GetComponentsInChildren<Image>(true);
+                    images[1].enabled = true;
                     SaveMission(n_mission, progress_mission[n_mission]);
                     Invoke("MissionCompleteClose", 3F);
                 }
@@ -590,47 +589,47 @@ public class Game_start : MonoBehaviour
 
         RageSpline[] spl = GameObject.Find("Objects").GetComponentsInChildren<RageSpline>(true);
         int a = 0;
-        foreach (var temp_s in spl)
+        foreach (var rs in spl)
         {
 
-            boxColliderObj = temp_s.gameObject;
+            boxColliderObj = rs.gameObject;
             boxColliderObj.GetComponent<PolygonCollider2D>().isTrigger = false;
             boxColliderObj.SetActive(true);
-            temp_s.Visible = true;
-            if (temp_s.gameObject.name == "t")
+            rs.Visible = true;
+            if (rs.gameObject.name == "t")
 
             {
-                temp_s.Visible = false;
-                if (temp_s.gameObject.GetComponent<PolygonCollider2D>())
+                rs.Visible = false;
+                if (rs.gameObject.GetComponent<PolygonCollider2D>())
 
 
                 {
-                    temp_s.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
+                    rs.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
 
                 }
 
 
             }
 
-            if (temp_s.gameObject.name == "p" | temp_s.gameObject.name == "b" | temp_s.gameObject.name == "l" | temp_s.gameObject.name == "c")
+            if (rs.gameObject.name == "p" | rs.gameObject.name == "b" | rs.gameObject.name == "l" | rs.gameObject.name == "c")
             {
-                if (temp_s.gameObject.GetComponent<TriggerAct>())
+                if (rs.gameObject.GetComponent<TriggerAct>())
                 {
-                    DestroyImmediate(temp_s.gameObject.GetComponent<TriggerAct>());
+                    DestroyImmediate(rs.gameObject.GetComponent<TriggerAct>());
                 }
-                if (temp_s.reload)
+                if (rs.reload)
                 {
                     boxColliderObj.SetActive(false);
 
                     Rigidbody2D rdPh;
                     rdPh = boxColliderObj.GetComponent<Rigidbody2D>();
-                    temp_s.gameObject.GetComponent<PolygonCollider2D>().enabled = true;
+                    rs.gameObject.GetComponent<PolygonCollider2D>().enabled = true;
                     if (rdPh)
                     {
-                        Transform[] tre = boxColliderObj.GetComponentsInChildren<Transform>(true);
-                        if (tre.Length > 1)
+                        Transform[] transforms = boxColliderObj.GetComponentsInChildren<Transform>(true);
+                        if (transforms.Length > 1)
                         {
-                            DestroyImmediate(tre[1].gameObject);
+                            DestroyImmediate(transforms[1].gameObject);
                         }
                         ConstantForce2D conF = boxColliderObj.GetComponent<ConstantForce2D>();
                         if (conF)
@@ -638,8 +637,8 @@ public class Game_start : MonoBehaviour
                             Destroy(conF);
                         }
 
-                        HingeJoint2D jH = boxColliderObj.GetComponent<HingeJoint2D>();
-                        DestroyImmediate(jH);
+                        HingeJoint2D hinge = boxColliderObj.GetComponent<HingeJoint2D>();
+                        DestroyImmediate(hinge);
                         Rigidbody2D rd = boxColliderObj.GetComponent<Rigidbody2D>();
                         rd.isKinematic = true;
                         DestroyImmediate(rd);
@@ -651,12 +650,12 @@ public class Game_start : MonoBehaviour
                     boxColliderObj.transform.eulerAngles = new Vector3(0, 0, 0);
                     boxColliderObj.transform.localScale = new Vector3(obj_load[a].s.x, obj_load[a].s.y, 1);
                     boxColliderObj.SetActive(true);
-                    temp_s.reload = false;
+                    rs.reload = false;
                 }
                 if (obj_load[a].i != 0)
                 {
-                    Renderer renderer = temp_s.GetComponent<Renderer>();
-                    if (temp_s.light == 1) { temp_s.GetComponent<Renderer>().material = new Material(Shader.Find("Sprites/SFSoftShadowNoLight")); }
+                    Renderer renderer = rs.GetComponent<Renderer>();
+                    if (rs.light == 1) { rs.GetComponent<Renderer>().material = new Material(Shader.Find("Sprites/SFSoftShadowNoLight")); }
                     renderer.material = new Material(renderer.material);
                     renderer.material.SetInt("_Reff", 0);
                 }
@@ -665,12 +664,12 @@ public class Game_start : MonoBehaviour
                 {
                     if (obj_load[a].o == 1)
                     {
-                        temp_s.gameObject.GetComponent<PolygonCollider2D>().isTrigger = true;
-                        if (temp_s.gameObject.GetComponent<PolygonCollider2D>())
+                        rs.gameObject.GetComponent<PolygonCollider2D>().isTrigger = true;
+                        if (rs.gameObject.GetComponent<PolygonCollider2D>())
 
 
                         {
-                            temp_s.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
+                            rs.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
 
                         }
 
@@ -686,20 +685,20 @@ public class Game_start : MonoBehaviour
                 }
                 if (obj_load[a].m > 0)
                 {
-                    boxColliderObj = temp_s.gameObject;
+                    boxColliderObj = rs.gameObject;
                     boxColliderObj.transform.position = new Vector3(obj_load[a].p.x, obj_load[a].p.y, obj_load[a].p.z);
                     boxColliderObj.transform.rotation = Quaternion.AngleAxis(obj_load[a].r, Vector3.forward);
                     boxColliderObj.transform.localScale = new Vector3(obj_load[a].s.x, obj_load[a].s.y, 1);
-                    GB.Rage = temp_s;
+                    GB.Rage = rs;
                     Renderer renderer = GB.Rage.GetComponent<Renderer>();
                     if (obj_load[a].o == 1)
                     {
-                        temp_s.gameObject.GetComponent<PolygonCollider2D>().isTrigger = true;
-                        if (temp_s.gameObject.GetComponent<PolygonCollider2D>())
+                        rs.gameObject.GetComponent<PolygonCollider2D>().isTrigger = true;
+                        if (rs.gameObject.GetComponent<PolygonCollider2D>())
 
 
                         {
-                            temp_s.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
+                            rs.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
 
                         }
                     }
@@ -731,9 +730,9 @@ public class Game_start : MonoBehaviour
                             rd.bodyType = RigidbodyType2D.Dynamic;
                         }
                     }
-                    Rigidbody2D rdd = boxColliderObj.GetComponent<Rigidbody2D>();
-                    rdd.velocity = Vector2.zero;
-                    rdd.angularVelocity = 0;
+                    Rigidbody2D body = boxColliderObj.GetComponent<Rigidbody2D>();
+                    body.velocity = Vector2.zero;
+                    body.angularVelocity = 0;
                 }
 
                 a++;
@@ -741,29 +740,27 @@ public class Game_start : MonoBehaviour
         }
 
         RageSpline[] spl2 = GameObject.Find("Special").GetComponentsInChildren<RageSpline>(true);
-        int b = 0;
-        foreach (var temp_ss in spl2)
+        foreach (var rs in spl2)
         {
-            boxColliderObj = temp_ss.gameObject;
+            boxColliderObj = rs.gameObject;
             boxColliderObj.GetComponent<PolygonCollider2D>().isTrigger = false;
-            if (temp_ss.gameObject.name == "s")
+            if (rs.gameObject.name == "s")
             {
-                temp_ss.Visible = false;
-                if (temp_ss.gameObject.GetComponent<PolygonCollider2D>())
+                rs.Visible = false;
+                if (rs.gameObject.GetComponent<PolygonCollider2D>())
 
 
                 {
-                    temp_ss.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
+                    rs.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
 
                 }
 
             }
-            if (temp_ss.gameObject.name == "w")
+            if (rs.gameObject.name == "w")
             {
-                temp_ss.gameObject.SetActive(false);
+                rs.gameObject.SetActive(false);
 
             }
-            b++;
         }
 
     }
@@ -789,13 +786,13 @@ public class Game_start : MonoBehaviour
             {
                 if (obj_load[a].n == 0)
                 {
-                    nn_load++;
-                    GB.Rage.id = nn_load;
+                    load_count++;
+                    GB.Rage.id = load_count;
                     Draw_my.all_object.Add(GB.Rage.id, GB.Rage);
                 }
                 else
                 {
-                    nn_load++;
+                    load_count++;
                     GB.Rage.id = obj_load[a].n;
                     Draw_my.all_object.Add(GB.Rage.id, GB.Rage);
                 }
@@ -818,13 +815,13 @@ public class Game_start : MonoBehaviour
             {
                 if (obj_load[a].n == 0)
                 {
-                    nn_load++;
-                    GB.Rage.id = nn_load;
+                    load_count++;
+                    GB.Rage.id = load_count;
                     Draw_my.all_object.Add(GB.Rage.id, GB.Rage);
                 }
                 else
                 {
-                    nn_load++;
+                    load_count++;
                     GB.Rage.id = obj_load[a].n;
                     Draw_my.all_object.Add(GB.Rage.id, GB.Rage);
                 }
@@ -865,13 +862,13 @@ public class Game_start : MonoBehaviour
             {
                 if (obj_load[a].n == 0)
                 {
-                    nn_load++;
-                    GB.Rage.id = nn_load;
+                    load_count++;
+                    GB.Rage.id = load_count;
                     Draw_my.all_object.Add(GB.Rage.id, GB.Rage);
                 }
                 else
                 {
-                    nn_load++;
+                    load_count++;
                     GB.Rage.id = obj_load[a].n;
                     Draw_my.all_object.Add(GB.Rage.id, GB.Rage);
                 }
@@ -975,13 +972,13 @@ public class Game_start : MonoBehaviour
 
             if (obj_load[a].n == 0)
             {
-                nn_load++;
-                GB.Rage.id = nn_load;
+                load_count++;
+                GB.Rage.id = load_count;
                 Draw_my.all_object.Add(GB.Rage.id, GB.Rage);
             }
             else
             {
-                nn_load++;
+                load_count++;
                 GB.Rage.id = obj_load[a].n;
                 Draw_my.all_object.Add(GB.Rage.id, GB.Rage);
             }
