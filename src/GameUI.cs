@@ -16,7 +16,7 @@ public class GameUI : MonoBehaviour
     /// and then wires click handlers by name. A name used twice across the arrays makes
     /// Dictionary.Add throw, and a name that is missing makes the indexer throw.
     /// </summary>
-    private Dictionary<string, Button> b = new Dictionary<string, Button>();
+    private Dictionary<string, Button> buttonByName = new Dictionary<string, Button>();
 
 // Юнити объекты
 	public GameObject MenuFon;
@@ -234,12 +234,12 @@ public class GameUI : MonoBehaviour
         // The settings file is read into SettingsJSON and written back, so only the camera field
         // changes. If the file does not exist, ReadAllText throws and the scene change that
         // follows never happens.
-        string jsonConst = File.ReadAllText(Application.persistentDataPath + "/settings");
-        JsonUtility.FromJsonOverwrite(jsonConst, SettingsJSON);
+        string oldJson = File.ReadAllText(Application.persistentDataPath + "/settings");
+        JsonUtility.FromJsonOverwrite(oldJson, SettingsJSON);
         GB.CameraZoom = Camera.main.transform.localPosition.z;
         SettingsJSON.camera = GB.CameraZoom;
-        string json2 = JsonUtility.ToJson(SettingsJSON);
-        File.WriteAllText(Application.persistentDataPath + "/settings", json2);
+        string newJson = JsonUtility.ToJson(SettingsJSON);
+        File.WriteAllText(Application.persistentDataPath + "/settings", newJson);
 
         RequestInterstitial();
 	}
@@ -325,7 +325,7 @@ public class GameUI : MonoBehaviour
         }
         
         GameObject loading_prefab = (GameObject)Resources.Load("Sprites/CanvasLoading", typeof(GameObject));
-        GameObject CoreCLoad = Object.Instantiate(loading_prefab, loading_prefab.transform.position, loading_prefab.transform.rotation);
+        Object.Instantiate(loading_prefab, loading_prefab.transform.position, loading_prefab.transform.rotation);
     }
 
 	/// <summary>
@@ -365,10 +365,10 @@ public class GameUI : MonoBehaviour
     /// Waits in real seconds, so Time.timeScale does not stretch the delay, then lowers the second
     /// AudioSource on GameMusic by 0.01.
     /// </summary>
-    IEnumerator Trasknew(float tim) {
+    IEnumerator LowerMusic(float tim) {
         yield return new WaitForSecondsRealtime(tim);
-        AudioSource[] asourse = GameObject.Find("GameMusic").GetComponents<AudioSource>();
-        asourse[1].volume -= 0.01f;
+        AudioSource[] sources = GameObject.Find("GameMusic").GetComponents<AudioSource>();
+        sources[1].volume -= 0.01f;
     }
 
 	public void Finish_level_logo()
@@ -380,7 +380,7 @@ public class GameUI : MonoBehaviour
         // about 0.4 in total, while the menu scene loads after 5 s.
         for (int i = 1; i != 41; i++)
         {
-            StartCoroutine(Trasknew(0.2f * i));
+            StartCoroutine(LowerMusic(0.2f * i));
         }
 	}
 
@@ -410,8 +410,8 @@ public class GameUI : MonoBehaviour
         // and the current one at position 9, index is 10, which equals Count.
         int index = SelectLevel.LevelName.IndexOf(GB.LevelName) + 1;
         if (SelectLevel.LevelName.Count == index) {
-        b["NextPG"].gameObject.SetActive(false);
-        b["ExitPG"].gameObject.transform.position = b["NextPG"].gameObject.transform.position;
+        buttonByName["NextPG"].gameObject.SetActive(false);
+        buttonByName["ExitPG"].gameObject.transform.position = buttonByName["NextPG"].gameObject.transform.position;
         }
 			FinishMenuPlayGame.SetActive(true);
         }
@@ -451,65 +451,65 @@ public class GameUI : MonoBehaviour
 
         foreach (Button bm in MainButtons)
         {
-            b.Add(bm.name, bm);
+            buttonByName.Add(bm.name, bm);
         }
 
         foreach (Button bm in PauseButtons)
         {
-            b.Add(bm.name, bm);
+            buttonByName.Add(bm.name, bm);
         }
 
         foreach (Button bm in PauseCommunityButtons)
         {
-            b.Add(bm.name, bm);
+            buttonByName.Add(bm.name, bm);
         }
 
         foreach (Button bm in PauseCommunityButtonsLog)
         {
-            b.Add(bm.name, bm);
+            buttonByName.Add(bm.name, bm);
         }
 
         foreach (Button bm in FinishButtons)
         {
-            b.Add(bm.name, bm);
+            buttonByName.Add(bm.name, bm);
         }
 
         foreach (Button bm in FinishButtonsPlayGame)
         {
-            b.Add(bm.name, bm);
+            buttonByName.Add(bm.name, bm);
         }
 
         foreach (Button bm in FinishButtonsCommunity)
         {
-            b.Add(bm.name, bm);
+            buttonByName.Add(bm.name, bm);
         }
 
         // Every key here must match the name of a button in one of the arrays above.
-        b["Pause"].onClick.AddListener(Pause);
-        b["Resume"].onClick.AddListener(Resume);
-        b["Restart"].onClick.AddListener(Restart);
-        b["Edit"].onClick.AddListener(Edit);
-        b["Exit"].onClick.AddListener(Exit);
+        buttonByName["Pause"].onClick.AddListener(Pause);
+        buttonByName["Resume"].onClick.AddListener(Resume);
+        buttonByName["Restart"].onClick.AddListener(Restart);
+        buttonByName["Edit"].onClick.AddListener(Edit);
+        buttonByName["Exit"].onClick.AddListener(Exit);
 
-        b["RestartEditor"].onClick.AddListener(Restart);
-        b["EditEditor"].onClick.AddListener(Edit);
-        b["ExitEditor"].onClick.AddListener(Exit);
+        buttonByName["RestartEditor"].onClick.AddListener(Restart);
+        buttonByName["EditEditor"].onClick.AddListener(Edit);
+        buttonByName["ExitEditor"].onClick.AddListener(Exit);
 
-        b["RestartPG"].onClick.AddListener(Restart);
-        b["NextPG"].onClick.AddListener(NextLev);
-        b["ExitPG"].onClick.AddListener(Exit);
+        buttonByName["RestartPG"].onClick.AddListener(Restart);
+        buttonByName["NextPG"].onClick.AddListener(NextLev);
+        buttonByName["ExitPG"].onClick.AddListener(Exit);
 
-        b["RestartFComm"].onClick.AddListener(Restart);
-        b["ExitFComm"].onClick.AddListener(Exit);
+        buttonByName["RestartFComm"].onClick.AddListener(Restart);
+        buttonByName["ExitFComm"].onClick.AddListener(Exit);
         
-        b["ResumeComm"].onClick.AddListener(Resume);
-        b["RestartComm"].onClick.AddListener(Restart);
-        b["ExitComm"].onClick.AddListener(Exit);
+        buttonByName["ResumeComm"].onClick.AddListener(Resume);
+        buttonByName["RestartComm"].onClick.AddListener(Restart);
+        buttonByName["ExitComm"].onClick.AddListener(Exit);
 
-        b["ResumeCommLog"].onClick.AddListener(Resume);
-        b["RestartCommLog"].onClick.AddListener(Restart);
-        b["DeleteCommLog"].onClick.AddListener(Delete);
-        b["ExitCommLog"].onClick.AddListener(Exit);
+        buttonByName["ResumeCommLog"].onClick.AddListener(Resume);
+        buttonByName["RestartCommLog"].onClick.AddListener(Restart);
+        buttonByName["DeleteCommLog"].onClick.AddListener(Delete);
+        buttonByName["ExitCommLog"].onClick.AddListener(Exit);
         // Wunomol opens with a fade animation. Other levels show MenuStart, which Update hides
         // once GB.pause_start becomes true.
         if (GB.LevelName == "Wunomol") {
@@ -519,26 +519,26 @@ public class GameUI : MonoBehaviour
         }
 	}
 
-    void trask_button(Button[] PauseButtonsSC) {
-        PauseButtonsSC[select_button_menu].SendMessage("Shake");
+    void trask_button(Button[] buttons) {
+        buttons[select_button_menu].SendMessage("Shake");
     }
 
     /// <summary>
     /// Marks the selected button by scaling it to 1.7 and using its highlight colour as its normal
     /// colour; norm_button restores a scale of 1.5 and white.
     /// </summary>
-    void scale_button(Button[] PauseButtonsSC) {
-        PauseButtonsSC[select_button_menu].transform.localScale = new Vector3(1.7f, 1.7f, 1.7f);
-        ColorBlock cb = PauseButtonsSC[select_button_menu].colors;
+    void scale_button(Button[] buttons) {
+        buttons[select_button_menu].transform.localScale = new Vector3(1.7f, 1.7f, 1.7f);
+        ColorBlock cb = buttons[select_button_menu].colors;
         cb.normalColor = cb.highlightedColor;
-        PauseButtonsSC[select_button_menu].colors = cb;
+        buttons[select_button_menu].colors = cb;
     }
 
-    void norm_button(Button[] PauseButtonsSC) {
-        PauseButtonsSC[select_button_menu].transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
-        ColorBlock cb = PauseButtonsSC[select_button_menu].colors;
+    void norm_button(Button[] buttons) {
+        buttons[select_button_menu].transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+        ColorBlock cb = buttons[select_button_menu].colors;
         cb.normalColor = new Color32(255, 255, 255, 255);
-        PauseButtonsSC[select_button_menu].colors = cb;
+        buttons[select_button_menu].colors = cb;
     }
 
     /// <summary>
@@ -629,8 +629,8 @@ public class GameUI : MonoBehaviour
             if (Input.anyKey & !sk_act)
             {
                 MenuStartPlayVideo.SetActive(true);
-                Text t = MenuStartPlayVideo.GetComponentInChildren<Text>(true);
-                t.text = "Hold finger on the screen to skip";
+                Text hint = MenuStartPlayVideo.GetComponentInChildren<Text>(true);
+                hint.text = "Hold finger on the screen to skip";
                 sk_act = true;
                 Invoke("CancelSkipText", 1);
             }
