@@ -16,7 +16,7 @@ public class Drag : MonoBehaviour
 	public float sav_height;
 	public Vector3 sav_centr_scale;
 	public Vector3 sav_Centr;
-	private int obj_name;
+	private int marker_index;
 	public Camera MainCamera;
 	private Vector3 v3, v3cop, pos;
 	private RaycastHit hit;
@@ -66,12 +66,12 @@ public class Drag : MonoBehaviour
 		foreach(RaycastHit2D hit in hits) {
 			if(!end_find)
 			{
-				RageSpline conus = hit.collider.GetComponent<RageSpline>();
-				if(conus!=null)
+				RageSpline spline = hit.collider.GetComponent<RageSpline>();
+				if(spline!=null)
 				{
-					Renderer meredis=conus.GetComponent<Renderer>();
-					if(hit.collider.transform.position.z<=min_depth && meredis.sortingOrder>max_order ){
-						max_order=meredis.sortingOrder;
+					Renderer spline_renderer=spline.GetComponent<Renderer>();
+					if(hit.collider.transform.position.z<=min_depth && spline_renderer.sortingOrder>max_order ){
+						max_order=spline_renderer.sortingOrder;
 						objHit=hit;
 						min_depth=hit.collider.transform.position.z;}
 				}
@@ -100,19 +100,17 @@ public class Drag : MonoBehaviour
 	{
 		float x1=0;
 		float y1=0;
-		float x2=0;
-		float y2=0;
-		int an=0;
+		int found=0;
 
-		foreach(RageSpline joint in Draw_my.object_sel) {
+		foreach(RageSpline rs in Draw_my.object_sel) {
 
-			PolygonCollider2D collider = joint.gameObject.GetComponent<PolygonCollider2D>();
+			PolygonCollider2D collider = rs.gameObject.GetComponent<PolygonCollider2D>();
 
-			if(an==0)
+			if(found==0)
 			{
 				x1=collider.bounds.min.x;
 				y1=collider.bounds.max.y;
-				an=1;
+				found=1;
 				print("xx1  "+x1+"yy1 "+y1);
 			}
 
@@ -122,39 +120,39 @@ public class Drag : MonoBehaviour
 			{y1=collider.bounds.max.y;}
 
 		}
-		an=0;
+		found=0;
 		end_ugol=new Vector3(x1,y1,0);
 		print("xx  "+x1+"yy "+y1);
 	}
 
-	void Update_line_switch(RageSpline joint)
+	void Update_line_switch(RageSpline rs)
 	{
 		int i=0;
-		foreach(RageSpline sui in joint.SwSpine)
+		foreach(RageSpline sw_spline in rs.SwSpine)
 		{
-			LineRenderer lrr;
-			LineRenderer[] lre=sui.GetComponentsInChildren<LineRenderer>();
-			if(lre.Length>1)
-			{lrr=lre[1];}else{lrr=lre[0];}
+			LineRenderer line;
+			LineRenderer[] lines=sw_spline.GetComponentsInChildren<LineRenderer>();
+			if(lines.Length>1)
+			{line=lines[1];}else{line=lines[0];}
 
 
-			if(sui.o1!=0)
+			if(sw_spline.o1!=0)
 			{
-				lrr.SetPosition(0, Draw_my.all_object[sui.o1].transform.position);
+				line.SetPosition(0, Draw_my.all_object[sw_spline.o1].transform.position);
 			}
-			lrr.SetPosition(1, sui.transform.position);
-			if(sui.o2!=0)
+			line.SetPosition(1, sw_spline.transform.position);
+			if(sw_spline.o2!=0)
 			{
-				lrr.SetPosition(2, Draw_my.all_object[sui.o2].transform.position);
+				line.SetPosition(2, Draw_my.all_object[sw_spline.o2].transform.position);
 			}else{
-				lrr.SetPosition(2, sui.transform.position);
+				line.SetPosition(2, sw_spline.transform.position);
 			}
 
-			if(sui.o1!=0 & sui.o2==0)
+			if(sw_spline.o1!=0 & sw_spline.o2==0)
 			{
-				lrr.SetPosition(0, sui.transform.position);
-				lrr.SetPosition(1, sui.transform.position);
-				lrr.SetPosition(2, Draw_my.all_object[sui.o1].transform.position);
+				line.SetPosition(0, sw_spline.transform.position);
+				line.SetPosition(1, sw_spline.transform.position);
+				line.SetPosition(2, Draw_my.all_object[sw_spline.o1].transform.position);
 			}
 			i++;
 		}
@@ -162,50 +160,50 @@ public class Drag : MonoBehaviour
 
 	void Update_ramka()
 	{
-		float xx=0;
-		float yy=0;
-		float x2=0;
-		float y2=0;
+		float min_x=0;
+		float min_y=0;
+		float max_x=0;
+		float max_y=0;
 
-		foreach(RageSpline joint in Draw_my.object_sel) {
+		foreach(RageSpline rs in Draw_my.object_sel) {
 
-			PolygonCollider2D collider = joint.gameObject.GetComponent<PolygonCollider2D>();
+			PolygonCollider2D collider = rs.gameObject.GetComponent<PolygonCollider2D>();
 
-			if(collider.bounds.min.x-Centr.transform.position.x<xx)
-			{xx=collider.bounds.min.x-Centr.transform.position.x;}
-			if(collider.bounds.max.x-Centr.transform.position.x>x2)
-			{x2=collider.bounds.max.x-Centr.transform.position.x;}
-			if(collider.bounds.min.y-Centr.transform.position.y<yy)
-			{yy=collider.bounds.min.y-Centr.transform.position.y;}
-			if(collider.bounds.max.y-Centr.transform.position.y>y2)
-			{y2=collider.bounds.max.y-Centr.transform.position.y;}
+			if(collider.bounds.min.x-Centr.transform.position.x<min_x)
+			{min_x=collider.bounds.min.x-Centr.transform.position.x;}
+			if(collider.bounds.max.x-Centr.transform.position.x>max_x)
+			{max_x=collider.bounds.max.x-Centr.transform.position.x;}
+			if(collider.bounds.min.y-Centr.transform.position.y<min_y)
+			{min_y=collider.bounds.min.y-Centr.transform.position.y;}
+			if(collider.bounds.max.y-Centr.transform.position.y>max_y)
+			{max_y=collider.bounds.max.y-Centr.transform.position.y;}
 
-			if(joint.SwSpine.Count>0)
+			if(rs.SwSpine.Count>0)
 			{
-				Update_line_switch(joint);
+				Update_line_switch(rs);
 			}
 		}
 
-		float sr2=((xx+Centr.transform.position.x)+(x2+Centr.transform.position.x))*0.5f;
-		float sr=((yy+Centr.transform.position.y)+(y2+Centr.transform.position.y))*0.5f;
+		float mid_x=((min_x+Centr.transform.position.x)+(max_x+Centr.transform.position.x))*0.5f;
+		float mid_y=((min_y+Centr.transform.position.y)+(max_y+Centr.transform.position.y))*0.5f;
 
 
 
 
-		Ramka[0].transform.position=new Vector3(sr2,Centr.transform.position.y+y2, Centr.transform.position.z);
-		Ramka[0].transform.localScale= new Vector3(x2-xx, 1 , 1);
+		Ramka[0].transform.position=new Vector3(mid_x,Centr.transform.position.y+max_y, Centr.transform.position.z);
+		Ramka[0].transform.localScale= new Vector3(max_x-min_x, 1 , 1);
 		Ramka[0].SetActive(true);
 
-		Ramka[1].transform.position=new Vector3(sr2,Centr.transform.position.y+yy, Centr.transform.position.z);
-		Ramka[1].transform.localScale= new Vector3(x2-xx, 1 , 1);
+		Ramka[1].transform.position=new Vector3(mid_x,Centr.transform.position.y+min_y, Centr.transform.position.z);
+		Ramka[1].transform.localScale= new Vector3(max_x-min_x, 1 , 1);
 		Ramka[1].SetActive(true);
 
-		Ramka[2].transform.position=new Vector3(Centr.transform.position.x+xx, sr, Centr.transform.position.z);
-		Ramka[2].transform.localScale= new Vector3(1, y2-yy , 1);
+		Ramka[2].transform.position=new Vector3(Centr.transform.position.x+min_x, mid_y, Centr.transform.position.z);
+		Ramka[2].transform.localScale= new Vector3(1, max_y-min_y , 1);
 		Ramka[2].SetActive(true);
 
-		Ramka[3].transform.position=new Vector3(Centr.transform.position.x+x2,sr, Centr.transform.position.z);
-		Ramka[3].transform.localScale= new Vector3(1, y2-yy , 1);
+		Ramka[3].transform.position=new Vector3(Centr.transform.position.x+max_x,mid_y, Centr.transform.position.z);
+		Ramka[3].transform.localScale= new Vector3(1, max_y-min_y , 1);
 		Ramka[3].SetActive(true);
 
 		for(int i=0;i<4;i++)
@@ -216,34 +214,34 @@ public class Drag : MonoBehaviour
 			lr.endWidth=Draw_my.line_size*Camera.allCameras[0].transform.localScale.x;
 		}
 
-		wight_ramk=x2-xx;
-		height_ramk=y2-yy;
+		wight_ramk=max_x-min_x;
+		height_ramk=max_y-min_y;
 
-		print("RAZMER "+(x2-xx) +"count "+Draw_my.object_sel.Count);
+		print("RAZMER "+(max_x-min_x) +"count "+Draw_my.object_sel.Count);
 
 		if(GB.tool=="scale")
 		{
 
-			GameObject pre_size = (GameObject)Resources.Load("Sprites/SizePoint", typeof(GameObject));
+			GameObject size_point_prefab = (GameObject)Resources.Load("Sprites/SizePoint", typeof(GameObject));
 
 			if(SizePoint.Count==0)
 			{
 				for(int i=0;i<8;i++)
 				{
-					GameObject instance2 = (GameObject)Instantiate(pre_size, new Vector3(0,0,0), pre_size.transform.localRotation);
-					instance2.name = "SizePoint "+i;
-					SizePoint.Add(instance2);
+					GameObject size_point = Instantiate(size_point_prefab, new Vector3(0,0,0), size_point_prefab.transform.localRotation);
+					size_point.name = "SizePoint "+i;
+					SizePoint.Add(size_point);
 				}
 			}
 
-			SizePoint[0].transform.position=new Vector3(Centr.transform.position.x+xx,Centr.transform.position.y+y2,Centr.transform.position.z);
-			SizePoint[1].transform.position=new Vector3(sr2,Centr.transform.position.y+y2,Centr.transform.position.z);
-			SizePoint[2].transform.position=new Vector3(Centr.transform.position.x+x2,Centr.transform.position.y+y2,Centr.transform.position.z);
-			SizePoint[3].transform.position=new Vector3(Centr.transform.position.x+x2,sr,Centr.transform.position.z);
-			SizePoint[4].transform.position=new Vector3(Centr.transform.position.x+x2,Centr.transform.position.y+yy,Centr.transform.position.z);
-			SizePoint[5].transform.position=new Vector3(sr2,Centr.transform.position.y+yy,Centr.transform.position.z);
-			SizePoint[6].transform.position=new Vector3(Centr.transform.position.x+xx,Centr.transform.position.y+yy,Centr.transform.position.z);
-			SizePoint[7].transform.position=new Vector3(Centr.transform.position.x+xx,sr,Centr.transform.position.z);
+			SizePoint[0].transform.position=new Vector3(Centr.transform.position.x+min_x,Centr.transform.position.y+max_y,Centr.transform.position.z);
+			SizePoint[1].transform.position=new Vector3(mid_x,Centr.transform.position.y+max_y,Centr.transform.position.z);
+			SizePoint[2].transform.position=new Vector3(Centr.transform.position.x+max_x,Centr.transform.position.y+max_y,Centr.transform.position.z);
+			SizePoint[3].transform.position=new Vector3(Centr.transform.position.x+max_x,mid_y,Centr.transform.position.z);
+			SizePoint[4].transform.position=new Vector3(Centr.transform.position.x+max_x,Centr.transform.position.y+min_y,Centr.transform.position.z);
+			SizePoint[5].transform.position=new Vector3(mid_x,Centr.transform.position.y+min_y,Centr.transform.position.z);
+			SizePoint[6].transform.position=new Vector3(Centr.transform.position.x+min_x,Centr.transform.position.y+min_y,Centr.transform.position.z);
+			SizePoint[7].transform.position=new Vector3(Centr.transform.position.x+min_x,mid_y,Centr.transform.position.z);
 		}
 
 		for(int i=0;i<SizePoint.Count;i++)
@@ -275,88 +273,88 @@ public class Drag : MonoBehaviour
 		{
 
 			Ray myRay = Camera.main.ScreenPointToRay(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 1f));
-			var hit2d_11 =  Physics2D.GetRayIntersection(myRay);
+			var hit2d =  Physics2D.GetRayIntersection(myRay);
 
 			RaycastHit2D[] hits = Physics2D.GetRayIntersectionAll(myRay);
 			if(hits != null && hits.Length > 0) {
-				hit2d_11 = GetObjectTap(hits);
+				hit2d = GetObjectTap(hits);
 			}
 
-			if(hit2d_11.collider!=null)
+			if(hit2d.collider!=null)
 			{
 
 				if(tap_obj==0)
-				{obj_id=hit2d_11.collider.GetInstanceID();}
-				if(obj_id==hit2d_11.collider.GetInstanceID() )
+				{obj_id=hit2d.collider.GetInstanceID();}
+				if(obj_id==hit2d.collider.GetInstanceID() )
 				{tap_obj++;}else{obj_id=0;}
 
 				Invoke("reset_tap",0.3f);
 
-				if(tap_obj==2 && obj_id==hit2d_11.collider.GetInstanceID() && hit2d_11.collider.name.Contains("Point"))
+				if(tap_obj==2 && obj_id==hit2d.collider.GetInstanceID() && hit2d.collider.name.Contains("Point"))
 				{
-					int myInt = Int32.Parse(System.Text.RegularExpressions.Regex.Replace(hit2d_11.collider.name, "[^0-9]", string.Empty));
+					int point_index = Int32.Parse(System.Text.RegularExpressions.Regex.Replace(hit2d.collider.name, "[^0-9]", string.Empty));
 
 
-					if(GB.Rage.GetInControlPositionWorldSpace(myInt).x==hit2d_11.collider.transform.position.x)
+					if(GB.Rage.GetInControlPositionWorldSpace(point_index).x==hit2d.collider.transform.position.x)
 					{
-						GB.Rage.SetInControlPositionWorldSpace(myInt, new Vector3(hit2d_11.collider.transform.position.x-1,hit2d_11.collider.transform.position.y,hit2d_11.collider.transform.position.z));
+						GB.Rage.SetInControlPositionWorldSpace(point_index, new Vector3(hit2d.collider.transform.position.x-1,hit2d.collider.transform.position.y,hit2d.collider.transform.position.z));
 
-						GB.Rage.SetOutControlPositionWorldSpace(myInt, new Vector3(hit2d_11.collider.transform.position.x+1,hit2d_11.collider.transform.position.y,hit2d_11.collider.transform.position.z));
+						GB.Rage.SetOutControlPositionWorldSpace(point_index, new Vector3(hit2d.collider.transform.position.x+1,hit2d.collider.transform.position.y,hit2d.collider.transform.position.z));
 
-						RageSplineGo.ToPoint(GB.Rage, myInt);
-						GameObject.Find("HandleIn "+myInt).GetComponent<RageSpline>().Visible=true;
-						GameObject.Find("HandleOut "+myInt).GetComponent<RageSpline>().Visible=true;
+						RageSplineGo.ToPoint(GB.Rage, point_index);
+						GameObject.Find("HandleIn "+point_index).GetComponent<RageSpline>().Visible=true;
+						GameObject.Find("HandleOut "+point_index).GetComponent<RageSpline>().Visible=true;
 
-						GameObject.Find("HandleIn "+myInt).GetComponent<PolygonCollider2D>().enabled=true;
-						GameObject.Find("HandleOut "+myInt).GetComponent<PolygonCollider2D>().enabled=true;
+						GameObject.Find("HandleIn "+point_index).GetComponent<PolygonCollider2D>().enabled=true;
+						GameObject.Find("HandleOut "+point_index).GetComponent<PolygonCollider2D>().enabled=true;
 
-						hit2d_11.collider.GetComponent<RageSpline>().VertexDensity=5;
-						hit2d_11.collider.GetComponent<RageSpline>().RefreshMesh();
+						hit2d.collider.GetComponent<RageSpline>().VertexDensity=5;
+						hit2d.collider.GetComponent<RageSpline>().RefreshMesh();
 
 
 
 					}else{
 
-						GB.Rage.SetInControlPositionWorldSpace(myInt, hit2d_11.collider.transform.position);
+						GB.Rage.SetInControlPositionWorldSpace(point_index, hit2d.collider.transform.position);
 
-						GB.Rage.SetOutControlPositionWorldSpace(myInt, hit2d_11.collider.transform.position);
+						GB.Rage.SetOutControlPositionWorldSpace(point_index, hit2d.collider.transform.position);
 
-						GameObject.Find("HandleIn "+myInt).GetComponent<RageSpline>().Visible=false;
-						GameObject.Find("HandleOut "+myInt).GetComponent<RageSpline>().Visible=false;
-						GameObject.Find("HandleIn "+myInt).GetComponent<PolygonCollider2D>().enabled=false;
-						GameObject.Find("HandleOut "+myInt).GetComponent<PolygonCollider2D>().enabled=false;
+						GameObject.Find("HandleIn "+point_index).GetComponent<RageSpline>().Visible=false;
+						GameObject.Find("HandleOut "+point_index).GetComponent<RageSpline>().Visible=false;
+						GameObject.Find("HandleIn "+point_index).GetComponent<PolygonCollider2D>().enabled=false;
+						GameObject.Find("HandleOut "+point_index).GetComponent<PolygonCollider2D>().enabled=false;
 
-						hit2d_11.collider.GetComponent<RageSpline>().VertexDensity=1;
-						hit2d_11.collider.GetComponent<RageSpline>().RefreshMesh();
+						hit2d.collider.GetComponent<RageSpline>().VertexDensity=1;
+						hit2d.collider.GetComponent<RageSpline>().RefreshMesh();
 					}
 
 
-					SendMessage("refreshEdit",hit2d_11.collider.transform);
+					SendMessage("refreshEdit",hit2d.collider.transform);
 				}
 
 
 
-				if(tap_obj==2 && obj_id==hit2d_11.collider.GetInstanceID() && hit2d_11.collider.name.Contains("Handle"))
+				if(tap_obj==2 && obj_id==hit2d.collider.GetInstanceID() && hit2d.collider.name.Contains("Handle"))
 				{
-					int myInt = Int32.Parse(System.Text.RegularExpressions.Regex.Replace(hit2d_11.collider.name, "[^0-9]", string.Empty));
-					GB.Rage.SetNatural(myInt, !GB.Rage.GetNatural(myInt));
-					if(GameObject.Find("HandleIn "+myInt).GetComponent<RageSpline>().VertexDensity==1)
+					int point_index = Int32.Parse(System.Text.RegularExpressions.Regex.Replace(hit2d.collider.name, "[^0-9]", string.Empty));
+					GB.Rage.SetNatural(point_index, !GB.Rage.GetNatural(point_index));
+					if(GameObject.Find("HandleIn "+point_index).GetComponent<RageSpline>().VertexDensity==1)
 					{
 
-						GameObject.Find("HandleIn "+myInt).GetComponent<RageSpline>().VertexDensity=5;
-						GameObject.Find("HandleIn "+myInt).GetComponent<RageSpline>().RefreshMesh();
-						GameObject.Find("HandleOut "+myInt).GetComponent<RageSpline>().VertexDensity=5;
-						GameObject.Find("HandleOut "+myInt).GetComponent<RageSpline>().RefreshMesh();
+						GameObject.Find("HandleIn "+point_index).GetComponent<RageSpline>().VertexDensity=5;
+						GameObject.Find("HandleIn "+point_index).GetComponent<RageSpline>().RefreshMesh();
+						GameObject.Find("HandleOut "+point_index).GetComponent<RageSpline>().VertexDensity=5;
+						GameObject.Find("HandleOut "+point_index).GetComponent<RageSpline>().RefreshMesh();
 					}
 					else{
 
-						GameObject.Find("HandleIn "+myInt).GetComponent<RageSpline>().VertexDensity=1;
-						GameObject.Find("HandleIn "+myInt).GetComponent<RageSpline>().RefreshMesh();
-						GameObject.Find("HandleOut "+myInt).GetComponent<RageSpline>().VertexDensity=1;
-						GameObject.Find("HandleOut "+myInt).GetComponent<RageSpline>().RefreshMesh();
+						GameObject.Find("HandleIn "+point_index).GetComponent<RageSpline>().VertexDensity=1;
+						GameObject.Find("HandleIn "+point_index).GetComponent<RageSpline>().RefreshMesh();
+						GameObject.Find("HandleOut "+point_index).GetComponent<RageSpline>().VertexDensity=1;
+						GameObject.Find("HandleOut "+point_index).GetComponent<RageSpline>().RefreshMesh();
 						GB.Rage.RefreshMeshInEditor(true, true, false);
 					}
-					SendMessage("refreshEdit",hit2d_11.collider.transform);
+					SendMessage("refreshEdit",hit2d.collider.transform);
 				}
 
 			}
@@ -367,42 +365,42 @@ public class Drag : MonoBehaviour
 		if (!finger.IsOverGui)
 		{
 			Ray myRay = Camera.main.ScreenPointToRay(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f));
-			var hit2d_11 =  Physics2D.GetRayIntersection(myRay);
+			var hit2d =  Physics2D.GetRayIntersection(myRay);
 
 			RaycastHit2D[] hits = Physics2D.GetRayIntersectionAll(myRay);
 			if(hits != null && hits.Length > 0) {
-				hit2d_11 = GetObjectTap(hits);
+				hit2d = GetObjectTap(hits);
 			}
 
-			if(hit2d_11.collider!=null)
+			if(hit2d.collider!=null)
 			{
-				if(hit2d_11.collider.tag=="drag" && Draw_my.AddPoint==0)
+				if(hit2d.collider.tag=="drag" && Draw_my.AddPoint==0)
 				{
 
 
-					RageSpline munc=hit2d_11.collider.GetComponent<RageSpline>();
+					RageSpline rs=hit2d.collider.GetComponent<RageSpline>();
 
-					toDrag = hit2d_11.transform;
-					dist = hit2d_11.transform.position.z - Camera.main.transform.position.z;
+					toDrag = hit2d.transform;
+					dist = hit2d.transform.position.z - Camera.main.transform.position.z;
 					v3 = new Vector3(Input.mousePosition.x, Input.mousePosition.y, dist);
 					v3 = Camera.main.ScreenToWorldPoint(v3);
 					offset = Centr.transform.position - v3;
 
-					if(hit2d_11.collider.transform.parent.name!="Centr") {reset=true;v3cop=v3;}
+					if(hit2d.collider.transform.parent.name!="Centr") {reset=true;v3cop=v3;}
 
-					if(Draw_my.object_sel.Count==0 && hit2d_11.transform.position==Centr.transform.position)
+					if(Draw_my.object_sel.Count==0 && hit2d.transform.position==Centr.transform.position)
 					{reset=false;}
 
-                    if (munc.locked == 0 && GB.Depth == munc.layer)
+                    if (rs.locked == 0 && GB.Depth == rs.layer)
                     {
 						dragging = true;
 					}
 				}
 
-				if(hit2d_11.collider.tag =="ramka" && Draw_my.AddPoint==1)
+				if(hit2d.collider.tag =="ramka" && Draw_my.AddPoint==1)
 				{
-					toDrag = hit2d_11.transform;
-					dist = hit2d_11.transform.position.z - Camera.main.transform.position.z;
+					toDrag = hit2d.transform;
+					dist = hit2d.transform.position.z - Camera.main.transform.position.z;
 					v3 = new Vector3(Input.mousePosition.x, Input.mousePosition.y, dist);
 					v3 = Camera.main.ScreenToWorldPoint(v3);
 					offset = toDrag.position - v3;
@@ -413,39 +411,39 @@ public class Drag : MonoBehaviour
 					sav_centr_scale=Centr.transform.localScale;
 					MonoBehaviour.print("BBEGAN RAMKA"+sav_wight);
 				}
-				if(hit2d_11.collider.tag =="player" && Draw_my.AddPoint==0)
+				if(hit2d.collider.tag =="player" && Draw_my.AddPoint==0)
 				{
 
-					toDrag = hit2d_11.transform;
-					dist = hit2d_11.transform.position.z - Camera.main.transform.position.z;
+					toDrag = hit2d.transform;
+					dist = hit2d.transform.position.z - Camera.main.transform.position.z;
 					v3 = new Vector3(Input.mousePosition.x, Input.mousePosition.y, dist);
 					v3 = Camera.main.ScreenToWorldPoint(v3);
 					offset = toDrag.position - v3;
 					dragging = true;
 				}
-				if(hit2d_11.collider.tag =="finish" && Draw_my.AddPoint==0)
+				if(hit2d.collider.tag =="finish" && Draw_my.AddPoint==0)
 				{
-					toDrag = hit2d_11.transform;
-					dist = hit2d_11.transform.position.z - Camera.main.transform.position.z;
+					toDrag = hit2d.transform;
+					dist = hit2d.transform.position.z - Camera.main.transform.position.z;
 					v3 = new Vector3(Input.mousePosition.x, Input.mousePosition.y, dist);
 					v3 = Camera.main.ScreenToWorldPoint(v3);
 					offset = toDrag.position - v3;
 					dragging = true;
 				}
 
-				if(hit2d_11.collider.tag =="point" && Draw_my.AddPoint==1)
+				if(hit2d.collider.tag =="point" && Draw_my.AddPoint==1)
 				{
 
-					toDrag = hit2d_11.transform;
-					dist = hit2d_11.transform.position.z - Camera.main.transform.position.z;
+					toDrag = hit2d.transform;
+					dist = hit2d.transform.position.z - Camera.main.transform.position.z;
 					v3 = new Vector3(Input.mousePosition.x, Input.mousePosition.y, dist);
 					v3 = Camera.main.ScreenToWorldPoint(v3);
 					offset = toDrag.position - v3;
 					dragging = true;
 					MonoBehaviour.print("beg point");
 
-					if(hit2d_11.collider.name.Contains("Point"))
-					{SendMessage("SelectPoint",hit2d_11.collider.gameObject);}
+					if(hit2d.collider.name.Contains("Point"))
+					{SendMessage("SelectPoint",hit2d.collider.gameObject);}
 
 				}
 			}
@@ -462,18 +460,18 @@ public class Drag : MonoBehaviour
 
 				if(GB.Grid_on)
 				{
-					float d=v3.x + offset.x;
-					float d2=v3.y + offset.y;
+					float x=v3.x + offset.x;
+					float y=v3.y + offset.y;
 
-					new_obx=GB.Grid * Mathf.Round(d/GB.Grid);
-					new_oby=GB.Grid * Mathf.Round(d2/GB.Grid);
+					new_obx=GB.Grid * Mathf.Round(x/GB.Grid);
+					new_oby=GB.Grid * Mathf.Round(y/GB.Grid);
 				}
 				else
 				{
-					float d=v3.x + offset.x;
-					float d2=v3.y + offset.y;
-					new_obx=float.Parse(string.Format("{0:F3}", d ));
-					new_oby=float.Parse(string.Format("{0:F3}", d2 ));
+					float x=v3.x + offset.x;
+					float y=v3.y + offset.y;
+					new_obx=float.Parse(string.Format("{0:F3}", x ));
+					new_oby=float.Parse(string.Format("{0:F3}", y ));
 				}
 
 				if(toDrag.tag=="ramka" && ramka_draw)
@@ -569,36 +567,36 @@ public class Drag : MonoBehaviour
 						}
 					}
 
-					foreach(RageSpline joint in Draw_my.object_sel)
+					foreach(RageSpline rs in Draw_my.object_sel)
 					{
-						if(joint.name!="w")
+						if(rs.name!="w")
 						{
-							if(joint.SwSpine.Count>0)
+							if(rs.SwSpine.Count>0)
 							{
-								Update_line_switch(joint);
+								Update_line_switch(rs);
 							}
 						}else
 						{
-							LineRenderer[] tr=joint.GetComponentsInChildren<LineRenderer>();
-							if(joint.o1!=0)
+							LineRenderer[] lines=rs.GetComponentsInChildren<LineRenderer>();
+							if(rs.o1!=0)
 							{
-								tr[1].SetPosition(0, Draw_my.all_object[joint.o1].transform.position);
+								lines[1].SetPosition(0, Draw_my.all_object[rs.o1].transform.position);
 							}else{
-								tr[1].SetPosition(0, joint.transform.position);
+								lines[1].SetPosition(0, rs.transform.position);
 							}
-							tr[1].SetPosition(1, joint.transform.position);
-							if(joint.o2!=0)
+							lines[1].SetPosition(1, rs.transform.position);
+							if(rs.o2!=0)
 							{
-								tr[1].SetPosition(2, Draw_my.all_object[joint.o2].transform.position);
+								lines[1].SetPosition(2, Draw_my.all_object[rs.o2].transform.position);
 							}else{
-								tr[1].SetPosition(2, joint.transform.position);
+								lines[1].SetPosition(2, rs.transform.position);
 							}
 
-							if(joint.o1!=0 & joint.o2==0)
+							if(rs.o1!=0 & rs.o2==0)
 							{
-								tr[1].SetPosition(0, joint.transform.position);
-								tr[1].SetPosition(1, joint.transform.position);
-								tr[1].SetPosition(2, Draw_my.all_object[joint.o1].transform.position);
+								lines[1].SetPosition(0, rs.transform.position);
+								lines[1].SetPosition(1, rs.transform.position);
+								lines[1].SetPosition(2, Draw_my.all_object[rs.o1].transform.position);
 							}
 						}
 					}
@@ -613,11 +611,11 @@ public class Drag : MonoBehaviour
 					SendMessage("ReCenter");
 					SendMessage("refreshEdit",toDrag);
 
-					foreach(RageSpline joint in Draw_my.object_sel)
+					foreach(RageSpline rs in Draw_my.object_sel)
 					{
-						if(joint.SwSpine.Count>0)
+						if(rs.SwSpine.Count>0)
 						{
-							Update_line_switch(joint);
+							Update_line_switch(rs);
 						}
 					}
 				}
@@ -628,21 +626,21 @@ public class Drag : MonoBehaviour
 				{
 					toDrag.position=new Vector3(new_obx,new_oby,Centr.transform.position.z);
 
-					obj_name=Int32.Parse(toDrag.name.Replace("ob",string.Empty));
+					marker_index=Int32.Parse(toDrag.name.Replace("ob",string.Empty));
 
-					GB.vert[obj_name]=GB.pointMarker[obj_name].transform.position-GB.Rage.transform.position;
+					GB.vert[marker_index]=GB.pointMarker[marker_index].transform.position-GB.Rage.transform.position;
 
-					LineRenderer contLine = GB.pointMarker[obj_name].GetComponent<LineRenderer>();
-					if(contLine){contLine.SetPosition(0,GB.pointMarker[obj_name].transform.position);}
+					LineRenderer contLine = GB.pointMarker[marker_index].GetComponent<LineRenderer>();
+					if(contLine){contLine.SetPosition(0,GB.pointMarker[marker_index].transform.position);}
 					SendMessage("select_object",GB.Rage.gameObject);
 
-					if(GB.pointMarker.Count>obj_name+1)
+					if(GB.pointMarker.Count>marker_index+1)
 					{
-						LineRenderer contLine0 = GB.pointMarker[obj_name+1].GetComponent<LineRenderer>();
-						if(contLine0){contLine0.SetPosition(1,GB.pointMarker[obj_name].transform.position);}
+						LineRenderer contLine0 = GB.pointMarker[marker_index+1].GetComponent<LineRenderer>();
+						if(contLine0){contLine0.SetPosition(1,GB.pointMarker[marker_index].transform.position);}
 					}else{
 						LineRenderer contLine0 = GB.pointMarker[0].GetComponent<LineRenderer>();
-						if(contLine0){contLine0.SetPosition(1,GB.pointMarker[obj_name].transform.position);}
+						if(contLine0){contLine0.SetPosition(1,GB.pointMarker[marker_index].transform.position);}
 					}
 				}
 			}
