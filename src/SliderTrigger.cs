@@ -47,9 +47,9 @@ public class SliderTrigger : MonoBehaviour {
         public Slider INTENSITY;
 
     bool load;
-    Text[] text_r;
+    Text[] text_MASS;
     Text[] text_ACTIVATE;
-    Text[] text_b;
+    Text[] text_BOUNCE;
     Text[] text_SMOOTH;
     Text[] text_ROTATE;
     Text[] text_MOVEX;
@@ -61,10 +61,10 @@ public class SliderTrigger : MonoBehaviour {
     Text[] text_MISSION_n;
     Text[] text_ACTIVATE_mission;
     Text[] text_TIME_OF_DAY;
-    Text[] text_weather_camera;
+    Text[] text_ACTIVATE_weather;
     Text[] text_SPEED_TIME;
     Text[] text_weather_intensity;
-    bool new_tr;
+    bool has_switch;
     RageSpline switchObj;
 
     // Start is called before the first frame update
@@ -104,8 +104,8 @@ public class SliderTrigger : MonoBehaviour {
         ACTIVATE_weather.onValueChanged.AddListener (delegate {ValueChangeCheckWeather (); });
         SPEED_TIME.onValueChanged.AddListener (delegate {ValueChangeCheckWeather (); });
 
-        text_r = MASS.transform.GetComponentsInChildren<Text> (true);
-        text_r[0].text = MASS.value.ToString ("#0");
+        text_MASS = MASS.transform.GetComponentsInChildren<Text> (true);
+        text_MASS[0].text = MASS.value.ToString ("#0");
 
         text_ACTIVATE = ACTIVATE.transform.GetComponentsInChildren<Text> (true);
         text_ACTIVATE[0].text = ACTIVATE.value.ToString ("#0");
@@ -113,8 +113,8 @@ public class SliderTrigger : MonoBehaviour {
         text_OBJECT = OBJECT.transform.GetComponentsInChildren<Text> (true);
         text_OBJECT[0].text = OBJECT.value.ToString ("#0");
 
-        text_b = BOUNCE.transform.GetComponentsInChildren<Text> (true);
-        text_b[0].text = BOUNCE.value.ToString ("#0");
+        text_BOUNCE = BOUNCE.transform.GetComponentsInChildren<Text> (true);
+        text_BOUNCE[0].text = BOUNCE.value.ToString ("#0");
 
         text_SMOOTH = SMOOTH.transform.GetComponentsInChildren<Text> (true);
         text_SMOOTH[0].text = SMOOTH.value.ToString ("#0");
@@ -175,12 +175,12 @@ public class SliderTrigger : MonoBehaviour {
     {
         SelectTriggerJoint.SetActive (true);
         load = true;
-        new_tr = false;
+        has_switch = false;
         int ob1 = -1, ob2 = -1;
 
         foreach (RageSpline obj in Draw_my.object_sel) {
             if (obj.name == "w") {
-                new_tr = true;
+                has_switch = true;
                 switchObj = obj;
             } else {
                 if (ob1 == -1) {
@@ -285,11 +285,11 @@ public class SliderTrigger : MonoBehaviour {
         foreach (RageSpline obj in Draw_my.object_sel) {
             ACTIVATE_mission.value = obj.tr_activate;
             MISSION_sel.ClearOptions ();
-            List<string> m = new List<string> ();
+            List<string> titles = new List<string> ();
             for (int i = 0; i < GetComponent<Draw_my> ().SaveJSON.m.Count; i++) {
-                m.Add (GetComponent<Draw_my> ().SaveJSON.m[i].t);
+                titles.Add (GetComponent<Draw_my> ().SaveJSON.m[i].t);
             }
-            MISSION_sel.AddOptions (m);
+            MISSION_sel.AddOptions (titles);
             MISSION_sel.RefreshShownValue ();
             MISSION_sel.value = obj.mission_n;
 
@@ -326,7 +326,7 @@ public class SliderTrigger : MonoBehaviour {
         }
 
         if ((int) MASS.value == 0) {
-            text_r[0].text = "Static";
+            text_MASS[0].text = "Static";
         }
         if ((int) OBJECT.value == 0) {
             text_OBJECT[0].text = "Nothing";
@@ -395,14 +395,13 @@ public class SliderTrigger : MonoBehaviour {
     }
     public void ValueChangeJoint ()
     {
-        bool ac = true;
-        if ((Joint.isOn == ac) & !load) {
+        if (Joint.isOn & !load) {
             print ("joint");
-            new_tr = false;
+            has_switch = false;
             int ob1 = -1, ob2 = -1;
             foreach (RageSpline obj in Draw_my.object_sel) {
                 if (obj.name == "w") {
-                    new_tr = true;
+                    has_switch = true;
                     switchObj = obj;
                 } else {
                     if (ob1 == -1) {
@@ -417,7 +416,7 @@ public class SliderTrigger : MonoBehaviour {
 
                 }
             }
-            if ((ob1 == -1 | ob2 == -1) & new_tr) {
+            if ((ob1 == -1 | ob2 == -1) & has_switch) {
                 Vector3 pos1 = new Vector3 (switchObj.transform.position.x, switchObj.transform.position.y, switchObj.transform.position.z);
                 Vector3 pos2 = new Vector3 (switchObj.transform.position.x, switchObj.transform.position.y, switchObj.transform.position.z);
 
@@ -450,7 +449,7 @@ public class SliderTrigger : MonoBehaviour {
                 lineRenderers[1].endColor = switchObj.fillColor1;
             }
             print ("sss " + ob1 + " fsdf " + ob2);
-            if (new_tr & (ob1 != -1 & ob2 != -1)) {
+            if (has_switch & (ob1 != -1 & ob2 != -1)) {
                 print ("new tr joint");
                 switchObj.o1 = ob1;
                 switchObj.o2 = ob2;
@@ -474,11 +473,11 @@ public class SliderTrigger : MonoBehaviour {
     }
     public void CancelJointSwitch ()
     {
-        new_tr = false;
+        has_switch = false;
         int ob1 = -1, ob2 = -1;
         foreach (RageSpline obj in Draw_my.object_sel) {
             if (obj.name == "w") {
-                new_tr = true;
+                has_switch = true;
                 switchObj = obj;
             } else {
                 if (ob1 == -1) {
@@ -594,16 +593,16 @@ public class SliderTrigger : MonoBehaviour {
         text_weather_intensity[0].text = INTENSITY.value.ToString ("#0");
         text_SPEED_TIME = SPEED_TIME.transform.GetComponentsInChildren<Text> (true);
         text_SPEED_TIME[0].text = SPEED_TIME.value.ToString ("#0");
-        text_weather_camera = ACTIVATE_weather.transform.GetComponentsInChildren<Text> (true);
-        text_weather_camera[0].text = ACTIVATE_weather.value.ToString ("#0");
+        text_ACTIVATE_weather = ACTIVATE_weather.transform.GetComponentsInChildren<Text> (true);
+        text_ACTIVATE_weather[0].text = ACTIVATE_weather.value.ToString ("#0");
         if ((int) ACTIVATE_weather.value == 0) {
-            text_weather_camera[0].text = "Player";
+            text_ACTIVATE_weather[0].text = "Player";
         } else if ((int) ACTIVATE_weather.value == 1) {
-            text_weather_camera[0].text = "Objects";
+            text_ACTIVATE_weather[0].text = "Objects";
         } else if ((int) ACTIVATE_weather.value == 2) {
-            text_weather_camera[0].text = "All";
+            text_ACTIVATE_weather[0].text = "All";
         } else if ((int) ACTIVATE_weather.value == 3) {
-            text_weather_camera[0].text = "Always";
+            text_ACTIVATE_weather[0].text = "Always";
         }
         text_TIME_OF_DAY = TIME_OF_DAY.transform.GetComponentsInChildren<Text> (true);
         float time = (TIME_OF_DAY.value) / 1000 * 86399f;
@@ -625,10 +624,10 @@ public class SliderTrigger : MonoBehaviour {
             }
         }
 
-        text_r = MASS.transform.GetComponentsInChildren<Text> (true);
-        text_r[0].text = MASS.value.ToString ("#0");
+        text_MASS = MASS.transform.GetComponentsInChildren<Text> (true);
+        text_MASS[0].text = MASS.value.ToString ("#0");
         if ((int) MASS.value == 0) {
-            text_r[0].text = "Static";
+            text_MASS[0].text = "Static";
         }
         text_ACTIVATE = ACTIVATE.transform.GetComponentsInChildren<Text> (true);
         text_ACTIVATE[0].text = ACTIVATE.value.ToString ("#0");
@@ -664,8 +663,8 @@ public class SliderTrigger : MonoBehaviour {
             text_OBJECT[0].text = "Delete Object";
         }
 
-        text_b = BOUNCE.transform.GetComponentsInChildren<Text> (true);
-        text_b[0].text = BOUNCE.value.ToString ("#0");
+        text_BOUNCE = BOUNCE.transform.GetComponentsInChildren<Text> (true);
+        text_BOUNCE[0].text = BOUNCE.value.ToString ("#0");
 
         text_SMOOTH = SMOOTH.transform.GetComponentsInChildren<Text> (true);
         text_SMOOTH[0].text = SMOOTH.value.ToString ("#0");
