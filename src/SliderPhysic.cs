@@ -15,9 +15,9 @@ public class SliderPhysic : MonoBehaviour {
 	
 	private bool load;
 	
-	private Text[] text_r;
-	private Text[] text_g;
-	private Text[] text_b;
+	private Text[] text_MASS;
+	private Text[] text_FRICTION;
+	private Text[] text_BOUNCE;
 	
 	private Text[] text_SMOOTH;
 	private Text[] text_ROTATE;
@@ -30,18 +30,18 @@ public class SliderPhysic : MonoBehaviour {
 		
 		MASS.onValueChanged.AddListener( delegate { ValueChangeCheck(); } );
 		
-		text_r = MASS.transform.GetComponentsInChildren<Text>(true);
-		text_r[0].text = MASS.value.ToString("#0");
+		text_MASS = MASS.transform.GetComponentsInChildren<Text>(true);
+		text_MASS[0].text = MASS.value.ToString("#0");
 		
 		FRICTION.onValueChanged.AddListener( delegate { ValueChangeCheck(); } );
 		
-		text_g = FRICTION.transform.GetComponentsInChildren<Text>(true);
-		text_g[0].text =  FRICTION.value.ToString("#0");
+		text_FRICTION = FRICTION.transform.GetComponentsInChildren<Text>(true);
+		text_FRICTION[0].text =  FRICTION.value.ToString("#0");
 		
 		BOUNCE.onValueChanged.AddListener( delegate { ValueChangeCheck(); } );
 		
-		text_b = BOUNCE.transform.GetComponentsInChildren<Text>(true);
-		text_b[0].text = BOUNCE.value.ToString("#0");
+		text_BOUNCE = BOUNCE.transform.GetComponentsInChildren<Text>(true);
+		text_BOUNCE[0].text = BOUNCE.value.ToString("#0");
 		
 		
 		
@@ -109,7 +109,7 @@ public class SliderPhysic : MonoBehaviour {
 		}
 		
 		if (MASS.value  == 0) {
-			text_r[0].text = "Static"; }
+			text_MASS[0].text = "Static"; }
 		
 		load = false;
 	}
@@ -184,17 +184,17 @@ public class SliderPhysic : MonoBehaviour {
 			
 		} 
 		
-		text_r = MASS.transform.GetComponentsInChildren<Text>(true);
-		text_r[0].text = MASS.value.ToString("#0");
+		text_MASS = MASS.transform.GetComponentsInChildren<Text>(true);
+		text_MASS[0].text = MASS.value.ToString("#0");
 		if (MASS.value  == 0) {
-			text_r[0].text = "Static"; }
+			text_MASS[0].text = "Static"; }
 		
 		
-		text_g = FRICTION.transform.GetComponentsInChildren<Text>(true);
-		text_g[0].text = FRICTION.value.ToString("#0");
+		text_FRICTION = FRICTION.transform.GetComponentsInChildren<Text>(true);
+		text_FRICTION[0].text = FRICTION.value.ToString("#0");
 		
-		text_b = BOUNCE.transform.GetComponentsInChildren<Text>(true);
-		text_b[0].text = BOUNCE.value.ToString("#0");
+		text_BOUNCE = BOUNCE.transform.GetComponentsInChildren<Text>(true);
+		text_BOUNCE[0].text = BOUNCE.value.ToString("#0");
 		
 		text_SMOOTH = SMOOTH.transform.GetComponentsInChildren<Text>(true);
 		text_SMOOTH[0].text = SMOOTH.value.ToString("#0");
