@@ -46,15 +46,15 @@ public class SliderLayer : MonoBehaviour {
 		
 		foreach (RageSpline ch in Draw_my.object_sel)
 		{
-			var ch2 = ch.GetComponent<Renderer>();
+			var line_rend = ch.GetComponent<Renderer>();
 			
 			
-			print("PPPP "+ ch2.sortingOrder);
+			print("PPPP "+ line_rend.sortingOrder);
 			if (ch.name == "t") {
-				var line_rend = ch.GetComponentInChildren<TextMesh>();
-				var tttt = line_rend.GetComponent<Renderer>();
-				tttt.sortingOrder = ch2.sortingOrder;
-				tttt.sortingLayerName = ch2.sortingLayerName;
+				var text_mesh = ch.GetComponentInChildren<TextMesh>();
+				var text_rend = text_mesh.GetComponent<Renderer>();
+				text_rend.sortingOrder = line_rend.sortingOrder;
+				text_rend.sortingLayerName = line_rend.sortingLayerName;
 			}
 			ch.transform.parent = Centr.transform;
 		}
@@ -140,9 +140,9 @@ public class SliderLayer : MonoBehaviour {
 			
 
 			if (edytowany.name == "t") {
-				var tt = edytowany.GetComponentInChildren<TextMesh>().GetComponent<Renderer>();
-				tt.sortingOrder = line_rend.sortingOrder;
-				tt.sortingLayerName = line_rend.sortingLayerName;
+				var text_rend = edytowany.GetComponentInChildren<TextMesh>().GetComponent<Renderer>();
+				text_rend.sortingOrder = line_rend.sortingOrder;
+				text_rend.sortingLayerName = line_rend.sortingLayerName;
 			}
 			
 		}
@@ -157,35 +157,35 @@ public class SliderLayer : MonoBehaviour {
 
 				foreach (RageSpline edytowany in Draw_my.object_sel)
 				{
-					int Depth_ = (int) DEPTH.value;
+					int depth = (int) DEPTH.value;
 					
-					edytowany.transform.position = new Vector3(edytowany.transform.position.x,edytowany.transform.position.y,(Depth_ / size_z ));
+					edytowany.transform.position = new Vector3(edytowany.transform.position.x,edytowany.transform.position.y,(depth / size_z ));
 					
-					if (Depth_ == -1) {
+					if (depth == -1) {
 						
 						edytowany.transform.position = new Vector3(edytowany.transform.position.x,edytowany.transform.position.y,- 0.001f);
 						
 					}
-					if (Depth_ == 1) {
+					if (depth == 1) {
 						
 						edytowany.transform.position = new Vector3(edytowany.transform.position.x,edytowany.transform.position.y,0.001f);
 						
 					}
 					
 					
-					var editorRemove = edytowany.GetComponent<Renderer>();
+					var line_rend = edytowany.GetComponent<Renderer>();
 					
-					editorRemove.sortingLayerName = "z "+ Depth_;
+					line_rend.sortingLayerName = "z "+ depth;
 					
-					edytowany.layer = (int) Depth_ ;
+					edytowany.layer = depth ;
 					
-					editorF.LightZ((int) Depth_,editorRemove);
+					editorF.LightZ(depth,line_rend);
 					
 					if (edytowany.name == "t") {
-						var tttt = edytowany.GetComponentInChildren<TextMesh>();
-						var tt = tttt.GetComponent<Renderer>();
-						tt.sortingOrder = editorRemove.sortingOrder;
-						tt.sortingLayerName = editorRemove.sortingLayerName;
+						var text_mesh = edytowany.GetComponentInChildren<TextMesh>();
+						var text_rend = text_mesh.GetComponent<Renderer>();
+						text_rend.sortingOrder = line_rend.sortingOrder;
+						text_rend.sortingLayerName = line_rend.sortingLayerName;
 					}
 
 					if ( edytowany.GetComponent<SFPolygon>() ) {
