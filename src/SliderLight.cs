@@ -107,8 +107,8 @@ public class SliderLight : MonoBehaviour {
 				
 				edytowany.gameObject.GetComponent<RectTransform>().pivot = new Vector2(0.5f,0.5f);
 				
-				var tex1 =  Resources.Load("Sprites/editor/Button_light", typeof(Texture)) as Texture;
-				edytowany.gameObject.GetComponent<MeshRenderer>().material.mainTexture = tex1;
+				var icon =  Resources.Load("Sprites/editor/Button_light", typeof(Texture)) as Texture;
+				edytowany.gameObject.GetComponent<MeshRenderer>().material.mainTexture = icon;
 				
 				
 				edytowany.tip = 0;
@@ -138,8 +138,8 @@ public class SliderLight : MonoBehaviour {
 				
 				edytowany.gameObject.GetComponent<RectTransform>().pivot = new Vector2(0f,0.5f);
 				
-				var tex1 =  Resources.Load("Sprites/editor/Button_spot", typeof(Texture)) as Texture;
-				edytowany.gameObject.GetComponent<MeshRenderer>().material.mainTexture = tex1;
+				var icon =  Resources.Load("Sprites/editor/Button_spot", typeof(Texture)) as Texture;
+				edytowany.gameObject.GetComponent<MeshRenderer>().material.mainTexture = icon;
 				
 				edytowany.tip = 1;
 				
