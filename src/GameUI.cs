@@ -16,7 +16,7 @@ public class GameUI : MonoBehaviour
     /// and then wires click handlers by name. A name used twice across the arrays makes
     /// Dictionary.Add throw, and a name that is missing makes the indexer throw.
     /// </summary>
-    private Dictionary<string, Button> buttonByName = new Dictionary<string, Button>();
+    private Dictionary<string, Button> b = new Dictionary<string, Button>();
 
 // Юнити объекты
 	public GameObject MenuFon;
@@ -410,8 +410,8 @@ public class GameUI : MonoBehaviour
         // and the current one at position 9, index is 10, which equals Count.
         int index = SelectLevel.LevelName.IndexOf(GB.LevelName) + 1;
         if (SelectLevel.LevelName.Count == index) {
-        buttonByName["NextPG"].gameObject.SetActive(false);
-        buttonByName["ExitPG"].gameObject.transform.position = buttonByName["NextPG"].gameObject.transform.position;
+        b["NextPG"].gameObject.SetActive(false);
+        b["ExitPG"].gameObject.transform.position = b["NextPG"].gameObject.transform.position;
         }
 			FinishMenuPlayGame.SetActive(true);
         }
@@ -451,65 +451,65 @@ public class GameUI : MonoBehaviour
 
         foreach (Button bm in MainButtons)
         {
-            buttonByName.Add(bm.name, bm);
+            b.Add(bm.name, bm);
         }
 
         foreach (Button bm in PauseButtons)
         {
-            buttonByName.Add(bm.name, bm);
+            b.Add(bm.name, bm);
         }
 
         foreach (Button bm in PauseCommunityButtons)
         {
-            buttonByName.Add(bm.name, bm);
+            b.Add(bm.name, bm);
         }
 
         foreach (Button bm in PauseCommunityButtonsLog)
         {
-            buttonByName.Add(bm.name, bm);
+            b.Add(bm.name, bm);
         }
 
         foreach (Button bm in FinishButtons)
         {
-            buttonByName.Add(bm.name, bm);
+            b.Add(bm.name, bm);
         }
 
         foreach (Button bm in FinishButtonsPlayGame)
         {
-            buttonByName.Add(bm.name, bm);
+            b.Add(bm.name, bm);
         }
 
         foreach (Button bm in FinishButtonsCommunity)
         {
-            buttonByName.Add(bm.name, bm);
+            b.Add(bm.name, bm);
         }
 
         // Every key here must match the name of a button in one of the arrays above.
-        buttonByName["Pause"].onClick.AddListener(Pause);
-        buttonByName["Resume"].onClick.AddListener(Resume);
-        buttonByName["Restart"].onClick.AddListener(Restart);
-        buttonByName["Edit"].onClick.AddListener(Edit);
-        buttonByName["Exit"].onClick.AddListener(Exit);
+        b["Pause"].onClick.AddListener(Pause);
+        b["Resume"].onClick.AddListener(Resume);
+        b["Restart"].onClick.AddListener(Restart);
+        b["Edit"].onClick.AddListener(Edit);
+        b["Exit"].onClick.AddListener(Exit);
 
-        buttonByName["RestartEditor"].onClick.AddListener(Restart);
-        buttonByName["EditEditor"].onClick.AddListener(Edit);
-        buttonByName["ExitEditor"].onClick.AddListener(Exit);
+        b["RestartEditor"].onClick.AddListener(Restart);
+        b["EditEditor"].onClick.AddListener(Edit);
+        b["ExitEditor"].onClick.AddListener(Exit);
 
-        buttonByName["RestartPG"].onClick.AddListener(Restart);
-        buttonByName["NextPG"].onClick.AddListener(NextLev);
-        buttonByName["ExitPG"].onClick.AddListener(Exit);
+        b["RestartPG"].onClick.AddListener(Restart);
+        b["NextPG"].onClick.AddListener(NextLev);
+        b["ExitPG"].onClick.AddListener(Exit);
 
-        buttonByName["RestartFComm"].onClick.AddListener(Restart);
-        buttonByName["ExitFComm"].onClick.AddListener(Exit);
+        b["RestartFComm"].onClick.AddListener(Restart);
+        b["ExitFComm"].onClick.AddListener(Exit);
         
-        buttonByName["ResumeComm"].onClick.AddListener(Resume);
-        buttonByName["RestartComm"].onClick.AddListener(Restart);
-        buttonByName["ExitComm"].onClick.AddListener(Exit);
+        b["ResumeComm"].onClick.AddListener(Resume);
+        b["RestartComm"].onClick.AddListener(Restart);
+        b["ExitComm"].onClick.AddListener(Exit);
 
-        buttonByName["ResumeCommLog"].onClick.AddListener(Resume);
-        buttonByName["RestartCommLog"].onClick.AddListener(Restart);
-        buttonByName["DeleteCommLog"].onClick.AddListener(Delete);
-        buttonByName["ExitCommLog"].onClick.AddListener(Exit);
+        b["ResumeCommLog"].onClick.AddListener(Resume);
+        b["RestartCommLog"].onClick.AddListener(Restart);
+        b["DeleteCommLog"].onClick.AddListener(Delete);
+        b["ExitCommLog"].onClick.AddListener(Exit);
         // Wunomol opens with a fade animation. Other levels show MenuStart, which Update hides
         // once GB.pause_start becomes true.
         if (GB.LevelName == "Wunomol") {

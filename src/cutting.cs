@@ -17,9 +17,9 @@ public class cutting : MonoBehaviour {
 		"p_r_arm_c","p_l_leg_a","p_l_leg_b","p_l_leg_c","p_r_leg_a","p_r_leg_b","p_r_leg_c"};
 	private string[] add_bone = new string[]{"l_arm_b_par","l_arm_c_par","r_arm_b_par","r_arm_c_par","l_leg_a_par","l_leg_b_par","l_leg_c_par",
 		"r_leg_b_par","r_leg_c_par","Head_par","Tors_a_par"};
-	private Dictionary<string, SkinnedMeshRenderer> skin_by_name = new Dictionary<string, SkinnedMeshRenderer>();
-	private Dictionary<string,HingeJoint2D> joint_by_name = new Dictionary<string,HingeJoint2D>();
-	private Dictionary<string,GameObject> bone_by_name = new Dictionary<string, GameObject>();
+	private Dictionary<string, SkinnedMeshRenderer> sk = new Dictionary<string, SkinnedMeshRenderer>();
+	private Dictionary<string,HingeJoint2D> j = new Dictionary<string,HingeJoint2D>();
+	private Dictionary<string,GameObject> b = new Dictionary<string, GameObject>();
 
 
 	public FrictionJoint2D[] Frictionjoint;
@@ -53,16 +53,16 @@ public class cutting : MonoBehaviour {
 		{ 
 
 
-		foreach (SkinnedMeshRenderer skin in Skin) {
-				skin_by_name.Add (skin.name, skin);
-				skin.sharedMaterial.SetInt ("_Reff", 0);
+		foreach (SkinnedMeshRenderer go in Skin) {
+				sk.Add (go.name, go);
+				go.sharedMaterial.SetInt ("_Reff", 0);
 				
 			}
-		foreach (HingeJoint2D hinge in joint) {
-			joint_by_name.Add (hinge.name, hinge);
+		foreach (HingeJoint2D go in joint) {
+			j.Add (go.name, go);
 		}
-		foreach (GameObject bone in  Bone) {
-			bone_by_name.Add (bone.name, bone);
+		foreach (GameObject go in  Bone) {
+			b.Add (go.name, go);
 		}
 			
 		}
@@ -70,7 +70,7 @@ public class cutting : MonoBehaviour {
 		void Cutter0 ()
 		{
 			//перестраиваем риги
-			Mesh m = skin_by_name ["r_arm_b"].sharedMesh;
+			Mesh m = sk ["r_arm_b"].sharedMesh;
 			BoneWeight[] weights = m.boneWeights;
 			for (int i = 0; i < weights.Length; i++) {
 				if (weights [i].boneIndex0 == 0) {
@@ -88,9 +88,9 @@ public class cutting : MonoBehaviour {
 			newMesh.uv = m.uv;
 			newMesh.triangles = m.triangles;
 			newMesh.RecalculateNormals ();
-			skin_by_name ["r_arm_b"].sharedMesh = newMesh;
+			sk ["r_arm_b"].sharedMesh = newMesh;
 		//перестраиваем риги
-			Mesh m1 = skin_by_name ["r_arm_a"].sharedMesh;
+			Mesh m1 = sk ["r_arm_a"].sharedMesh;
 			BoneWeight[] weights1 = m1.boneWeights;
 			for (int i = 0; i < weights1.Length; i++) {
 				weights1 [i].boneIndex0 = 0;
@@ -104,16 +104,16 @@ public class cutting : MonoBehaviour {
 			newMesh1.uv = m1.uv;
 			newMesh1.triangles = m1.triangles;
 			newMesh1.RecalculateNormals ();
-			skin_by_name ["r_arm_a"].sharedMesh = newMesh1;
+			sk ["r_arm_a"].sharedMesh = newMesh1;
 		//Отключение
-		HingeJoint2D[] hinges = joint_by_name ["p_r_arm_b"].gameObject.GetComponents<HingeJoint2D> ();
+		HingeJoint2D[] hinges = j ["p_r_arm_b"].gameObject.GetComponents<HingeJoint2D> ();
 			hinges [0].enabled = false;
 			hinges [1].enabled = false;
 			print (hinges.Length);
 		//включение
-			Transform[] tr = joint_by_name ["p_r_arm_a"].GetComponentsInChildren<Transform> (true);
+			Transform[] tr = j ["p_r_arm_a"].GetComponentsInChildren<Transform> (true);
 			tr [1].gameObject.SetActive (true);
-			tr = joint_by_name ["p_r_arm_b"].GetComponentsInChildren<Transform> (true);
+			tr = j ["p_r_arm_b"].GetComponentsInChildren<Transform> (true);
 			tr [1].gameObject.SetActive (true);
 
 		}
@@ -137,12 +137,12 @@ public class cutting : MonoBehaviour {
 	void Cutter(string obj1,string obj2, string physic_obj)
 	{
 		if (physic_obj.Contains ("arm_a")) {
-			HingeJoint2D[] hinges = joint_by_name [physic_obj].gameObject.GetComponents<HingeJoint2D> ();
+			HingeJoint2D[] hinges = j [physic_obj].gameObject.GetComponents<HingeJoint2D> ();
 			hinges [0].enabled = false;
 			hinges [0].gameObject.layer = 0;
 			string physic_objc = physic_obj.Replace ("arm_a","arm_c");
 
-			hinges = joint_by_name [physic_objc].gameObject.GetComponents<HingeJoint2D> ();
+			hinges = j [physic_objc].gameObject.GetComponents<HingeJoint2D> ();
 			if (hinges.Length > 1) {
 				hinges [1].enabled = false;
 				hinges [1].gameObject.layer = 0;
@@ -155,11 +155,11 @@ public class cutting : MonoBehaviour {
 		} else {
 //устанавливаем кости объекта на место в зависимости от направления обрезки
 			if (!obj1.Contains ("leg_a") && !obj1.Contains ("hel")) {
-			bone_by_name [obj1 + "_par"].transform.parent = this.transform;
+			b [obj1 + "_par"].transform.parent = this.transform;
 			}
 
 			//перестраиваем риги
-		Mesh m = skin_by_name [obj1].sharedMesh;
+		Mesh m = sk [obj1].sharedMesh;
 			BoneWeight[] weights = m.boneWeights;
 			if (obj1.Contains ("hel_a")) {
 				for (int i = 0; i < weights.Length; i++) {
@@ -191,7 +191,7 @@ public class cutting : MonoBehaviour {
 				SendMessage("Connect_false");
 				Transform[] tr = obj_Tors_a.GetComponentsInChildren<Transform> (true);
 				tr [1].gameObject.SetActive (true);
-				tr = joint_by_name ["p_Head"].GetComponentsInChildren<Transform> (true);
+				tr = j ["p_Head"].GetComponentsInChildren<Transform> (true);
 				tr [1].gameObject.SetActive (true);
 			}
 
@@ -223,7 +223,7 @@ public class cutting : MonoBehaviour {
 				SendMessage("Connect_false");
 				Transform[] tr = obj_Tors_a.GetComponentsInChildren<Transform> (true);
 				tr [3].gameObject.SetActive (true);
-				tr = joint_by_name ["p_Tors_b"].GetComponentsInChildren<Transform> (true);
+				tr = j ["p_Tors_b"].GetComponentsInChildren<Transform> (true);
 				tr [1].gameObject.SetActive (true);
 			}
 
@@ -241,7 +241,7 @@ public class cutting : MonoBehaviour {
 				if (obj1.Contains ("l_arm_c")) {
 					joint_name = "p_l_arm_b";
 				}
-				Transform[] tr = joint_by_name [joint_name].GetComponentsInChildren<Transform> (true);
+				Transform[] tr = j [joint_name].GetComponentsInChildren<Transform> (true);
 				tr [1].gameObject.SetActive (true);
 			}
 			if (obj1.Contains ("arm_b") || obj1.Contains("l_leg_b")) {
@@ -259,7 +259,7 @@ public class cutting : MonoBehaviour {
 					if (obj1.Contains ("l_arm_b")) {
 						joint_name = "p_l_arm_a";
 					}
-					Transform[] tr = joint_by_name [joint_name].GetComponentsInChildren<Transform> (true);
+					Transform[] tr = j [joint_name].GetComponentsInChildren<Transform> (true);
 					tr [1].gameObject.SetActive (true);
 				}
 			}
@@ -336,9 +336,9 @@ public class cutting : MonoBehaviour {
 			newMesh.uv = m.uv;
 			newMesh.triangles = m.triangles;
 			newMesh.RecalculateNormals ();
-			skin_by_name [obj1].sharedMesh = newMesh;
+			sk [obj1].sharedMesh = newMesh;
 
-			Mesh m1 = skin_by_name [obj2].sharedMesh;
+			Mesh m1 = sk [obj2].sharedMesh;
 			BoneWeight[] weights1 = m1.boneWeights;
 
 			if (obj1 == "hel_a") {
@@ -439,7 +439,7 @@ public class cutting : MonoBehaviour {
 						
 					}
 				}
-				Mesh m2 = skin_by_name ["hel_b"].sharedMesh;
+				Mesh m2 = sk ["hel_b"].sharedMesh;
 				BoneWeight[] weights2 = m2.boneWeights;
 				for (int i = 0; i < weights2.Length; i++) {
 
@@ -455,7 +455,7 @@ public class cutting : MonoBehaviour {
 				newMesh2.uv = m2.uv;
 				newMesh2.triangles = m2.triangles;
 				newMesh2.RecalculateNormals ();
-				skin_by_name ["hel_b"].sharedMesh = newMesh2;
+				sk ["hel_b"].sharedMesh = newMesh2;
 			}
 			if (obj1.Contains ("r_leg_b")) {
 				for (int i = 0; i < weights1.Length; i++) {
@@ -476,9 +476,9 @@ public class cutting : MonoBehaviour {
 			newMesh1.uv = m1.uv;
 			newMesh1.triangles = m1.triangles;
 			newMesh1.RecalculateNormals ();
-			skin_by_name [obj2].sharedMesh = newMesh1;
+			sk [obj2].sharedMesh = newMesh1;
 
-			HingeJoint2D[] hinges = joint_by_name [physic_obj].gameObject.GetComponents<HingeJoint2D> ();
+			HingeJoint2D[] hinges = j [physic_obj].gameObject.GetComponents<HingeJoint2D> ();
 			hinges [0].enabled = false;
 			if (hinges.Length > 1) {
 				hinges [1].enabled = false;
@@ -493,65 +493,65 @@ public class cutting : MonoBehaviour {
 	{
 		// голова
 			
-		if ((joint_by_name ["p_Head"].reactionForce.magnitude > ForceHead) && joint_by_name ["p_Head"].enabled) {
+		if ((j ["p_Head"].reactionForce.magnitude > ForceHead) && j ["p_Head"].enabled) {
 					Cutter ("hel_a","hel_b","p_Head");
 			}
 		// торс
-		if ((joint_by_name ["p_Tors_b"].reactionForce.magnitude > ForceTors) && joint_by_name ["p_Tors_b"].enabled) {
+		if ((j ["p_Tors_b"].reactionForce.magnitude > ForceTors) && j ["p_Tors_b"].enabled) {
 			Cutter ("hel_c","hel_b","p_Tors_b");
 		}
 		// руки
 		//правая
 
-		if ((joint_by_name ["p_r_arm_a"].reactionForce.magnitude > ForceRArmA) && joint_by_name ["p_r_arm_a"].enabled) {
+		if ((j ["p_r_arm_a"].reactionForce.magnitude > ForceRArmA) && j ["p_r_arm_a"].enabled) {
 			Cutter ("r_arm_b","r_arm_a","p_r_arm_a");
 		}
 //левая
-		if ((joint_by_name ["p_l_arm_a"].reactionForce.magnitude > ForceLArmA) && joint_by_name["p_l_arm_a"].enabled) {
+		if ((j ["p_l_arm_a"].reactionForce.magnitude > ForceLArmA) && j["p_l_arm_a"].enabled) {
 			Cutter ("l_arm_b","l_arm_a","p_l_arm_a");
 		}
 		//правая	
-		if ((joint_by_name ["p_r_arm_b"].reactionForce.magnitude > ForceRArmB) && joint_by_name ["p_r_arm_b"].enabled) {
+		if ((j ["p_r_arm_b"].reactionForce.magnitude > ForceRArmB) && j ["p_r_arm_b"].enabled) {
 			Cutter ("r_arm_b","r_arm_a","p_r_arm_b");
 		}
 //левая
-		if ((joint_by_name ["p_l_arm_b"].reactionForce.magnitude > ForceLArmB) && joint_by_name["p_l_arm_b"].enabled) {
+		if ((j ["p_l_arm_b"].reactionForce.magnitude > ForceLArmB) && j["p_l_arm_b"].enabled) {
 			Cutter ("l_arm_b","l_arm_a","p_l_arm_b");
 		}
 		//правая	+
-			if ((joint_by_name ["p_r_arm_c"].reactionForce.magnitude > ForceRArmC) && joint_by_name ["p_r_arm_c"].enabled) {
+			if ((j ["p_r_arm_c"].reactionForce.magnitude > ForceRArmC) && j ["p_r_arm_c"].enabled) {
 			Cutter ("r_arm_c","r_arm_b","p_r_arm_c");
 			}
 //левая
-			if ((joint_by_name ["p_l_arm_c"].reactionForce.magnitude > ForceLArmC) && joint_by_name ["p_l_arm_c"].enabled) {
+			if ((j ["p_l_arm_c"].reactionForce.magnitude > ForceLArmC) && j ["p_l_arm_c"].enabled) {
 			Cutter ("l_arm_c","l_arm_b","p_l_arm_c");
 			}
 
 		//ноги
 		//правая
-			if ((joint_by_name ["p_r_leg_a"].reactionForce.magnitude > ForceRLegA) && joint_by_name ["p_r_leg_a"].enabled) {
+			if ((j ["p_r_leg_a"].reactionForce.magnitude > ForceRLegA) && j ["p_r_leg_a"].enabled) {
 				
 			Cutter ("r_leg_a","hel_c","p_r_leg_a");
 			}
 		//левая
-			if ((joint_by_name ["p_l_leg_a"].reactionForce.magnitude > ForceLLegA) && joint_by_name ["p_l_leg_a"].enabled) {
+			if ((j ["p_l_leg_a"].reactionForce.magnitude > ForceLLegA) && j ["p_l_leg_a"].enabled) {
 				
 			Cutter ("l_leg_a","l_leg_t","p_l_leg_a");
 			}
 		//правая
-			if ((joint_by_name ["p_r_leg_b"].reactionForce.magnitude > ForceRLegB) && joint_by_name ["p_r_leg_b"].enabled) {
+			if ((j ["p_r_leg_b"].reactionForce.magnitude > ForceRLegB) && j ["p_r_leg_b"].enabled) {
 			Cutter ("r_leg_b","r_leg_a","p_r_leg_b");
 			}
 		//левая
-			if ((joint_by_name ["p_l_leg_b"].reactionForce.magnitude > ForceLLegB) && joint_by_name ["p_l_leg_b"].enabled) {
+			if ((j ["p_l_leg_b"].reactionForce.magnitude > ForceLLegB) && j ["p_l_leg_b"].enabled) {
 			Cutter ("l_leg_b","l_leg_a","p_l_leg_b");
 			}
 			//правая +
-			if ((joint_by_name ["p_r_leg_c"].reactionForce.magnitude > ForceRLegC) && joint_by_name ["p_r_leg_c"].enabled) {
+			if ((j ["p_r_leg_c"].reactionForce.magnitude > ForceRLegC) && j ["p_r_leg_c"].enabled) {
 			Cutter ("r_leg_c","r_leg_b","p_r_leg_c");
 			}
 			//левая
-			if ((joint_by_name ["p_l_leg_c"].reactionForce.magnitude > ForceLLegC) && joint_by_name ["p_l_leg_c"].enabled) {
+			if ((j ["p_l_leg_c"].reactionForce.magnitude > ForceLLegC) && j ["p_l_leg_c"].enabled) {
 			Cutter ("l_leg_c","l_leg_b","p_l_leg_c");
 			}
 	}

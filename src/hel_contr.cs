@@ -58,7 +58,7 @@ public class hel_contr : MonoBehaviour
 
 	//Обращение к скрипту управления компонентами
 	private SpringJoint2D[] sj;
-	Dictionary<string, SpringJoint2D> spring_by_name = new Dictionary<string, SpringJoint2D>();
+	Dictionary<string, SpringJoint2D> j = new Dictionary<string, SpringJoint2D>();
 
 	public GameObject arm_ra;
 	public GameObject arm_la;
@@ -126,11 +126,11 @@ public class hel_contr : MonoBehaviour
 	void Start()
 	{
 
-		foreach (SpringJoint2D spring in joint)
+		foreach (SpringJoint2D sj in joint)
 		{
 
 
-			spring_by_name.Add(spring.name, spring);
+			j.Add(sj.name, sj);
 		}
 
 
@@ -539,28 +539,28 @@ public class hel_contr : MonoBehaviour
 			limits.max = 5;
 			if (arm_ra.GetComponent<HingeJoint2D>().enabled)
 			{
-				if (spring_by_name["arm_r_a"])
+				if (j["arm_r_a"])
 				{
-					spring_by_name["arm_r_a"].connectedAnchor = new Vector2(3.539f, 0.8415f);
-					spring_by_name["arm_r_a"].enabled = true;
+					j["arm_r_a"].connectedAnchor = new Vector2(3.539f, 0.8415f);
+					j["arm_r_a"].enabled = true;
 				}
-				if (spring_by_name["arm_r_b"])
+				if (j["arm_r_b"])
 				{
-					spring_by_name["arm_r_b"].connectedAnchor = new Vector2(2.316f, 2.9286f);
-					spring_by_name["arm_r_b"].enabled = true;
+					j["arm_r_b"].connectedAnchor = new Vector2(2.316f, 2.9286f);
+					j["arm_r_b"].enabled = true;
 				}
 			}
 			if (arm_la.GetComponent<HingeJoint2D>().enabled)
 			{
-				if (spring_by_name["arm_l_a"])
+				if (j["arm_l_a"])
 				{
-					spring_by_name["arm_l_a"].connectedAnchor = new Vector2(3.539f, 0.8415f);
-					spring_by_name["arm_l_a"].enabled = true;
+					j["arm_l_a"].connectedAnchor = new Vector2(3.539f, 0.8415f);
+					j["arm_l_a"].enabled = true;
 				}
-				if (spring_by_name["arm_l_b"])
+				if (j["arm_l_b"])
 				{
-					spring_by_name["arm_l_b"].connectedAnchor = new Vector2(2.316f, 2.9286f);
-					spring_by_name["arm_l_b"].enabled = true;
+					j["arm_l_b"].connectedAnchor = new Vector2(2.316f, 2.9286f);
+					j["arm_l_b"].enabled = true;
 				}
 			}
 
@@ -568,29 +568,29 @@ public class hel_contr : MonoBehaviour
 			if (leg_ra.GetComponent<HingeJoint2D>().enabled == raz && tors_a.GetComponent<HingeJoint2D>().enabled == raz)
 			{
 
-				if (spring_by_name["leg_r_a"])
+				if (j["leg_r_a"])
 				{
-					spring_by_name["leg_r_a"].connectedAnchor = new Vector2(-2.328f, -0.24f);
-					spring_by_name["leg_r_a"].enabled = true;
+					j["leg_r_a"].connectedAnchor = new Vector2(-2.328f, -0.24f);
+					j["leg_r_a"].enabled = true;
 				}
-				if (spring_by_name["leg_r_b"])
+				if (j["leg_r_b"])
 				{
-					spring_by_name["leg_r_b"].connectedAnchor = new Vector2(-1.82f, 2.776f);
-					spring_by_name["leg_r_b"].enabled = true;
+					j["leg_r_b"].connectedAnchor = new Vector2(-1.82f, 2.776f);
+					j["leg_r_b"].enabled = true;
 				}
 			}
 			if (leg_la.GetComponent<HingeJoint2D>().enabled == raz && tors_a.GetComponent<HingeJoint2D>().enabled == raz)
 			{
 
-				if (spring_by_name["leg_l_a"])
+				if (j["leg_l_a"])
 				{
-					spring_by_name["leg_l_a"].connectedAnchor = new Vector2(-2.328f, -0.24f);
-					spring_by_name["leg_l_a"].enabled = true;
+					j["leg_l_a"].connectedAnchor = new Vector2(-2.328f, -0.24f);
+					j["leg_l_a"].enabled = true;
 				}
-				if (spring_by_name["leg_l_b"])
+				if (j["leg_l_b"])
 				{
-					spring_by_name["leg_l_b"].connectedAnchor = new Vector2(-1.82f, 2.776f);
-					spring_by_name["leg_l_b"].enabled = true;
+					j["leg_l_b"].connectedAnchor = new Vector2(-1.82f, 2.776f);
+					j["leg_l_b"].enabled = true;
 				}
 			}
 		}
@@ -600,64 +600,64 @@ public class hel_contr : MonoBehaviour
 		{
 			if (arm_ra.GetComponent<HingeJoint2D>().enabled)
 			{
-				if (spring_by_name["arm_r_a"])
+				if (j["arm_r_a"])
 				{
-					spring_by_name["arm_r_a"].connectedAnchor = new Vector2(1.611f, -1.7141f);
-					spring_by_name["arm_r_a"].enabled = true;
+					j["arm_r_a"].connectedAnchor = new Vector2(1.611f, -1.7141f);
+					j["arm_r_a"].enabled = true;
 				}
-				if (spring_by_name["arm_r_b"])
+				if (j["arm_r_b"])
 				{
-					spring_by_name["arm_r_b"].connectedAnchor = new Vector2(1.7568f, -3.856f);
-					spring_by_name["arm_r_b"].enabled = true;
+					j["arm_r_b"].connectedAnchor = new Vector2(1.7568f, -3.856f);
+					j["arm_r_b"].enabled = true;
 				}
-				if (spring_by_name["arm_r_c"])
+				if (j["arm_r_c"])
 				{
-					spring_by_name["arm_r_c"].connectedAnchor = new Vector2(1.7568f, -3.856f);
-					spring_by_name["arm_r_c"].enabled = true;
+					j["arm_r_c"].connectedAnchor = new Vector2(1.7568f, -3.856f);
+					j["arm_r_c"].enabled = true;
 				}
 			}
 			if (arm_la.GetComponent<HingeJoint2D>().enabled)
 			{
-				if (spring_by_name["arm_l_a"])
+				if (j["arm_l_a"])
 				{
-					spring_by_name["arm_l_a"].connectedAnchor = new Vector2(1.611f, -1.7141f);
-					spring_by_name["arm_l_a"].enabled = true;
+					j["arm_l_a"].connectedAnchor = new Vector2(1.611f, -1.7141f);
+					j["arm_l_a"].enabled = true;
 				}
-				if (spring_by_name["arm_l_b"])
+				if (j["arm_l_b"])
 				{
-					spring_by_name["arm_l_b"].connectedAnchor = new Vector2(1.7568f, -3.856f);
-					spring_by_name["arm_l_b"].enabled = true;
+					j["arm_l_b"].connectedAnchor = new Vector2(1.7568f, -3.856f);
+					j["arm_l_b"].enabled = true;
 				}
-				if (spring_by_name["arm_l_c"])
+				if (j["arm_l_c"])
 				{
-					spring_by_name["arm_l_c"].connectedAnchor = new Vector2(1.7568f, -3.856f);
-					spring_by_name["arm_l_c"].enabled = true;
+					j["arm_l_c"].connectedAnchor = new Vector2(1.7568f, -3.856f);
+					j["arm_l_c"].enabled = true;
 				}
 			}
 			if (leg_ra.GetComponent<HingeJoint2D>().enabled == raz && tors_a.GetComponent<HingeJoint2D>().enabled == raz)
 			{
-				if (spring_by_name["leg_r_a"])
+				if (j["leg_r_a"])
 				{
-					spring_by_name["leg_r_a"].connectedAnchor = new Vector2(-2.3282f, -0.24047f);
-					spring_by_name["leg_r_a"].enabled = true;
+					j["leg_r_a"].connectedAnchor = new Vector2(-2.3282f, -0.24047f);
+					j["leg_r_a"].enabled = true;
 				}
-				if (spring_by_name["leg_r_b"])
+				if (j["leg_r_b"])
 				{
-					spring_by_name["leg_r_b"].connectedAnchor = new Vector2(-4.5681f, -0.107f);
-					spring_by_name["leg_r_b"].enabled = true;
+					j["leg_r_b"].connectedAnchor = new Vector2(-4.5681f, -0.107f);
+					j["leg_r_b"].enabled = true;
 				}
 			}
 			if (leg_la.GetComponent<HingeJoint2D>().enabled == raz && tors_a.GetComponent<HingeJoint2D>().enabled == raz)
 			{
-				if (spring_by_name["leg_l_a"])
+				if (j["leg_l_a"])
 				{
-					spring_by_name["leg_l_a"].connectedAnchor = new Vector2(-2.3282f, -0.24047f);
-					spring_by_name["leg_l_a"].enabled = true;
+					j["leg_l_a"].connectedAnchor = new Vector2(-2.3282f, -0.24047f);
+					j["leg_l_a"].enabled = true;
 				}
-				if (spring_by_name["leg_l_b"])
+				if (j["leg_l_b"])
 				{
-					spring_by_name["leg_l_b"].connectedAnchor = new Vector2(-4.5681f, -0.107f);
-					spring_by_name["leg_l_b"].enabled = true;
+					j["leg_l_b"].connectedAnchor = new Vector2(-4.5681f, -0.107f);
+					j["leg_l_b"].enabled = true;
 				}
 			}
 		}
@@ -667,54 +667,54 @@ public class hel_contr : MonoBehaviour
 		{
 			if (arm_ra.GetComponent<HingeJoint2D>().enabled)
 			{
-				if (spring_by_name["arm_r_a"])
+				if (j["arm_r_a"])
 				{
-					spring_by_name["arm_r_a"].connectedAnchor = new Vector2(3.74f, -0.4422f);
-					spring_by_name["arm_r_a"].enabled = true;
+					j["arm_r_a"].connectedAnchor = new Vector2(3.74f, -0.4422f);
+					j["arm_r_a"].enabled = true;
 				}
-				if (spring_by_name["arm_r_b"])
+				if (j["arm_r_b"])
 				{
-					spring_by_name["arm_r_b"].connectedAnchor = new Vector2(6.97f, 0.1355f);
-					spring_by_name["arm_r_b"].enabled = true;
+					j["arm_r_b"].connectedAnchor = new Vector2(6.97f, 0.1355f);
+					j["arm_r_b"].enabled = true;
 				}
 			}
 			if (arm_la.GetComponent<HingeJoint2D>().enabled)
 			{
-				if (spring_by_name["arm_l_a"])
+				if (j["arm_l_a"])
 				{
-					spring_by_name["arm_l_a"].connectedAnchor = new Vector2(3.74f, -0.4422f);
-					spring_by_name["arm_l_a"].enabled = true;
+					j["arm_l_a"].connectedAnchor = new Vector2(3.74f, -0.4422f);
+					j["arm_l_a"].enabled = true;
 				}
-				if (spring_by_name["arm_l_b"])
+				if (j["arm_l_b"])
 				{
-					spring_by_name["arm_l_b"].connectedAnchor = new Vector2(6.97f, 0.1355f);
-					spring_by_name["arm_l_b"].enabled = true;
+					j["arm_l_b"].connectedAnchor = new Vector2(6.97f, 0.1355f);
+					j["arm_l_b"].enabled = true;
 				}
 			}
 			if (leg_ra.GetComponent<HingeJoint2D>().enabled == raz && tors_a.GetComponent<HingeJoint2D>().enabled == raz)
 			{
-				if (spring_by_name["leg_r_a"])
+				if (j["leg_r_a"])
 				{
-					spring_by_name["leg_r_a"].connectedAnchor = new Vector2(-2.3282f, -0.24047f);
-					spring_by_name["leg_r_a"].enabled = true;
+					j["leg_r_a"].connectedAnchor = new Vector2(-2.3282f, -0.24047f);
+					j["leg_r_a"].enabled = true;
 				}
-				if (spring_by_name["leg_r_b"])
+				if (j["leg_r_b"])
 				{
-					spring_by_name["leg_r_b"].connectedAnchor = new Vector2(-4.5681f, -0.107f);
-					spring_by_name["leg_r_b"].enabled = true;
+					j["leg_r_b"].connectedAnchor = new Vector2(-4.5681f, -0.107f);
+					j["leg_r_b"].enabled = true;
 				}
 			}
 			if (leg_la.GetComponent<HingeJoint2D>().enabled == raz && tors_a.GetComponent<HingeJoint2D>().enabled == raz)
 			{
-				if (spring_by_name["leg_l_a"])
+				if (j["leg_l_a"])
 				{
-					spring_by_name["leg_l_a"].connectedAnchor = new Vector2(-2.3282f, -0.24047f);
-					spring_by_name["leg_l_a"].enabled = true;
+					j["leg_l_a"].connectedAnchor = new Vector2(-2.3282f, -0.24047f);
+					j["leg_l_a"].enabled = true;
 				}
-				if (spring_by_name["leg_l_b"])
+				if (j["leg_l_b"])
 				{
-					spring_by_name["leg_l_b"].connectedAnchor = new Vector2(-4.5681f, -0.107f);
-					spring_by_name["leg_l_b"].enabled = true;
+					j["leg_l_b"].connectedAnchor = new Vector2(-4.5681f, -0.107f);
+					j["leg_l_b"].enabled = true;
 				}
 			}
 		}
@@ -724,54 +724,54 @@ public class hel_contr : MonoBehaviour
 		{
 			if (arm_ra.GetComponent<HingeJoint2D>().enabled)
 			{
-				if (spring_by_name["arm_r_a"])
+				if (j["arm_r_a"])
 				{
-					spring_by_name["arm_r_a"].connectedAnchor = new Vector2(-0.319851f, -0.2767057f);
-					spring_by_name["arm_r_a"].enabled = true;
+					j["arm_r_a"].connectedAnchor = new Vector2(-0.319851f, -0.2767057f);
+					j["arm_r_a"].enabled = true;
 				}
-				if (spring_by_name["arm_r_b"])
+				if (j["arm_r_b"])
 				{
-					spring_by_name["arm_r_b"].connectedAnchor = new Vector2(4.110022f, -0.8322291f);
-					spring_by_name["arm_r_b"].enabled = true;
+					j["arm_r_b"].connectedAnchor = new Vector2(4.110022f, -0.8322291f);
+					j["arm_r_b"].enabled = true;
 				}
 			}
 			if (arm_la.GetComponent<HingeJoint2D>().enabled)
 			{
-				if (spring_by_name["arm_l_a"])
+				if (j["arm_l_a"])
 				{
-					spring_by_name["arm_l_a"].connectedAnchor = new Vector2(-0.319851f, -0.2767057f);
-					spring_by_name["arm_l_a"].enabled = true;
+					j["arm_l_a"].connectedAnchor = new Vector2(-0.319851f, -0.2767057f);
+					j["arm_l_a"].enabled = true;
 				}
-				if (spring_by_name["arm_l_b"])
+				if (j["arm_l_b"])
 				{
-					spring_by_name["arm_l_b"].connectedAnchor = new Vector2(4.110022f, -0.8322291f);
-					spring_by_name["arm_l_b"].enabled = true;
+					j["arm_l_b"].connectedAnchor = new Vector2(4.110022f, -0.8322291f);
+					j["arm_l_b"].enabled = true;
 				}
 			}
 			if (leg_ra.GetComponent<HingeJoint2D>().enabled == raz && tors_a.GetComponent<HingeJoint2D>().enabled == raz)
 			{
-				if (spring_by_name["leg_r_a"])
+				if (j["leg_r_a"])
 				{
-					spring_by_name["leg_r_a"].connectedAnchor = new Vector2(-0.1714f, -1.139f);
-					spring_by_name["leg_r_a"].enabled = true;
+					j["leg_r_a"].connectedAnchor = new Vector2(-0.1714f, -1.139f);
+					j["leg_r_a"].enabled = true;
 				}
-				if (spring_by_name["leg_r_b"])
+				if (j["leg_r_b"])
 				{
-					spring_by_name["leg_r_b"].connectedAnchor = new Vector2(-1.305f, -2.0276f);
-					spring_by_name["leg_r_b"].enabled = true;
+					j["leg_r_b"].connectedAnchor = new Vector2(-1.305f, -2.0276f);
+					j["leg_r_b"].enabled = true;
 				}
 			}
 			if (leg_la.GetComponent<HingeJoint2D>().enabled == raz && tors_a.GetComponent<HingeJoint2D>().enabled == raz)
 			{
-				if (spring_by_name["leg_l_a"])
+				if (j["leg_l_a"])
 				{
-					spring_by_name["leg_l_a"].connectedAnchor = new Vector2(-0.1714f, -1.139f);
-					spring_by_name["leg_l_a"].enabled = true;
+					j["leg_l_a"].connectedAnchor = new Vector2(-0.1714f, -1.139f);
+					j["leg_l_a"].enabled = true;
 				}
-				if (spring_by_name["leg_l_b"])
+				if (j["leg_l_b"])
 				{
-					spring_by_name["leg_l_b"].connectedAnchor = new Vector2(-1.305f, -2.0276f);
-					spring_by_name["leg_l_b"].enabled = true;
+					j["leg_l_b"].connectedAnchor = new Vector2(-1.305f, -2.0276f);
+					j["leg_l_b"].enabled = true;
 				}
 			}
 			JointAngleLimits2D limits = tors_a.GetComponent<HingeJoint2D>().limits;
@@ -794,45 +794,45 @@ public class hel_contr : MonoBehaviour
 			limits.max = 50;
 			tors_a.GetComponent<HingeJoint2D>().limits = limits;
 
-			if (spring_by_name["arm_r_a"])
+			if (j["arm_r_a"])
 			{
-				spring_by_name["arm_r_a"].enabled = false;
+				j["arm_r_a"].enabled = false;
 			}
-			if (spring_by_name["arm_l_a"])
+			if (j["arm_l_a"])
 			{
-				spring_by_name["arm_l_a"].enabled = false;
+				j["arm_l_a"].enabled = false;
 			}
-			if (spring_by_name["arm_r_b"])
+			if (j["arm_r_b"])
 			{
-				spring_by_name["arm_r_b"].enabled = false;
+				j["arm_r_b"].enabled = false;
 			}
-			if (spring_by_name["arm_l_b"])
+			if (j["arm_l_b"])
 			{
-				spring_by_name["arm_l_b"].enabled = false;
+				j["arm_l_b"].enabled = false;
 			}
-			if (spring_by_name["arm_r_c"])
+			if (j["arm_r_c"])
 			{
-				spring_by_name["arm_r_c"].enabled = false;
+				j["arm_r_c"].enabled = false;
 			}
-			if (spring_by_name["arm_l_c"])
+			if (j["arm_l_c"])
 			{
-				spring_by_name["arm_l_c"].enabled = false;
+				j["arm_l_c"].enabled = false;
 			}
-			if (spring_by_name["leg_r_b"])
+			if (j["leg_r_b"])
 			{
-				spring_by_name["leg_r_b"].enabled = false;
+				j["leg_r_b"].enabled = false;
 			}
-			if (spring_by_name["leg_l_b"])
+			if (j["leg_l_b"])
 			{
-				spring_by_name["leg_l_b"].enabled = false;
+				j["leg_l_b"].enabled = false;
 			}
-			if (spring_by_name["leg_r_a"])
+			if (j["leg_r_a"])
 			{
-				spring_by_name["leg_r_a"].enabled = false;
+				j["leg_r_a"].enabled = false;
 			}
-			if (spring_by_name["leg_l_a"])
+			if (j["leg_l_a"])
 			{
-				spring_by_name["leg_l_a"].enabled = false;
+				j["leg_l_a"].enabled = false;
 			}
 
 		}
