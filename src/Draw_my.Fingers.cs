@@ -27,15 +27,15 @@ public partial class Draw_my : MonoBehaviour
             hit = GetObjectTap(hitsAll);
         }
 		if (hit.collider != null && !finger.IsOverGui && fingersCount == 0 && GB.tool == "pipet"){
-			sshot_obj(hit.collider.GetComponent<RageSpline>());
+			pick_object_color(hit.collider.GetComponent<RageSpline>());
 		}
 		if (hit.collider != null && !finger.IsOverGui && fingersCount == 0) {
 			if (GB.tool == "select box" || GB.tool == "select" || GB.tool == "polygon" || GB.tool == "box" || GB.tool == "line") {
 				if (hit.collider.name == "p_edit" || hit.collider.name == "b_edit" || hit.collider.name == "c_edit" || hit.collider.name == "l_edit") {
 					tap_obj++;
 					Invoke("reset_tap",0.3f);
-					RageSpline title = hit.collider.GetComponent<RageSpline>();
-					if (!finger.IsOverGui && tap_obj == 2 && title.locked == 0) {
+					RageSpline rs = hit.collider.GetComponent<RageSpline>();
+					if (!finger.IsOverGui && tap_obj == 2 && rs.locked == 0) {
 						endObject(hit.collider.gameObject);
                     }
                 }
@@ -43,7 +43,7 @@ public partial class Draw_my : MonoBehaviour
 					// если выбран объект
 					if (hit.collider.name == "p" || hit.collider.name == "b" || hit.collider.name == "t" || hit.collider.name == "l" || hit.collider.name == "c" || hit.collider.name == "s" || hit.collider.name == "w") {
 						if (GB.tool == "select" | GB.tool == "select box") {
-							RageSpline title = hit.collider.GetComponent<RageSpline>();
+							RageSpline rs = hit.collider.GetComponent<RageSpline>();
 							draw_line = true;
 							select_object(hit.collider.gameObject);
 							if (tap_obj == 0) {
@@ -57,7 +57,7 @@ public partial class Draw_my : MonoBehaviour
 							}
 							Invoke("reset_tap",0.3f);
 							if (!finger.IsOverGui && tap_obj == 2 && obj_id == hit.collider.GetInstanceID() & hit.collider.name != "s") {
-								if (GB.Depth == title.layer && title.locked == 0 && title.group == 0) {
+								if (GB.Depth == rs.layer && rs.locked == 0 && rs.group == 0) {
 									obj_id = 0;
 									boxColliderObj = hit.collider.gameObject;
 									AddPoint = 1;
@@ -79,8 +79,8 @@ public partial class Draw_my : MonoBehaviour
 								}
 								else {
 									MonoBehaviour.print("other layer");
-									title = hit.collider.GetComponent<RageSpline>();
-									GB.Depth = title.layer;
+									rs = hit.collider.GetComponent<RageSpline>();
+									GB.Depth = rs.layer;
 									text_DEPTH = DEPTH.transform.GetComponentsInChildren<UnityEngine.UI.Text>(true);
 									text_DEPTH[0].text = GB.Depth.ToString("#0");
 									DEPTH.value = GB.Depth;
@@ -88,7 +88,7 @@ public partial class Draw_my : MonoBehaviour
 									MainCamera.transform.localPosition = new Vector3(MainCamera.transform.localPosition.x, MainCamera.transform.localPosition.y, GB.Depth);
 								}
 							}
-							if (!finger.IsOverGui && tap_obj == 1 && obj_id == hit.collider.GetInstanceID() && GB.Depth != title.layer) {
+							if (!finger.IsOverGui && tap_obj == 1 && obj_id == hit.collider.GetInstanceID() && GB.Depth != rs.layer) {
 								isSelecting = false;
 								cancel_select_object();
 								MonoBehaviour.print("отмена выделения");
@@ -130,13 +130,13 @@ public partial class Draw_my : MonoBehaviour
 		if (!finger.IsOverGui) {
 		if (GB.tool == "polygon" || GB.tool == "line" || GB.tool == "select") {
 			if (AddPoint == 1 && CreateObj == 1) {
-				int cre = 1;
+				int create_point = 1;
 				if(hit.collider != null){
 					if (hit.collider.name.Contains("Point") || hit.collider.name.Contains("Handle")) {
-						cre = 0;
+						create_point = 0;
 					}
 				}
-				if (cre == 1) {
+				if (create_point == 1) {
 					draw_line = true;
 					if (GB.tool == "line") {
 						beganLine();
@@ -366,8 +366,8 @@ public partial class Draw_my : MonoBehaviour
 			float myangle = Mathf.Atan2(pos.y, pos.x)*Mathf.Rad2Deg - baseAngle;
 			Centr.transform.localRotation = Quaternion.AngleAxis (myangle, Vector3.forward);
 
-			foreach (RageSpline title in object_sel) {
-			LineRenderer lineRenderer = title.gameObject.GetComponent<LineRenderer>();
+			foreach (RageSpline rs in object_sel) {
+			LineRenderer lineRenderer = rs.gameObject.GetComponent<LineRenderer>();
 				update_line(lineRenderer);
             }
 		}
@@ -383,9 +383,9 @@ public partial class Draw_my : MonoBehaviour
 			}
 			if (hit.collider != null){
 				if (hit.collider.tag == "drag" && hit.collider.transform.parent.name != "Centr" && hit.collider.GetComponent<LineRenderer> () == null) {
-					RageSpline title = hit.collider.GetComponent<RageSpline> ();
-					if (GB.Depth == title.layer) {
-						object_sel.Add(title);
+					RageSpline rs = hit.collider.GetComponent<RageSpline> ();
+					if (GB.Depth == rs.layer) {
+						object_sel.Add(rs);
 						sel_all_objects();
 					}
                 }
@@ -394,9 +394,9 @@ public partial class Draw_my : MonoBehaviour
 	}
 	public void select_object_box(GameObject hitray){
 			if (hitray.transform.parent.name != "Centr" && hitray.GetComponent<LineRenderer> () == null && drawingLine == true) {
-				RageSpline title = hitray.GetComponent<RageSpline> ();
-				if (GB.Depth == title.layer) {
-					object_sel.Add(title);
+				RageSpline rs = hitray.GetComponent<RageSpline> ();
+				if (GB.Depth == rs.layer) {
+					object_sel.Add(rs);
 					sel_all_objects();
 				}
             }
@@ -418,7 +418,7 @@ public partial class Draw_my : MonoBehaviour
 						else{
 							hitray.gameObject.transform.parent = Objects.transform;
 						}
-						hitray.transform.SetSiblingIndex((int)rend.sortingOrder);
+						hitray.transform.SetSiblingIndex(rend.sortingOrder);
 					Destroy (hitray.gameObject.GetComponent<LineRenderer> ());
 					Centr.transform.localScale = new Vector3(1, 1, 1);
 					object_sel.Remove(hitray.GetComponent<RageSpline>());
@@ -433,7 +433,7 @@ public partial class Draw_my : MonoBehaviour
 						else{
 							hitray.gameObject.transform.parent = Objects.transform;
 						}
-				hitray.transform.SetSiblingIndex((int)rend.sortingOrder);
+				hitray.transform.SetSiblingIndex(rend.sortingOrder);
 				Destroy (hitray.gameObject.GetComponent<LineRenderer> ());
 				Centr.transform.localScale = new Vector3(1, 1, 1);
 				object_sel.Remove(hitray.GetComponent<RageSpline>());
@@ -497,14 +497,14 @@ public partial class Draw_my : MonoBehaviour
 			if (objPlane.Raycast (mouseRay, out rayDistance)) {
 				mousePos = mouseRay.GetPoint (rayDistance);
 			}
-			Vector2 cent_scr = (Vector2)Centr.transform.position;
-			distance_st = Vector2.Distance(cent_scr, mousePos);
+			Vector2 centr_pos = (Vector2)Centr.transform.position;
+			distance_st = Vector2.Distance(centr_pos, mousePos);
 				float min_x = 0f;
 				float max_x = 0f;
 				float min_y = 0f;
 				float max_y = 0f;
-				foreach (RageSpline title in object_sel) {
-					PolygonCollider2D Collider = title.gameObject.GetComponent<PolygonCollider2D>();
+				foreach (RageSpline rs in object_sel) {
+					PolygonCollider2D Collider = rs.gameObject.GetComponent<PolygonCollider2D>();
 					if ((Collider.bounds.min.x - Collider.transform.position.x) < min_x){
 						min_x = Collider.bounds.min.x - Collider.transform.position.x;
 					}
@@ -519,9 +519,9 @@ public partial class Draw_my : MonoBehaviour
 						max_y = Collider.bounds.max.y - Collider.transform.position.y;
 					}
 				}
-				float weight_gr = (max_x - min_x);
+				float width_gr = (max_x - min_x);
 				float height_gr = (max_y - min_y);
-				float half_x = (float)(weight_gr * 0.5);
+				float half_x = (float)(width_gr * 0.5);
 				float half_y = (float)(height_gr * 0.5);
 					MonoBehaviour.print("weight_gr " + half_x + "newheight " + half_y );
 				hypotenuse = (float)Math.Sqrt(half_x * half_x + half_y * half_y);

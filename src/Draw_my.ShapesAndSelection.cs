@@ -15,10 +15,10 @@ public partial class Draw_my : MonoBehaviour
         {
             Draw = 1;
             CreateObj = 0;
-            float center_pos = (float)(mousePos.x - start_mousePos.x) * 0.5f;
-            float center_pos1 = (float)(mousePos.y - start_mousePos.y) * 0.5f;
-            float center_pos_z = (float)(mousePos.x - start_mousePos.x) * 0.275f;
-            float center_pos1_z = (float)(mousePos.y - start_mousePos.y)*0.275f;
+            float half_x = (mousePos.x - start_mousePos.x) * 0.5f;
+            float half_y = (mousePos.y - start_mousePos.y) * 0.5f;
+            float quart_x = (mousePos.x - start_mousePos.x) * 0.275f;
+            float quart_y = (mousePos.y - start_mousePos.y)*0.275f;
             
 
             if (count == 0)
@@ -32,9 +32,9 @@ public partial class Draw_my : MonoBehaviour
                 GB.Rage.SetFillColor1(ColorButton.color);
                 GB.Rage.SetFill(RageSpline.Fill.Solid);
                 GB.Rage.SetPoint(0, new Vector3(start_mousePos.x, start_mousePos.y, GB.Depth / 2));
-                GB.Rage.SetInControlPositionWorldSpace(0, new Vector3(start_mousePos.x, start_mousePos.y - center_pos1_z, GB.Rage.gameObject.transform.position.z));
-                GB.Rage.SetPoint(1, new Vector3(mousePos.x - center_pos, (float)start_mousePos.y + center_pos1, GB.Depth / 2));
-                GB.Rage.SetInControlPositionWorldSpace(1, new Vector3(mousePos.x - center_pos - center_pos_z, (float)start_mousePos.y + center_pos1, GB.Rage.gameObject.transform.position.z));
+                GB.Rage.SetInControlPositionWorldSpace(0, new Vector3(start_mousePos.x, start_mousePos.y - quart_y, GB.Rage.gameObject.transform.position.z));
+                GB.Rage.SetPoint(1, new Vector3(mousePos.x - half_x, start_mousePos.y + half_y, GB.Depth / 2));
+                GB.Rage.SetInControlPositionWorldSpace(1, new Vector3(mousePos.x - half_x - quart_x, start_mousePos.y + half_y, GB.Rage.gameObject.transform.position.z));
                 GB.Rage.VertexDensity = 5;
                 GB.Rage.SetOutline(RageSpline.Outline.None);
                 GB.Rage.SetOutlineWidth(0.0f);
@@ -71,11 +71,11 @@ public partial class Draw_my : MonoBehaviour
             {
                
                 GB.Rage.AddPoint(count, new Vector3(mousePos.x,mousePos.y, GB.Rage.gameObject.transform.position.z));
-                GB.Rage.SetInControlPositionWorldSpace(count, new Vector3(mousePos.x, (float)start_mousePos.y + center_pos1_z, GB.Rage.gameObject.transform.position.z));
+                GB.Rage.SetInControlPositionWorldSpace(count, new Vector3(mousePos.x, start_mousePos.y + quart_y, GB.Rage.gameObject.transform.position.z));
                 count++;
 
                 GB.Rage.AddPoint(count, new Vector3(mousePos.x, mousePos.y, GB.Rage.gameObject.transform.position.z));
-                GB.Rage.SetInControlPositionWorldSpace(count, new Vector3(mousePos.x - center_pos + center_pos_z, (float)start_mousePos.y - center_pos1, GB.Rage.gameObject.transform.position.z));
+                GB.Rage.SetInControlPositionWorldSpace(count, new Vector3(mousePos.x - half_x + quart_x, start_mousePos.y - half_y, GB.Rage.gameObject.transform.position.z));
                 GB.Rage.RefreshMeshInEditor(true, true, false);
                 draw_line = true;
 
@@ -87,12 +87,12 @@ public partial class Draw_my : MonoBehaviour
                 linecir.endWidth = line_size * MainCamera.transform.localScale.x;
                 linecir.sortingLayerName = "select";
 
-                var examplePhysicsMaterial = new PhysicsMaterial2D();
-                examplePhysicsMaterial.name = "m";
-                examplePhysicsMaterial.friction = 1f;
-                examplePhysicsMaterial.bounciness = 0f;
+                var physicsMaterial = new PhysicsMaterial2D();
+                physicsMaterial.name = "m";
+                physicsMaterial.friction = 1f;
+                physicsMaterial.bounciness = 0f;
                 PolygonCollider2D Collider2D = GB.Rage.GetComponent<PolygonCollider2D>();
-                Collider2D.sharedMaterial = examplePhysicsMaterial;
+                Collider2D.sharedMaterial = physicsMaterial;
             }
             update_circle();
         }
@@ -317,8 +317,8 @@ public partial class Draw_my : MonoBehaviour
     {
         foreach (RageSpline obj_s in object_sel)
         {
-            LineRenderer lineplus = obj_s.gameObject.GetComponent<LineRenderer>();
-            update_line(lineplus);
+            LineRenderer lined = obj_s.gameObject.GetComponent<LineRenderer>();
+            update_line(lined);
         }
     }
 
@@ -749,16 +749,14 @@ public partial class Draw_my : MonoBehaviour
 		tex.ReadPixels(new Rect(0,0,Screen.width,Screen.height), 0, 0); 
 		tex.Apply();
 
-        int x = Mathf.FloorToInt(mousePos.x);
-        int y = Mathf.FloorToInt(mousePos.y);
-        Color bla = tex.GetPixel((int)Input.mousePosition.x, (int)Input.mousePosition.y);
+        Color pixel_color = tex.GetPixel((int)Input.mousePosition.x, (int)Input.mousePosition.y);
          
-		ColorButton.color = bla; 
+		ColorButton.color = pixel_color; 
 		SendMessage ("LoadChangeColor");
 		Destroy (tex);
     }
 
-    void sshot_obj(RageSpline rs)
+    void pick_object_color(RageSpline rs)
     {
         ColorButton.color = rs.GetFillColor1();
         if (rs.gameObject.name == "l" || rs.gameObject.name == "l_edit") { ColorButton.color = rs.GetOutlineColor1(); }
