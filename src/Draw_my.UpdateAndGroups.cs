@@ -104,9 +104,6 @@ public partial class Draw_my : MonoBehaviour {
                 {
                     print("ROTOTOTOTOTT" + Centr.transform.eulerAngles);
                     RageSplinePoint[] allPoints = rg_obj.spline.points;
-                    RageSplinePoint[] defPoints = new RageSplinePoint[allPoints.Length];
-                    defPoints = allPoints;
-                    RageSplinePoint[] NewPoints = new RageSplinePoint[allPoints.Length];
                     Vector3[] posDef = new Vector3[allPoints.Length];
                     Vector3[] pInControle = new Vector3[allPoints.Length];
                     Vector3[] pOutControle = new Vector3[allPoints.Length];
@@ -261,20 +258,20 @@ public partial class Draw_my : MonoBehaviour {
                     {
                         if (selsp.locked == 0)
                         {
-                            GameObject myPre = GameObject.Instantiate(selsp.gameObject, new Vector3(selsp.transform.position.x,
-                                selsp.transform.position.y, Centr.transform.position.z), selsp.transform.rotation) as GameObject;
-                            myPre.name = selsp.gameObject.name;
-                            myPre.transform.SetParent(CopyObj.transform);
+                            GameObject copy = GameObject.Instantiate(selsp.gameObject, new Vector3(selsp.transform.position.x,
+                                selsp.transform.position.y, Centr.transform.position.z), selsp.transform.rotation);
+                            copy.name = selsp.gameObject.name;
+                            copy.transform.SetParent(CopyObj.transform);
 
-                            RageSpline ft = myPre.GetComponent<RageSpline>();
-                            if (ft.SwSpine.Count > 0)
+                            RageSpline copy_rs = copy.GetComponent<RageSpline>();
+                            if (copy_rs.SwSpine.Count > 0)
                             {
-                                ft.SwSpine.Clear();
+                                copy_rs.SwSpine.Clear();
                             }
-                            if (ft.name == "w")
+                            if (copy_rs.name == "w")
                             {
-                                ft.o1 = 0;
-                                ft.o2 = 0;
+                                copy_rs.o1 = 0;
+                                copy_rs.o2 = 0;
                             }
                         }
 
@@ -296,50 +293,50 @@ public partial class Draw_my : MonoBehaviour {
                         foreach (RageSpline child in child_obj)
                         {
 
-                            GameObject myPre2 = GameObject.Instantiate(child.gameObject, new Vector3(child.transform.position.x,
-                                child.transform.position.y, GB.Depth / 2), child.transform.rotation) as GameObject;
-                            myPre2.name = child.gameObject.name;
-                            myPre2.transform.parent = Objects.transform;
-                            myPre2.GetComponent<MeshRenderer>().material.name = "copMat";
+                            GameObject pasted = GameObject.Instantiate(child.gameObject, new Vector3(child.transform.position.x,
+                                child.transform.position.y, GB.Depth / 2), child.transform.rotation);
+                            pasted.name = child.gameObject.name;
+                            pasted.transform.parent = Objects.transform;
+                            pasted.GetComponent<MeshRenderer>().material.name = "copMat";
 
                             if (GB.Depth == -1f)
                             {
-                                myPre2.transform.position = new Vector3(myPre2.transform.position.x, myPre2.transform.position.y, -0.001f);
+                                pasted.transform.position = new Vector3(pasted.transform.position.x, pasted.transform.position.y, -0.001f);
                             }
                             if (GB.Depth == 1f)
                             {
-                                myPre2.transform.position = new Vector3(myPre2.transform.position.x, myPre2.transform.position.y, 0.001f);
+                                pasted.transform.position = new Vector3(pasted.transform.position.x, pasted.transform.position.y, 0.001f);
                             }
 
 
-                            Renderer rend = myPre2.GetComponent<Renderer>();
+                            Renderer rend = pasted.GetComponent<Renderer>();
                             rend.sortingLayerName = "z " + GB.Depth;
 
-                            RageSpline za1 = myPre2.GetComponent<RageSpline>();
-                            za1.layer = (int)GB.Depth;
+                            RageSpline pasted_rs = pasted.GetComponent<RageSpline>();
+                            pasted_rs.layer = (int)GB.Depth;
                             //add sel_object
-                            object_sel.Add(za1);
-                            za1.id = GetId(za1);
+                            object_sel.Add(pasted_rs);
+                            pasted_rs.id = GetId(pasted_rs);
 
                             //копирование групп
-                            if (za1.group > 0)//если gru выдел объекта больше 0
+                            if (pasted_rs.group > 0)//если gru выдел объекта больше 0
                             {
-                                print("gr " + za1.group + " ff " + gr_sel);//если выделеный объект входит в группу,
+                                print("gr " + pasted_rs.group + " ff " + gr_sel);//если выделеный объект входит в группу,
                                                                           //то присваиваебм id существующей группы
-                                if (gr_sel != za1.group)
+                                if (gr_sel != pasted_rs.group)
                                 {
-                                    id_gr = GetIdGroup(za1);
-                                    gr_sel = za1.group;
+                                    id_gr = GetIdGroup(pasted_rs);
+                                    gr_sel = pasted_rs.group;
                                     groupClass group = new groupClass();
-                                    za1.group = id_gr;
-                                    group.g.Add(za1.id);
+                                    pasted_rs.group = id_gr;
+                                    group.g.Add(pasted_rs.id);
                                     all_group.Add(id_gr, group);
                                     print("Add new group " + id_gr);
                                 }
                                 else//если существующий gr_sel сохраняем его и добавляем следующий выделенный объект
                                 {
-                                    za1.group = id_gr;
-                                    all_group[za1.group].g.Add(za1.id);
+                                    pasted_rs.group = id_gr;
+                                    all_group[pasted_rs.group].g.Add(pasted_rs.id);
 
 
                                     print("Add  group " + id_gr);
@@ -360,15 +357,15 @@ public partial class Draw_my : MonoBehaviour {
             GameObject[] points = GameObject.FindGameObjectsWithTag("point");
 
             //изменение толщины линий
-            foreach (GameObject lr in points)
+            foreach (GameObject point in points)
             {
-                lr.transform.localScale = new Vector3(point_size * MainCamera.transform.localScale.x, point_size * MainCamera.transform.localScale.x, 1);
-                if (lr.name.Contains("Handle"))
+                point.transform.localScale = new Vector3(point_size * MainCamera.transform.localScale.x, point_size * MainCamera.transform.localScale.x, 1);
+                if (point.name.Contains("Handle"))
                 {
-                    LineRenderer lrr = lr.GetComponent<LineRenderer>();
-                    lrr.widthMultiplier = point_line_size * Camera.allCameras[0].transform.localScale.x;
-                    lrr.startWidth = point_line_size * Camera.allCameras[0].transform.localScale.x;
-                    lrr.endWidth = point_line_size * Camera.allCameras[0].transform.localScale.x;
+                    LineRenderer handleLine = point.GetComponent<LineRenderer>();
+                    handleLine.widthMultiplier = point_line_size * Camera.allCameras[0].transform.localScale.x;
+                    handleLine.startWidth = point_line_size * Camera.allCameras[0].transform.localScale.x;
+                    handleLine.endWidth = point_line_size * Camera.allCameras[0].transform.localScale.x;
                 }
             }
 
@@ -462,23 +459,23 @@ public partial class Draw_my : MonoBehaviour {
 
     public void ReCenter(){
 
-        float st = GB.Rage.transform.localScale.x;
-        float st2 = GB.Rage.transform.localScale.y;
+        float scale_x = GB.Rage.transform.localScale.x;
+        float scale_y = GB.Rage.transform.localScale.y;
 
         Vector2 centr = Vector2.zero;
         Vector2 centrScale = Vector2.zero;
         for (int i = 0; i < GB.Rage.spline.points.Length; i++){
             centr += new Vector2(GB.Rage.spline.points[i].point.x, GB.Rage.spline.points[i].point.y);
-            centrScale += new Vector2(GB.Rage.spline.points[i].point.x * st, GB.Rage.spline.points[i].point.y * st2);
+            centrScale += new Vector2(GB.Rage.spline.points[i].point.x * scale_x, GB.Rage.spline.points[i].point.y * scale_y);
         }
         centr = centr / GB.Rage.spline.points.Length + new Vector2(GB.Rage.transform.position.x, GB.Rage.transform.position.y);
         centrScale = centrScale / GB.Rage.spline.points.Length + new Vector2(GB.Rage.transform.position.x, GB.Rage.transform.position.y);
-        Vector2 dd = centr - new Vector2(GB.Rage.transform.position.x, GB.Rage.transform.position.y);
+        Vector2 shift = centr - new Vector2(GB.Rage.transform.position.x, GB.Rage.transform.position.y);
         for (int i = 0; i < GB.Rage.spline.points.Length; i++){
 
-            Vector3 posi2 = new Vector3(GB.Rage.spline.points[i].point.x - dd.x,
-                GB.Rage.spline.points[i].point.y - dd.y, 0);
-            GB.Rage.SetPoint(i, posi2);
+            Vector3 shifted_point = new Vector3(GB.Rage.spline.points[i].point.x - shift.x,
+                GB.Rage.spline.points[i].point.y - shift.y, 0);
+            GB.Rage.SetPoint(i, shifted_point);
         }
         GB.Rage.RefreshMeshInEditor(true, true,false);
         GB.Rage.transform.position = new Vector3(centrScale.x, centrScale.y, GB.Rage.transform.position.z);
@@ -663,56 +660,56 @@ public partial class Draw_my : MonoBehaviour {
             {
                 if (object_sel[i].locked == 0)
                 {
-                    RageSpline zar = object_sel[i].gameObject.GetComponent<RageSpline>();//id
+                    RageSpline removed = object_sel[i].gameObject.GetComponent<RageSpline>();//id
                     Destroy(object_sel[i].gameObject);
                     all_object.Remove(object_sel[i].id);
-                    object_sel.Remove(zar);
+                    object_sel.Remove(removed);
 
                     SendMessage("OrderUpdate");
                     GB.Order--;
-                    if (zar.name == "w")
+                    if (removed.name == "w")
                     {
 
-                        if (zar.o1 != 0)
+                        if (removed.o1 != 0)
                         {
-                            all_object[zar.o1].SwSpine.Remove(zar);
+                            all_object[removed.o1].SwSpine.Remove(removed);
                         }
-                        if (zar.o2 != 0)
+                        if (removed.o2 != 0)
                         {
-                            all_object[zar.o2].SwSpine.Remove(zar);
+                            all_object[removed.o2].SwSpine.Remove(removed);
                         }
                     }
 
-                    if (zar.SwSpine.Count > 0)
+                    if (removed.SwSpine.Count > 0)
                     {
-                        foreach (RageSpline rd in zar.SwSpine)
+                        foreach (RageSpline sw in removed.SwSpine)
                         {
-                            if (rd.o1 != 0)
+                            if (sw.o1 != 0)
                             {
-                                if (rd.o1 == zar.id)
+                                if (sw.o1 == removed.id)
                                 {
-                                    rd.o1 = 0;
-                                    LineRenderer[] lr = rd.GetComponentsInChildren<LineRenderer>();
-                                    lr[0].SetPosition(0, rd.transform.position);
+                                    sw.o1 = 0;
+                                    LineRenderer[] lr = sw.GetComponentsInChildren<LineRenderer>();
+                                    lr[0].SetPosition(0, sw.transform.position);
                                    
                                 }
                             }
 
-                            if (rd.o2 != 0)
+                            if (sw.o2 != 0)
                             {
-                                if (rd.o2 == zar.id)
+                                if (sw.o2 == removed.id)
                                 {
-                                    rd.o2 = 0;
-                                    LineRenderer[] lr = rd.GetComponentsInChildren<LineRenderer>();
-                                    lr[0].SetPosition(2, rd.transform.position);
+                                    sw.o2 = 0;
+                                    LineRenderer[] lr = sw.GetComponentsInChildren<LineRenderer>();
+                                    lr[0].SetPosition(2, sw.transform.position);
                                 }
                             }
-                            if (rd.o1 != 0 && rd.o2 == 0)
+                            if (sw.o1 != 0 && sw.o2 == 0)
                             {
-                                 LineRenderer[] lr = rd.GetComponentsInChildren<LineRenderer>();
-                                 lr[0].SetPosition(0, rd.transform.position);
-                                 lr[0].SetPosition(1, rd.transform.position);
-                                 lr[0].SetPosition(2, all_object[rd.o1].transform.position);
+                                 LineRenderer[] lr = sw.GetComponentsInChildren<LineRenderer>();
+                                 lr[0].SetPosition(0, sw.transform.position);
+                                 lr[0].SetPosition(1, sw.transform.position);
+                                 lr[0].SetPosition(2, all_object[sw.o1].transform.position);
                             }
                         }
                     }
@@ -753,25 +750,25 @@ public partial class Draw_my : MonoBehaviour {
                         Rigidbody2D rigidbodyCh = boxColliderObj.GetComponent<Rigidbody2D>();
                         if (rigidbodyCh)
                         {
-                            Transform[] tt = boxColliderObj.GetComponentsInChildren<Transform>(true);
-                            if (tt.Length > 1)
+                            Transform[] children = boxColliderObj.GetComponentsInChildren<Transform>(true);
+                            if (children.Length > 1)
                             {
-                                print("DEL H " + (tt[1].gameObject).name);
-                                Destroy(tt[1].gameObject);
+                                print("DEL H " + (children[1].gameObject).name);
+                                Destroy(children[1].gameObject);
                             }
                             print("DEL H");
-                            ConstantForce2D cn = boxColliderObj.GetComponent<ConstantForce2D>();
-                            if (cn)
+                            ConstantForce2D force = boxColliderObj.GetComponent<ConstantForce2D>();
+                            if (force)
                             {
-                                Destroy(cn);
+                                Destroy(force);
                             }
 
-                            HingeJoint2D hgf = boxColliderObj.GetComponent<HingeJoint2D>();
-                            Destroy(hgf);
+                            HingeJoint2D hinge = boxColliderObj.GetComponent<HingeJoint2D>();
+                            Destroy(hinge);
 
-                            Rigidbody2D armySoldier2D = boxColliderObj.GetComponent<Rigidbody2D>();
-                            armySoldier2D.isKinematic = true;
-                            Destroy(armySoldier2D);
+                            Rigidbody2D body = boxColliderObj.GetComponent<Rigidbody2D>();
+                            body.isKinematic = true;
+                            Destroy(body);
                             print("DEL R");
                             rigidbodyCh.isKinematic = true;
                             Destroy(rigidbodyCh);
@@ -809,11 +806,11 @@ public partial class Draw_my : MonoBehaviour {
                     {
                         boxColliderObj.SetActive(false);
                         rend.material.SetInt("_Reff", 0);
-                        Rigidbody2D armySoldier2D = boxColliderObj.GetComponent<Rigidbody2D>();
-                        if (armySoldier2D)
+                        Rigidbody2D body = boxColliderObj.GetComponent<Rigidbody2D>();
+                        if (body)
                         {
-                            armySoldier2D.isKinematic = true;
-                            Destroy(armySoldier2D);
+                            body.isKinematic = true;
+                            Destroy(body);
                         }
                     }
                     boxColliderObj.transform.position = new Vector3(obj_load[i].p.x, obj_load[i].p.y, obj_load[i].p.z);
