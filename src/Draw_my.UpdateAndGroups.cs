@@ -592,7 +592,7 @@ public partial class Draw_my : MonoBehaviour {
         if (EditPoint == 0)
         {
             int gr_sel = 0;
-            int nm_gr = 0;
+            int group_id = 0;
 
             for (int i = object_sel.Count - 1; i >= 0; i--)
             {
@@ -610,40 +610,40 @@ public partial class Draw_my : MonoBehaviour {
 
             if (gr_sel > 0)
             {
-                nm_gr = gr_sel;
+                group_id = gr_sel;
                 for (int i = object_sel.Count - 1; i >= 0; i--)
                 {
                     RageSpline rs = object_sel[i];
                     if (rs.group == 0)
                     {
-                        rs.group = nm_gr;
-                        all_group[nm_gr].g.Add(rs.id);
+                        rs.group = group_id;
+                        all_group[group_id].g.Add(rs.id);
                     }
                     else
                     {
-                        if (rs.group != nm_gr)
+                        if (rs.group != group_id)
                         {
                             all_group.Remove(rs.group);
-                            rs.group = nm_gr;
-                            all_group[nm_gr].g.Add(rs.id);
+                            rs.group = group_id;
+                            all_group[group_id].g.Add(rs.id);
                         }
                     }
                 }
             }
             else
             {
-                nm_gr = GetIdGroup(object_sel[0]);
+                group_id = GetIdGroup(object_sel[0]);
                 groupClass group = new groupClass();
                 for (int i = object_sel.Count - 1; i >= 0; i--)
                 {
                     RageSpline rs = object_sel[i];
-                    rs.group = nm_gr;
+                    rs.group = group_id;
                     group.g.Add(rs.id);
                     print("Add new obj " + rs.id);
                 }
 
-                all_group.Add(nm_gr, group);
-                print("Add new group " + nm_gr);
+                all_group.Add(group_id, group);
+                print("Add new group " + group_id);
             }
         }
     }
