@@ -36,7 +36,7 @@ public class Game_start : MonoBehaviour
     private string jsonload;
     private float timbest;
     private JointMotor2D jm;
-    private int load_count;
+    private int nn_load;
     public void Rain(int act)
     {
         if (act == 1)
@@ -786,13 +786,13 @@ public class Game_start : MonoBehaviour
             {
                 if (obj_load[a].n == 0)
                 {
-                    load_count++;
-                    GB.Rage.id = load_count;
+                    nn_load++;
+                    GB.Rage.id = nn_load;
                     Draw_my.all_object.Add(GB.Rage.id, GB.Rage);
                 }
                 else
                 {
-                    load_count++;
+                    nn_load++;
                     GB.Rage.id = obj_load[a].n;
                     Draw_my.all_object.Add(GB.Rage.id, GB.Rage);
                 }
@@ -815,13 +815,13 @@ public class Game_start : MonoBehaviour
             {
                 if (obj_load[a].n == 0)
                 {
-                    load_count++;
-                    GB.Rage.id = load_count;
+                    nn_load++;
+                    GB.Rage.id = nn_load;
                     Draw_my.all_object.Add(GB.Rage.id, GB.Rage);
                 }
                 else
                 {
-                    load_count++;
+                    nn_load++;
                     GB.Rage.id = obj_load[a].n;
                     Draw_my.all_object.Add(GB.Rage.id, GB.Rage);
                 }
@@ -862,13 +862,13 @@ public class Game_start : MonoBehaviour
             {
                 if (obj_load[a].n == 0)
                 {
-                    load_count++;
-                    GB.Rage.id = load_count;
+                    nn_load++;
+                    GB.Rage.id = nn_load;
                     Draw_my.all_object.Add(GB.Rage.id, GB.Rage);
                 }
                 else
                 {
-                    load_count++;
+                    nn_load++;
                     GB.Rage.id = obj_load[a].n;
                     Draw_my.all_object.Add(GB.Rage.id, GB.Rage);
                 }
@@ -972,13 +972,13 @@ public class Game_start : MonoBehaviour
 
             if (obj_load[a].n == 0)
             {
-                load_count++;
-                GB.Rage.id = load_count;
+                nn_load++;
+                GB.Rage.id = nn_load;
                 Draw_my.all_object.Add(GB.Rage.id, GB.Rage);
             }
             else
             {
-                load_count++;
+                nn_load++;
                 GB.Rage.id = obj_load[a].n;
                 Draw_my.all_object.Add(GB.Rage.id, GB.Rage);
             }

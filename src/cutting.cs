@@ -71,36 +71,36 @@ public class cutting : MonoBehaviour {
 		{
 			//перестраиваем риги
 			Mesh m = sk ["r_arm_b"].sharedMesh;
-			BoneWeight[] weights = m.boneWeights;
-			for (int i = 0; i < weights.Length; i++) {
-				if (weights [i].boneIndex0 == 0) {
-					weights [i].boneIndex0 = 1;
+			BoneWeight[] wetghts = m.boneWeights;
+			for (int i = 0; i < wetghts.Length; i++) {
+				if (wetghts [i].boneIndex0 == 0) {
+					wetghts [i].boneIndex0 = 1;
 				}
-				if (weights [i].boneIndex1 == 0) {
-					weights [i].boneIndex1 = 1;
+				if (wetghts [i].boneIndex1 == 0) {
+					wetghts [i].boneIndex1 = 1;
 				}
 			}
 			// Применяем изменения
 			Mesh newMesh = new Mesh ();
 			newMesh.vertices = m.vertices;
 			newMesh.bindposes = m.bindposes;
-			newMesh.boneWeights = weights;
+			newMesh.boneWeights = wetghts;
 			newMesh.uv = m.uv;
 			newMesh.triangles = m.triangles;
 			newMesh.RecalculateNormals ();
 			sk ["r_arm_b"].sharedMesh = newMesh;
 		//перестраиваем риги
 			Mesh m1 = sk ["r_arm_a"].sharedMesh;
-			BoneWeight[] weights1 = m1.boneWeights;
-			for (int i = 0; i < weights1.Length; i++) {
-				weights1 [i].boneIndex0 = 0;
-				weights1 [i].boneIndex1 = 0;
+			BoneWeight[] wetghts1 = m1.boneWeights;
+			for (int i = 0; i < wetghts1.Length; i++) {
+				wetghts1 [i].boneIndex0 = 0;
+				wetghts1 [i].boneIndex1 = 0;
 			}
 			//Применяем изменения
 			Mesh newMesh1 = new Mesh ();
 			newMesh1.vertices = m1.vertices;
 			newMesh1.bindposes = m1.bindposes;
-			newMesh1.boneWeights = weights1;
+			newMesh1.boneWeights = wetghts1;
 			newMesh1.uv = m1.uv;
 			newMesh1.triangles = m1.triangles;
 			newMesh1.RecalculateNormals ();
@@ -160,26 +160,26 @@ public class cutting : MonoBehaviour {
 
 			//перестраиваем риги
 		Mesh m = sk [obj1].sharedMesh;
-			BoneWeight[] weights = m.boneWeights;
+			BoneWeight[] wetghts = m.boneWeights;
 			if (obj1.Contains ("hel_a")) {
-				for (int i = 0; i < weights.Length; i++) {
-					if (weights [i].boneIndex0 == 4) {
-						weights [i].boneIndex0 = 3;
+				for (int i = 0; i < wetghts.Length; i++) {
+					if (wetghts [i].boneIndex0 == 4) {
+						wetghts [i].boneIndex0 = 3;
 					}
-					if (weights [i].boneIndex0 == 5) {
-						weights [i].boneIndex0 = 3;
+					if (wetghts [i].boneIndex0 == 5) {
+						wetghts [i].boneIndex0 = 3;
 					}
-					if (weights [i].boneIndex0 == 3) {
-						weights [i].boneIndex0 = 3;
+					if (wetghts [i].boneIndex0 == 3) {
+						wetghts [i].boneIndex0 = 3;
 					}
-					if (weights [i].boneIndex1 == 0) {
-						weights [i].boneIndex1 = 3;
+					if (wetghts [i].boneIndex1 == 0) {
+						wetghts [i].boneIndex1 = 3;
 					}
-					if (weights [i].boneIndex1 == 2) {
-						weights [i].boneIndex1 = 3;
+					if (wetghts [i].boneIndex1 == 2) {
+						wetghts [i].boneIndex1 = 3;
 					}
-					if (weights [i].boneIndex2 == 6) {
-						weights [i].boneIndex2 = 3;
+					if (wetghts [i].boneIndex2 == 6) {
+						wetghts [i].boneIndex2 = 3;
 					}
 
 				}
@@ -198,21 +198,21 @@ public class cutting : MonoBehaviour {
 
 
 			if (obj1.Contains ("hel_c")) {
-				for (int i = 0; i < weights.Length; i++) {
-					if (weights [i].boneIndex0 == 1) {
-						weights [i].boneIndex0 = 0;
+				for (int i = 0; i < wetghts.Length; i++) {
+					if (wetghts [i].boneIndex0 == 1) {
+						wetghts [i].boneIndex0 = 0;
 					}
-					if (weights [i].boneIndex1 == 1) {
-						weights [i].boneIndex1 = 0;
+					if (wetghts [i].boneIndex1 == 1) {
+						wetghts [i].boneIndex1 = 0;
 					}
-					if (weights [i].boneIndex2 == 1) {
-						weights [i].boneIndex2 = 0;
+					if (wetghts [i].boneIndex2 == 1) {
+						wetghts [i].boneIndex2 = 0;
 					}
-					if (weights [i].boneIndex2 == 7) {
-						weights [i].boneIndex2 = 7;
+					if (wetghts [i].boneIndex2 == 7) {
+						wetghts [i].boneIndex2 = 7;
 					}
-					weights [i].boneIndex2 =0;
-					weights [i].boneIndex3 =0;
+					wetghts [i].boneIndex2 =0;
+					wetghts [i].boneIndex3 =0;
 
 				}
 				Frictionjoint[1].enabled =false;
@@ -228,12 +228,12 @@ public class cutting : MonoBehaviour {
 			}
 
 			if (obj1.Contains ("arm_c")) {
-				for (int i = 0; i < weights.Length; i++) {
-					if (weights [i].boneIndex0 == 0) {
-						weights [i].boneIndex0 = 1;
+				for (int i = 0; i < wetghts.Length; i++) {
+					if (wetghts [i].boneIndex0 == 0) {
+						wetghts [i].boneIndex0 = 1;
 					}
-					if (weights [i].boneIndex1 == 1) {
-						weights [i].boneIndex1 = 2;
+					if (wetghts [i].boneIndex1 == 1) {
+						wetghts [i].boneIndex1 = 2;
 					}
 				}
 				Fixed_off (obj1);
@@ -245,12 +245,12 @@ public class cutting : MonoBehaviour {
 				tr [1].gameObject.SetActive (true);
 			}
 			if (obj1.Contains ("arm_b") || obj1.Contains("l_leg_b")) {
-				for (int i = 0; i < weights.Length; i++) {
-					if (weights [i].boneIndex0 == 0) {
-						weights [i].boneIndex0 = 1;
+				for (int i = 0; i < wetghts.Length; i++) {
+					if (wetghts [i].boneIndex0 == 0) {
+						wetghts [i].boneIndex0 = 1;
 					}
-					if (weights [i].boneIndex1 == 0) {
-						weights [i].boneIndex1 = 1;
+					if (wetghts [i].boneIndex1 == 0) {
+						wetghts [i].boneIndex1 = 1;
 					}
 				}
 				Fixed_off (obj1);
@@ -265,24 +265,24 @@ public class cutting : MonoBehaviour {
 			}
 			// правый и левый
 			if (obj1.Contains ("l_leg_a")) {
-				for (int i = 0; i < weights.Length; i++) {
-					if (weights [i].boneIndex0 == 3) {
-						weights [i].boneIndex0 = 0;
+				for (int i = 0; i < wetghts.Length; i++) {
+					if (wetghts [i].boneIndex0 == 3) {
+						wetghts [i].boneIndex0 = 0;
 					}
-					if (weights [i].boneIndex1 == 3) {
-						weights [i].boneIndex1 = 0;
+					if (wetghts [i].boneIndex1 == 3) {
+						wetghts [i].boneIndex1 = 0;
 					}
 				}
 
 			}
 
 			if (obj1.Contains ("l_leg_c")) {
-				for (int i = 0; i < weights.Length; i++) {
-					if (weights [i].boneIndex0 == 1) {
-						weights [i].boneIndex0 = 2;
+				for (int i = 0; i < wetghts.Length; i++) {
+					if (wetghts [i].boneIndex0 == 1) {
+						wetghts [i].boneIndex0 = 2;
 					}
-					if (weights [i].boneIndex1 == 1) {
-						weights [i].boneIndex1 = 2;
+					if (wetghts [i].boneIndex1 == 1) {
+						wetghts [i].boneIndex1 = 2;
 					}
 				}
 				Fixed_off (obj1);
@@ -290,12 +290,12 @@ public class cutting : MonoBehaviour {
 
 
 			if(obj1.Contains("r_leg_a")) {
-				for (int i = 0; i < weights.Length; i++) {
-					if (weights [i].boneIndex0 == 0) {
-						weights [i].boneIndex0 = 7;
+				for (int i = 0; i < wetghts.Length; i++) {
+					if (wetghts [i].boneIndex0 == 0) {
+						wetghts [i].boneIndex0 = 7;
 					}
-					if (weights [i].boneIndex1 == 0) {
-						weights [i].boneIndex1 = 7;
+					if (wetghts [i].boneIndex1 == 0) {
+						wetghts [i].boneIndex1 = 7;
 					}
 				}
 			}
@@ -304,12 +304,12 @@ public class cutting : MonoBehaviour {
 
 
 			if (obj1.Contains ("r_leg_b")) {
-				for (int i = 0; i < weights.Length; i++) {
-					if (weights [i].boneIndex0 == 7) {
-						weights [i].boneIndex0 = 8;
+				for (int i = 0; i < wetghts.Length; i++) {
+					if (wetghts [i].boneIndex0 == 7) {
+						wetghts [i].boneIndex0 = 8;
 					}
-					if (weights [i].boneIndex1 == 7) {
-						weights [i].boneIndex1 = 8;
+					if (wetghts [i].boneIndex1 == 7) {
+						wetghts [i].boneIndex1 = 8;
 					}
 				}
 				Fixed_off (obj1);
@@ -317,12 +317,12 @@ public class cutting : MonoBehaviour {
 
 
 			if (obj1.Contains ("r_leg_c")) {
-				for (int i = 0; i < weights.Length; i++) {
-					if (weights [i].boneIndex0 == 8) {
-						weights [i].boneIndex0 = 9;
+				for (int i = 0; i < wetghts.Length; i++) {
+					if (wetghts [i].boneIndex0 == 8) {
+						wetghts [i].boneIndex0 = 9;
 					}
-					if (weights [i].boneIndex1 == 8) {
-						weights [i].boneIndex1 = 9;
+					if (wetghts [i].boneIndex1 == 8) {
+						wetghts [i].boneIndex1 = 9;
 					}
 				}
 				Fixed_off (obj1);
@@ -332,147 +332,147 @@ public class cutting : MonoBehaviour {
 			Mesh newMesh = new Mesh ();
 			newMesh.vertices = m.vertices;
 			newMesh.bindposes = m.bindposes;
-			newMesh.boneWeights = weights;
+			newMesh.boneWeights = wetghts;
 			newMesh.uv = m.uv;
 			newMesh.triangles = m.triangles;
 			newMesh.RecalculateNormals ();
 			sk [obj1].sharedMesh = newMesh;
 
 			Mesh m1 = sk [obj2].sharedMesh;
-			BoneWeight[] weights1 = m1.boneWeights;
+			BoneWeight[] wetghts1 = m1.boneWeights;
 
 			if (obj1 == "hel_a") {
-				for (int i = 0; i < weights1.Length; i++) {
-					if (weights1 [i].boneIndex0 == 3) {
-						weights1 [i].boneIndex0 = 2;
+				for (int i = 0; i < wetghts1.Length; i++) {
+					if (wetghts1 [i].boneIndex0 == 3) {
+						wetghts1 [i].boneIndex0 = 2;
 					}
-					if (weights1 [i].boneIndex1 == 3) {
-						weights1 [i].boneIndex1 = 2;
+					if (wetghts1 [i].boneIndex1 == 3) {
+						wetghts1 [i].boneIndex1 = 2;
 					}
-					if (weights1 [i].boneIndex2 == 3) {
-						weights1 [i].boneIndex2 = 2;
+					if (wetghts1 [i].boneIndex2 == 3) {
+						wetghts1 [i].boneIndex2 = 2;
 					}
-					if (weights1 [i].boneIndex3 == 3) {
-						weights1 [i].boneIndex3 = 2;
+					if (wetghts1 [i].boneIndex3 == 3) {
+						wetghts1 [i].boneIndex3 = 2;
 					}
 
 				}
 			}
 			if (obj1 == "hel_c") {
-				for (int i = 0; i < weights1.Length; i++) {
-					if (weights1 [i].boneIndex0 == 1) {
-						weights1 [i].boneIndex0 = 2;
+				for (int i = 0; i < wetghts1.Length; i++) {
+					if (wetghts1 [i].boneIndex0 == 1) {
+						wetghts1 [i].boneIndex0 = 2;
 					}
-					if (weights1 [i].boneIndex0 == 6) {
-						weights1 [i].boneIndex0 = 2;
+					if (wetghts1 [i].boneIndex0 == 6) {
+						wetghts1 [i].boneIndex0 = 2;
 					}
-					if (weights1 [i].boneIndex0 == 3) {
-						weights1 [i].boneIndex0 = 2;
+					if (wetghts1 [i].boneIndex0 == 3) {
+						wetghts1 [i].boneIndex0 = 2;
 					}
-					if (weights1 [i].boneIndex1 == 1) {
-						weights1 [i].boneIndex1 = 2;
+					if (wetghts1 [i].boneIndex1 == 1) {
+						wetghts1 [i].boneIndex1 = 2;
 					}
-					if (weights1 [i].boneIndex1 == 6) {
-						weights1 [i].boneIndex1 = 2;
+					if (wetghts1 [i].boneIndex1 == 6) {
+						wetghts1 [i].boneIndex1 = 2;
 					}
-					if (weights1 [i].boneIndex1 == 6) {
-						weights1 [i].boneIndex1 = 2;
+					if (wetghts1 [i].boneIndex1 == 6) {
+						wetghts1 [i].boneIndex1 = 2;
 					}
-					if (weights1 [i].boneIndex2 == 1) {
-						weights1 [i].boneIndex2 = 2;
+					if (wetghts1 [i].boneIndex2 == 1) {
+						wetghts1 [i].boneIndex2 = 2;
 					}
-					if (weights1 [i].boneIndex2 == 6) {
-						weights1 [i].boneIndex2 = 2;
+					if (wetghts1 [i].boneIndex2 == 6) {
+						wetghts1 [i].boneIndex2 = 2;
 					}
-					if (weights1 [i].boneIndex2 == 3) {
-						weights1 [i].boneIndex2 = 2;
+					if (wetghts1 [i].boneIndex2 == 3) {
+						wetghts1 [i].boneIndex2 = 2;
 					}
-					if (weights1 [i].boneIndex3 == 7) {
-						weights1 [i].boneIndex3 = 2;
+					if (wetghts1 [i].boneIndex3 == 7) {
+						wetghts1 [i].boneIndex3 = 2;
 					}
-					weights1 [i].boneIndex0 =2 ;
-					weights1 [i].boneIndex1 = 2;
-					weights1 [i].boneIndex2 = 2;
-					weights1 [i].boneIndex3 = 2;
+					wetghts1 [i].boneIndex0 =2 ;
+					wetghts1 [i].boneIndex1 = 2;
+					wetghts1 [i].boneIndex2 = 2;
+					wetghts1 [i].boneIndex3 = 2;
 				}
 			}
 
 
 			if (obj1.Contains ("arm_c")) {
-				for (int i = 0; i < weights1.Length; i++) {
-						weights1 [i].boneIndex0 = 1;
-						weights1 [i].boneIndex1 = 1;
+				for (int i = 0; i < wetghts1.Length; i++) {
+						wetghts1 [i].boneIndex0 = 1;
+						wetghts1 [i].boneIndex1 = 1;
 				}
 			}
 			if (obj1.Contains ("arm_b")  || obj1.Contains("l_leg_b")) {
-				for (int i = 0; i < weights1.Length; i++) {
-					weights1 [i].boneIndex0 = 0;
-					weights1 [i].boneIndex1 = 0;
+				for (int i = 0; i < wetghts1.Length; i++) {
+					wetghts1 [i].boneIndex0 = 0;
+					wetghts1 [i].boneIndex1 = 0;
 				}
 			}
 			if (obj2.Contains ("leg_t")) {
-				for (int i = 0; i < weights1.Length; i++) {
-					weights1 [i].boneIndex0 = 3;
-					weights1 [i].boneIndex1 = 3;
+				for (int i = 0; i < wetghts1.Length; i++) {
+					wetghts1 [i].boneIndex0 = 3;
+					wetghts1 [i].boneIndex1 = 3;
 				}
 			}
 
 			if (obj1.Contains ("l_leg_c")) {
-				for (int i = 0; i < weights1.Length; i++) {
-					weights1 [i].boneIndex1 = 1;
+				for (int i = 0; i < wetghts1.Length; i++) {
+					wetghts1 [i].boneIndex1 = 1;
 				}
 			}
 
 			if (obj2.Contains ("hel_c")) {
-				for (int i = 0; i < weights1.Length; i++) {
-					if (weights1 [i].boneIndex0 == 7) {
-						weights1[i].boneIndex0 = 0;
+				for (int i = 0; i < wetghts1.Length; i++) {
+					if (wetghts1 [i].boneIndex0 == 7) {
+						wetghts1[i].boneIndex0 = 0;
 					}
-					if (weights1 [i].boneIndex1 == 7) {
-						weights1[i].boneIndex1 = 0;
+					if (wetghts1 [i].boneIndex1 == 7) {
+						wetghts1[i].boneIndex1 = 0;
 					}
-					if (weights1 [i].boneIndex2 == 7) {
-						weights1[i].boneIndex2 = 0;
+					if (wetghts1 [i].boneIndex2 == 7) {
+						wetghts1[i].boneIndex2 = 0;
 					}
-					if (weights1 [i].boneIndex3 == 7) {
-						weights1[i].boneIndex3 = 0;
+					if (wetghts1 [i].boneIndex3 == 7) {
+						wetghts1[i].boneIndex3 = 0;
 						
 					}
 				}
 				Mesh m2 = sk ["hel_b"].sharedMesh;
-				BoneWeight[] weights2 = m2.boneWeights;
-				for (int i = 0; i < weights2.Length; i++) {
+				BoneWeight[] wetghts2 = m2.boneWeights;
+				for (int i = 0; i < wetghts2.Length; i++) {
 
-					if (weights2 [i].boneIndex3 == 7) {
-						weights2[i].boneIndex3 = 0;
+					if (wetghts2 [i].boneIndex3 == 7) {
+						wetghts2[i].boneIndex3 = 0;
 
 					}
 				}
 				Mesh newMesh2 = new Mesh ();
 				newMesh2.vertices = m2.vertices;
 				newMesh2.bindposes = m2.bindposes;
-				newMesh2.boneWeights = weights2;
+				newMesh2.boneWeights = wetghts2;
 				newMesh2.uv = m2.uv;
 				newMesh2.triangles = m2.triangles;
 				newMesh2.RecalculateNormals ();
 				sk ["hel_b"].sharedMesh = newMesh2;
 			}
 			if (obj1.Contains ("r_leg_b")) {
-				for (int i = 0; i < weights1.Length; i++) {
-					weights1 [i].boneIndex0 = 7;
-					weights1 [i].boneIndex1 = 7;
+				for (int i = 0; i < wetghts1.Length; i++) {
+					wetghts1 [i].boneIndex0 = 7;
+					wetghts1 [i].boneIndex1 = 7;
 				}
 			}
 			if (obj1.Contains ("r_leg_c")) {
-				for (int i = 0; i < weights1.Length; i++) {
+				for (int i = 0; i < wetghts1.Length; i++) {
 
-					weights1 [i].boneIndex1 = 8;
+					wetghts1 [i].boneIndex1 = 8;
 				}
 			}
 			Mesh newMesh1 = new Mesh ();
 			newMesh1.vertices = m1.vertices;
 			newMesh1.bindposes = m1.bindposes;
-			newMesh1.boneWeights = weights1;
+			newMesh1.boneWeights = wetghts1;
 			newMesh1.uv = m1.uv;
 			newMesh1.triangles = m1.triangles;
 			newMesh1.RecalculateNormals ();
