@@ -303,19 +303,19 @@ public partial class Draw_my : MonoBehaviour
 		}
 
 		if (drag == 0 && fingersCount == 0 && !finger.IsOverGui && draw_line == true) {
-			hit_Hangle = false;
+			hit_handle = false;
 			if (hit.collider != null) {
 				if (hit.collider.transform.parent != null && AddPoint == 0 && hit.collider.transform.parent.name != "Centr" && GB.tool == "select" | GB.tool == "select box") {
 					select_object(hit.collider.gameObject);
 				}
 				if (hit.collider.name.Contains("Point") == drawpoint | hit.collider.name.Contains("Handle") == drawpoint) {
-					hit_Hangle = true;
+					hit_handle = true;
 				}
 			}
-			if (!hit_Hangle && GB.tool == "select box" && drawingLine == true) {
+			if (!hit_handle && GB.tool == "select box" && drawingLine == true) {
 				beganBoxSel();
 			}
-			if (AddPoint == 1 & !hit_Hangle) {
+			if (AddPoint == 1 & !hit_handle) {
 				if (GB.tool == "polygon") {
 					CreatePolygon ();
 				}

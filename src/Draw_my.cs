@@ -117,7 +117,7 @@ public partial class Draw_my : MonoBehaviour
     bool end_find=false;
     int obj_id = 0;
     GameObject textEditSel;
-    bool hit_Hangle;
+    bool hit_handle;
     Vector3 start_mousePos;
     int nn_load;
     Dictionary<int, RageSpline> gr_add = new Dictionary<int, RageSpline>();
