@@ -113,13 +113,13 @@ public class SelectLevel : MonoBehaviour
     /// Runs from a cell's button with that cell's name and index; menus other than community and
     /// leveleditor do nothing here.
     /// </summary>
-    public void GoLevel(string levName,int nn)
+    public void GoLevel(string levName,int index)
     {
         if (GB.LevelMenu == "community")
         {
             // LevelUser is indexed by the button's own cell index, so the author shown for the
             // loaded level matches the clicked cell.
-            String author = System.Text.RegularExpressions.Regex.Replace(LevelUser[nn], "_", " ");
+            String author = System.Text.RegularExpressions.Regex.Replace(LevelUser[index], "_", " ");
             GB.LevUser= author;
             GB.LevelName = levName;
             StartCoroutine(loadLevelURL("http://levels.example/dr2/lev/" + levName));
@@ -218,7 +218,7 @@ public class SelectLevel : MonoBehaviour
     public void CreateObject()
     {
         Levels.Add((Instantiate(Resources.Load(prefabName))) as GameObject);//создание объекта в холдере
-        RectTransform rr = Levels[count].GetComponent<RectTransform>();
+        RectTransform rect = Levels[count].GetComponent<RectTransform>();
         Levels[count].name = "L" + count;
         // A new strip starts at count 24, 48 and so on when NumberLevel is 24; the first strip
         // comes from LoadLevels, so n_scr is 0 until then.
@@ -241,7 +241,7 @@ public class SelectLevel : MonoBehaviour
             str[n_scr].transform.localScale = new Vector3(1, 1, 1);
         }
         Levels[count].transform.SetParent(str[n_scr].transform);
-        rr.anchoredPosition3D = new Vector3(Pos.x + WeightHeight.x, Pos.y + WeightHeight.y, 0);
+        rect.anchoredPosition3D = new Vector3(Pos.x + WeightHeight.x, Pos.y + WeightHeight.y, 0);
         Levels[count].transform.localScale = new Vector3(1, 1, 1);
 
         Text[] labels;

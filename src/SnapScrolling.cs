@@ -144,7 +144,7 @@ public class SnapScrolling : MonoBehaviour
 		delay = true;
 	}
 
-	public void GoLevel(string levName, int nn)
+	public void GoLevel(string levName, int index)
 	{
         if(GB.LevelMenu != "playgame" & GB.LevelMenu != "challenge") { return; }
 		
@@ -153,7 +153,7 @@ public class SnapScrolling : MonoBehaviour
 		string json = System.Text.Encoding.UTF8.GetString(decompressed);
 		SaveBestClass best = new SaveBestClass ();
 		JsonUtility.FromJsonOverwrite (json, best);
-		Image[] pictTrack2 = instPans[nn].transform.GetComponentsInChildren<Image>(true);
+		Image[] pictTrack2 = instPans[index].transform.GetComponentsInChildren<Image>(true);
 		
 		if (!pictTrack2[1].gameObject.activeSelf) {
             UIManager.SendMessage ("SelStoryLevel", levName);
